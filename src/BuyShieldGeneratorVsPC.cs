@@ -1,0 +1,66 @@
+using UnityEngine.UI;
+using UnityEngine;
+
+/// <summary>
+/// Shield panel for the player-one singleton. Ownership is PlayerControl.addon, and nothing is
+/// saved here.
+/// </summary>
+public class BuyShieldGeneratorVsPC : MonoBehaviour
+{
+    int currentHealthInv;
+    int currentWealth;
+    public Text capitol;
+    public Text description;
+    public Text upgradeName;
+    public Text cost;
+    public Image aidImage;
+    public Sprite aidSprite;
+    public Text aidAmount;
+    public Image upgradeImage;
+    public Sprite upgradeSprite;
+    public Button purchase;
+    public Image currentAddon;
+    public Sprite addonImage;
+
+    public void SelectShield()
+    {
+        upgradeName.text = "Shield Generator";
+        description.text = "Adds a shield generator to your tank. Mitigates all incoming damage for 5 seconds. 90 Second Cooldown.";
+        upgradeImage.sprite = upgradeSprite;
+        cost.text = "350";
+        aidImage.sprite = aidSprite;
+        aidAmount.text = "5s";
+        purchase.GetComponent<Button>().onClick.RemoveAllListeners();
+        // Only addon 1 counts as the shield. Any other value keeps the purchase open.
+        if (PlayerControl.Instance.addon != 1)
+        {
+            purchase.GetComponentInChildren<Text>().text = "Purchase";
+            purchase.GetComponent<Button>().interactable = true;
+            purchase.GetComponent<Button>().onClick.AddListener(() =>
+            {
+                PurchaseShield();
+            });
+        }
+        else
+        {
+            purchase.GetComponent<Button>().interactable = false;
+            purchase.GetComponentInChildren<Text>().text = "Upgrade Owned";
+        }
+    }
+    public void PurchaseShield()
+    {
+        currentWealth = PlayerControl.Instance.currentAmount;
+        // The price is 350. Example: 400 leaves 50. Buying also makes the shield the current
+        // addon, replacing any earlier one.
+        if (currentWealth >= 350)
+        {
+            PlayerControl.Instance.addon = 1;
+            int test2 = currentWealth - 350;
+            PlayerControl.Instance.currentAmount = test2;
+            capitol.text = "$" + test2;
+            purchase.GetComponent<Button>().interactable = false;
+            purchase.GetComponentInChildren<Text>().text = "Upgrade Owned";
+            currentAddon.sprite = addonImage;
+        }
+    }
+}

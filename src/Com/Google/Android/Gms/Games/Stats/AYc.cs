@@ -1,0 +1,33 @@
+namespace Com.Google.Android.Gms.Games.Stats
+{
+	/// <summary>
+	/// Per-player engagement and spending figures returned by a stats load.
+	/// </summary>
+	public interface PlayerStats
+	{
+		float getAverageSessionLength();
+		float getChurnProbability();
+		int getDaysSinceLastPlayed();
+		int getNumberOfPurchases();
+		int getNumberOfSessions();
+		float getSessionPercentile();
+		float getSpendPercentile();
+		float getSpendProbability();
+		float getHighSpenderProbability();
+		float getTotalSpendNext28Days();
+	}
+
+	public interface Stats
+	{
+		/// <summary>
+		/// Loads player stats asynchronously and returns a PendingResult instead of the stats
+		/// themselves.
+		/// </summary>
+		Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+	}
+
+	public interface Stats_LoadPlayerStatsResult : Com.Google.Android.Gms.Common.Api.Result
+	{
+		PlayerStats getPlayerStats();
+	}
+}

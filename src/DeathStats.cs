@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Adds this level's earnings to the saved "Wealth" total once, when the turn controller reports a
+/// death game over.
+/// </summary>
+public class DeathStats : MonoBehaviour
+{
+    public Text earningsText;
+
+    bool levelDone;
+
+    // Use this for initialization
+    void Start()
+    {
+        levelDone = false;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (TurnControl.Instance.gameOverDeath == true)
+        {
+            LevelComplete();
+        }
+    }
+
+    void LevelComplete()
+    {
+        // Update keeps calling this while gameOverDeath stays true, so the flag stops the earnings
+        // being added again every frame.
+        if (levelDone == false)
+        {
+            earningsText.text = "$" + LevelStats.Instance.levelEarnings;
+            // A missing "Wealth" key reads as 0, so the first payout starts from zero.
+            int wealth = PlayerPrefs.GetInt("Wealth");
+            int newWealth = LevelStats.Instance.levelEarnings + wealth;
+            PlayerPrefs.SetInt("Wealth", newWealth);
+
+            levelDone = true;
+        }
+    }
+}

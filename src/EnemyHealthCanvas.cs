@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Resets rotation every frame so the health display stays level while the tank tilts.
+/// </summary>
+public class EnemyHealthCanvas : MonoBehaviour
+{
+    void Update()
+    {
+        transform.rotation = Quaternion.Euler(0, 0, 0);
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the player's total money.
+/// </summary>
+public class LevelSelectCurrentTotal : MonoBehaviour {
+
+	public Text currentTotal;
+
+	// Use this for initialization
+	void Start () {
+		int currentLevel = GlobalControl.Instance.wealth;
+		currentTotal.text = "$" + currentLevel;
+	}
+}

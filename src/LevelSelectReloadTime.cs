@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the reload time in seconds, stored in tenths of a second.
+/// </summary>
+public class LevelSelectReloadTime: MonoBehaviour {
+
+	public Text currentTime;
+
+	void Start () {
+		int cTime = GlobalControl.Instance.shootTime;
+		float shotTime = cTime;
+		// For example, 15 becomes 1.5 and reads "1.5 s".
+		float convertTime = shotTime / 10f;
+		currentTime.text = convertTime.ToString("#.# s");
+	}
+}

@@ -1,0 +1,83 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Reload upgrades: each purchase costs 250 and takes 0.2 s off the reload.
+/// </summary>
+public class UpgradeReload : MonoBehaviour {
+
+    // Shoot time
+    private float currentReloadSpeed;
+
+    // Wealth
+    private int currentWealth;
+
+    // Text to represent
+    public Text capitol, capitol2, time, description, upgradeName, cost, aidAmount;
+
+    // Images to represent
+    public Image aidImage, upgradeImage;
+    public Sprite aidSprite, upgradeSprite;
+
+    // Buttons
+    public Button purchase, equip;
+
+	// Use this for initialization
+	void Start () {
+        int intShoot = GlobalControl.Instance.shootTime;
+        float floatShoot = (float)intShoot;
+        // shootTime is stored in tenths of a second, e.g. 45 becomes 4.5 s.
+        float shootFloat = floatShoot / 10;
+        currentReloadSpeed = shootFloat;
+        currentWealth = GlobalControl.Instance.wealth;
+	}
+
+    public void SelectReload()
+    {
+        upgradeName.text = "Upgrade Reload";
+        description.text = "This will upgrade your tanks reload speed, reducing the time it takes to reload by .2 seconds.  This upgrade is stackable down to 3 seconds.";
+        upgradeImage.sprite = upgradeSprite; 
+
+        cost.text = "250";
+
+        aidImage.sprite = aidSprite;
+        aidAmount.text = "-0.2s";
+
+        equip.GetComponent<Button>().interactable = false;
+
+        // Buying stops at 3 s.
+        if (currentReloadSpeed <= 3)
+        {
+            purchase.GetComponent<Button>().interactable = false;
+        }
+        else
+        {
+            purchase.GetComponent<Button>().interactable = true;
+        }
+        purchase.GetComponentInChildren<Text>().text = "Purchase";
+        // Old listeners are cleared first so repeated selections do not stack purchase handlers.
+        purchase.GetComponent<Button>().onClick.RemoveAllListeners();
+        purchase.GetComponent<Button>().onClick.AddListener(()=>UpgradeReloadSpeed());
+        
+    }
+
+    public void UpgradeReloadSpeed()
+    {
+        if (currentWealth >= 250)
+        {
+            currentReloadSpeed = currentReloadSpeed - 0.2f;
+            float intShoot = currentReloadSpeed * 10;
+            // A float cast truncates, so 4.3 stored as 42.999 becomes 42 and the stored time can
+            // fall one tenth.
+            int shootFinal = (int)intShoot;
+            GlobalControl.Instance.shootTime = shootFinal;
+            currentWealth = currentWealth - 250;
+            GlobalControl.Instance.wealth = currentWealth;
+            capitol.text = "$" + currentWealth;
+            capitol2.text = "$" + currentWealth;
+            time.text = currentReloadSpeed + " s";
+            // Persists wealth and shootTime right after each purchase.
+            GameSave.SaveGame();
+        }
+    }
+}
