@@ -14,7 +14,7 @@ public class SignIn : MonoBehaviour {
 			{
 				if (success) {
                     setupText = GameObject.Find("GoogleText").GetComponent<Text>();
-                    setupText.text = "You are signed in as" + PlayGamesPlatform.Instance.localUser.userName;
+                    setupText.text = "You are signed in as " + PlayGamesPlatform.Instance.localUser.userName;
 					// Saved right after clearing signedOut so the stored flag matches the new
 					// sign-in.
 					GlobalControl.Instance.signedOut = 0;

@@ -1,0 +1,134 @@
+// Stand-in for the Google Play Games plugin's real-time multiplayer: a room of this device and one
+// remote participant. Room callbacks go to the game's listener; what the game sends is kept in
+// order for the host to read; the host hands the listener the remote side's messages through
+// StandIn.Engine.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi.Multiplayer;
+
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+    public interface RealTimeMultiplayerListener
+    {
+        void OnRoomSetupProgress(float percent);
+        void OnRoomConnected(bool success);
+        void OnLeftRoom();
+        void OnParticipantLeft(Participant participant);
+        void OnPeersConnected(string[] participantIds);
+        void OnPeersDisconnected(string[] participantIds);
+        void OnRealTimeMessageReceived(bool isReliable, string senderId, byte[] data);
+    }
+
+    public class Participant
+    {
+        public string ParticipantId { get; internal set; }
+        public string DisplayName { get; internal set; }
+    }
+
+    public class Invitation
+    {
+        public string InvitationId { get; internal set; }
+        public Participant Inviter { get; internal set; }
+    }
+
+    public struct SentMessage
+    {
+        public bool reliable;
+        /// <summary>The participant it was sent to; null when sent to all.</summary>
+        public string to;
+        public byte[] data;
+    }
+
+    public class RealTimeMultiplayerClient
+    {
+        internal RealTimeMultiplayerListener listener;
+        internal Participant self = new Participant { ParticipantId = "p_1" };
+        internal Participant remote = new Participant { ParticipantId = "p_2", DisplayName = "Opponent" };
+        public bool Connected { get; internal set; }
+        public readonly List<SentMessage> Sent = new List<SentMessage>();
+        public readonly List<string> Declined = new List<string>();
+
+        void Join(RealTimeMultiplayerListener l)
+        {
+            listener = l;
+            l.OnRoomSetupProgress(20f);
+        }
+
+        public void CreateQuickGame(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener l) { Join(l); }
+        public void CreateWithInvitationScreen(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener l) { Join(l); }
+        public void AcceptFromInbox(RealTimeMultiplayerListener l) { Join(l); }
+        public void AcceptInvitation(string invitationId, RealTimeMultiplayerListener l) { Join(l); }
+        public void DeclineInvitation(string invitationId) { Declined.Add(invitationId); }
+
+        public List<Participant> GetConnectedParticipants()
+        {
+            self.DisplayName = PlayGamesPlatform.Instance.localUser.userName;
+            return new[] { self, remote }.OrderBy(p => p.ParticipantId, StringComparer.Ordinal).ToList();
+        }
+
+        public Participant GetSelf() { return self; }
+
+        public void SendMessage(bool reliable, string participantId, byte[] data)
+        {
+            if (Connected) Sent.Add(new SentMessage { reliable = reliable, to = participantId, data = data });
+        }
+
+        public void SendMessageToAll(bool reliable, byte[] data)
+        {
+            if (Connected) Sent.Add(new SentMessage { reliable = reliable, data = data });
+        }
+
+        public void LeaveRoom()
+        {
+            Connected = false;
+            listener?.OnLeftRoom();
+        }
+    }
+}
+
+namespace StandIn
+{
+    public static partial class Engine
+    {
+        static RealTimeMultiplayerClient Room { get { return PlayGamesPlatform.Instance.RealTime; } }
+
+        /// <summary>Sets the participant ids of this device and of the remote side (the room orders
+        /// participants by id) and the remote side's name.</summary>
+        public static void SetParticipants(string selfId, string remoteId, string remoteName)
+        {
+            Room.self.ParticipantId = selfId;
+            Room.remote.ParticipantId = remoteId;
+            Room.remote.DisplayName = remoteName;
+        }
+
+        /// <summary>The remote player invites this device.</summary>
+        public static void ReceiveInvitation(string invitationId, bool shouldAutoAccept)
+        {
+            var invitation = new Invitation { InvitationId = invitationId, Inviter = Room.remote };
+            PlayGamesPlatform.Instance.Configuration?.InvitationDelegate?.Invoke(invitation, shouldAutoAccept);
+        }
+
+        /// <summary>The room the game asked for is set up (or fails).</summary>
+        public static void ConnectRoom(bool success = true)
+        {
+            Room.Connected = success;
+            if (success) Room.listener.OnPeersConnected(new[] { Room.remote.ParticipantId });
+            Room.listener.OnRoomConnected(success);
+        }
+
+        /// <summary>Hands the game's listener a message from the remote side.</summary>
+        public static void ReceiveMessage(byte[] data, bool reliable = false)
+        {
+            Room.listener.OnRealTimeMessageReceived(reliable, Room.remote.ParticipantId, data);
+        }
+
+        /// <summary>The remote side leaves the room.</summary>
+        public static void RemoteLeaves()
+        {
+            Room.listener.OnParticipantLeft(Room.remote);
+            Room.listener.OnPeersDisconnected(new[] { Room.remote.ParticipantId });
+        }
+    }
+}

@@ -1,0 +1,57 @@
+// The host's part in every test: a fresh engine and data folder, the main menu registered as
+// scene 0, and no error or exception logged by the time the test ends.
+using System;
+using System.IO;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "tank-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+        Engine.Reset();
+        Engine.RegisterScene(0, "MainMenu", Scenes.MainMenu);
+    }
+
+    public virtual void Dispose()
+    {
+        Assert.Empty(Engine.Errors.Select(e => e.message));
+        Directory.Delete(dataPath, true);
+    }
+
+    protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+    protected static string TextOf(string name) { return Find<Text>(name).text; }
+
+    protected static bool Shown(string panel) { return Find<CanvasGroup>(panel).alpha > 0; }
+
+    protected static void Click(string button)
+    {
+        Find<Button>(button).onClick.Invoke();
+        Engine.Step();
+    }
+
+    /// <summary>Loads a scene and runs its first frame, as the engine does at start.</summary>
+    protected static void Load(int scene)
+    {
+        SceneManager.LoadScene(scene);
+        Engine.Step();
+    }
+
+    /// <summary>Quits and starts the game again on the same device: statics of the engine go,
+    /// files stay.</summary>
+    protected static void Restart()
+    {
+        Engine.Reset();
+        Load(0);
+    }
+}
