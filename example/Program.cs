@@ -19,7 +19,7 @@ public static class Program
         foreach (Text t in Engine.Active<Text>()) shown["text  " + t.name] = t.text;
         foreach (CanvasGroup c in Engine.Active<CanvasGroup>()) shown["panel " + c.name] = c.alpha > 0 ? "shown" : "hidden";
         foreach (Slider s in Engine.Active<Slider>()) shown["slider " + s.name] = s.value.ToString(CultureInfo.InvariantCulture);
-        shown["Play Games screens opened"] = string.Join(", ", GooglePlayGames.PlayGamesPlatform.Instance.ScreensShown);
+        if (GooglePlayGames.PlayGamesPlatform.Instance.ScreensShown.Count > 0) shown["Play Games screens opened"] = string.Join(", ", GooglePlayGames.PlayGamesPlatform.Instance.ScreensShown);
         return shown;
     }
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.AI;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Keeps a player one weapon button's enabled state in step with ammo held, and fires it when

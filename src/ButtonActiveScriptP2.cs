@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.AI;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Player two's copy of the scroll-to-fire button, reading player two's weapon table and marker.

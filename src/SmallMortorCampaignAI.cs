@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DigitalRuby.ThunderAndLightning;
 using DigitalRuby.Pooling;
 using GooglePlayGames;
 

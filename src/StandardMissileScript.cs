@@ -1,5 +1,4 @@
 using UnityEngine;
-using DigitalRuby.ThunderAndLightning;
 using DigitalRuby.Pooling;
 
 /// <summary>

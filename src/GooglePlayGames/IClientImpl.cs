@@ -2,7 +2,6 @@ namespace GooglePlayGames
 {
 	using System;
 	using GooglePlayGames.BasicApi;
-	using GooglePlayGames.OurUtils;
 	using GooglePlayGames.Native;
 	using GooglePlayGames.Native.PInvoke;
 

@@ -1,8 +1,6 @@
 namespace GooglePlayGames
 {
 	using System;
-	using GooglePlayGames.OurUtils;
-	using GooglePlayGames.Native.Cwrapper;
 	using GooglePlayGames.Native.PInvoke;
 
 	/// <summary>

@@ -1,7 +1,6 @@
 namespace GooglePlayGames
 {
 	using System;
-	using GooglePlayGames.OurUtils;
 
 	/// <summary>
 	/// The setters choose which tokens and options to request, and the getters return the fetched

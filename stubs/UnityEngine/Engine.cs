@@ -260,6 +260,7 @@ namespace StandIn
         static GameObject CopyTree(GameObject source, Dictionary<object, object> map)
         {
             GameObject g = new GameObject(source.name, true) { tag = source.tag, layer = source.layer, active = source.active };
+            if (source.transform is RectTransform rect) g.AddComponent<RectTransform>().sizeDelta = rect.sizeDelta;
             map[source] = g;
             map[source.transform] = g.transform;
             g.transform.localPosition = source.transform.localPosition;

@@ -129,6 +129,20 @@ namespace UnityEngine
 
         internal void Attach(Component c) { c.owner = this; components.Add(c); }
 
+        // As in the engine, a RectTransform takes the place of the Transform.
+        RectTransform UseRectTransform()
+        {
+            Transform old = transform;
+            if (old is RectTransform r) return r;
+            RectTransform rect = new RectTransform { localPosition = old.localPosition, localRotation = old.localRotation, localScale = old.localScale, owner = this };
+            components[components.IndexOf(old)] = rect;
+            transform = rect;
+            rect.SetParent(old.parent, false);
+            old.SetParent(null, false);
+            foreach (Transform child in old.children.ToArray()) child.SetParent(rect, false);
+            return rect;
+        }
+
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
@@ -143,6 +157,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            if (type == typeof(RectTransform)) return UseRectTransform();
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             if (!asset && activeInHierarchy) Engine.Awake(c);

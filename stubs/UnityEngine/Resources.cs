@@ -35,13 +35,15 @@ namespace UnityEngine
             return loaded;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
+        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
+
+        public static Object[] LoadAll(string path, Type type)
         {
             string dir = Path.Combine(Root, path);
-            if (!Directory.Exists(dir)) return new T[0];
+            if (!Directory.Exists(dir)) return new Object[0];
             return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal)
                 .Select(f => Path.GetRelativePath(Root, f))
-                .Select(f => Load(Path.ChangeExtension(f, null), typeof(T)) as T).Where(o => o != null).ToArray();
+                .Select(f => Load(Path.ChangeExtension(f, null), type)).Where(o => o != null).ToArray();
         }
 
         static Object LoadFile(string file, Type type)

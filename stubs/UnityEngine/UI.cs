@@ -94,3 +94,11 @@ namespace UnityEngine.UI
         }
     }
 }
+
+namespace UnityEngine.UI
+{
+    public class GridLayoutGroup : MonoBehaviour
+    {
+        public Vector2 cellSize = new Vector2(100, 100);
+    }
+}

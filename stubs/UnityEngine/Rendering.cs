@@ -1,0 +1,72 @@
+// Stand-in for the Unity engine's renderers, particles, animator and RectTransform: state holders
+// that keep what was last set or played; nothing is drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class SpriteRenderer : Behaviour
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public int sortingOrder;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying;
+        public EmissionModule emission { get; } = new EmissionModule();
+
+        public class EmissionModule
+        {
+            public bool enabled = true;
+        }
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public struct ParticleCollisionEvent
+    {
+        public Vector3 intersection;
+    }
+
+    public static class ParticlePhysicsExtensions
+    {
+        /// <summary>No particles are simulated, so a particle collision the host delivers carries no
+        /// events.</summary>
+        public static int GetCollisionEvents(this ParticleSystem ps, GameObject go, List<ParticleCollisionEvent> collisionEvents)
+        {
+            collisionEvents.Clear();
+            return 0;
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        /// <summary>Stand-in record: the parameters last set.</summary>
+        public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        public void SetBool(string name, bool value) { bools[name] = value; }
+    }
+
+    public struct Rect
+    {
+        public float x, y, width, height;
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta = new Vector2(100, 100);
+        public Vector2 anchoredPosition;
+        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
+    }
+}
+
+namespace UnityEngine.Networking
+{
+    public class NetworkBehaviour : MonoBehaviour
+    {
+        /// <summary>This device's own player object; a scene object built here is this device's.</summary>
+        public bool isLocalPlayer = true;
+    }
+}
