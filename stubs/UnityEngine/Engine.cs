@@ -97,6 +97,18 @@ namespace StandIn
             Debug.LogError("Scene '" + name + "' couldn't be loaded: it has no builder registered.");
         }
 
+        /// <summary>Takes an object built by the host out of the scene, as a prefab asset that
+        /// inspector fields can name and Instantiate can copy.</summary>
+        public static GameObject AsPrefab(GameObject g)
+        {
+            foreach (GameObject h in g.Hierarchy())
+            {
+                h.asset = true;
+                objects.Remove(h);
+            }
+            return g;
+        }
+
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
 
         public static void SetAxis(string name, float value) { axes[name] = value; }
