@@ -14,7 +14,7 @@ public class AddOnStart : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if (TurnControl.Instance.campaign) {
-			addon = PlayerPrefs.GetInt ("Attachment");
+			addon = GlobalControl.Instance.attachment;
 			if (addon == 1) {
 				currentAddon.sprite = shieldIcon;
 			}

@@ -42,6 +42,8 @@ public class BuyFlares : MonoBehaviour
 
     public void SelectFlare()
     {
+        // Reread, since another add-on may have been equipped since Start.
+        attachment = GlobalControl.Instance.attachment;
         upgradeName.text = "Anti-Missle Flares";
         description.text = "Fires off a barage of flares that if contacts incoming fire, cause them to detonate prematurely. Takes 45 seconds to recharge";
         upgradeImage.sprite = upgradeSprite;

@@ -41,6 +41,8 @@ public class BuyGuides : MonoBehaviour
 
     public void SelectGuides()
     {
+        // Reread, since another add-on may have been equipped since Start.
+        attachment = GlobalControl.Instance.attachment;
         upgradeName.text = "Laser Guides";
         description.text = "Shows the projected path of the currently selected weapon based on current power and angle values. Last for 5 seconds.";
         upgradeImage.sprite = upgradeSprite;

@@ -40,6 +40,8 @@ public class BuyHaste : MonoBehaviour
 
     public void SelectHaste()
     {
+        // Reread, since another add-on may have been equipped since Start.
+        attachment = GlobalControl.Instance.attachment;
         upgradeName.text = "Quick Reload"; 
         description.text = "Cuts your reload speed in half for 5 seconds.";
         upgradeImage.sprite = upgradeSprite;

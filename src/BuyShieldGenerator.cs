@@ -37,6 +37,8 @@ public class BuyShieldGenerator : MonoBehaviour
     }
     public void SelectShield()
     {
+        // Reread, since another add-on may have been equipped since Start.
+        attachment = GlobalControl.Instance.attachment;
         upgradeName.text = "Shield Generator";
         description.text = "Adds a shield generator to your tank. Mitigates all incoming damage for 5 seconds. Takes 45 seconds to recharge";
         upgradeImage.sprite = upgradeSprite;

@@ -36,6 +36,8 @@ public class BuyStealth : MonoBehaviour
     }
     public void SelectStealth()
     {
+        // Reread, since another add-on may have been equipped since Start.
+        attachment = GlobalControl.Instance.attachment;
         upgradeName.text = "Cloaking Field";
         description.text = "Creates a cloaking field around your tank that hides you from enemy detection. Last for 5 seconds.";
         upgradeImage.sprite = upgradeSprite;

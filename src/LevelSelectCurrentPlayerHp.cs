@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the saved player HP, or 0 if none is saved.
+/// Shows the player's saved HP.
 /// </summary>
 public class LevelSelectCurrentPlayerHp : MonoBehaviour {
 
@@ -10,7 +10,7 @@ public class LevelSelectCurrentPlayerHp : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int currentLevel = PlayerPrefs.GetInt ("PlayerHP");
+		int currentLevel = GlobalControl.Instance.playerHP;
 		currentHP.text = string.Empty + currentLevel;
 	}
 }

@@ -63,6 +63,8 @@ public class UpgradeReload : MonoBehaviour {
 
     public void UpgradeReloadSpeed()
     {
+        // Reread so money spent on other items since Start is counted.
+        currentWealth = GlobalControl.Instance.wealth;
         if (currentWealth >= 250)
         {
             currentReloadSpeed = currentReloadSpeed - 0.2f;
