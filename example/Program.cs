@@ -35,6 +35,8 @@ public static class Program
     public static void Main()
     {
         Engine.RegisterScene(0, "MainMenu", Scenes.MainMenu);
+        Engine.RegisterScene(Scenes.VsComputerScene, "VsComputer", Scenes.VsComputer);
+        Engine.Physics = Flight.MoveShells;
         var before = new Dictionary<string, string>();
         SceneManager.LoadScene(0);
         Engine.Step();
@@ -49,8 +51,8 @@ public static class Program
             switch (words[0])
             {
                 case "click":
-                    Button button = GameObject.Find(arg)?.GetComponent<Button>();
-                    if (button == null || !button.interactable) { Console.WriteLine("  no button " + arg + " to click"); continue; }
+                    Button button = Engine.Active<Button>().FirstOrDefault(b => b.name == arg && b.IsInteractable());
+                    if (button == null) { Console.WriteLine("  no button " + arg + " to click"); continue; }
                     button.onClick.Invoke();
                     Engine.Step();
                     break;

@@ -1,5 +1,8 @@
 // The scenes the engine would load, built as the scene files hold them: the objects the game's
 // scripts look up, with those scripts attached and their inspector values and button wiring set.
+using System.Linq;
+using System.Reflection;
+using StandIn;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -41,6 +44,29 @@ public static class Scenes
         s.minValue = min;
         s.maxValue = max;
         return s;
+    }
+
+    /// <summary>Sets a script's unset inspector fields of UI and sprite types to scene objects named
+    /// as the fields, made on first use, so scripts that name the same field share one object.</summary>
+    public static T Wire<T>(T script) where T : Component
+    {
+        foreach (FieldInfo f in typeof(T).GetFields().Where(f => f.GetValue(script) == null))
+        {
+            GameObject g = GameObject.Find(f.Name);
+            if (f.FieldType == typeof(Sprite)) f.SetValue(script, new Sprite { name = f.Name });
+            else if (f.FieldType == typeof(Text)) f.SetValue(script, g != null ? g.GetComponent<Text>() : Label(f.Name));
+            else if (f.FieldType == typeof(Image)) f.SetValue(script, g != null ? g.GetComponent<Image>() : Make(f.Name).AddComponent<Image>());
+            else if (f.FieldType == typeof(Button))
+            {
+                if (g == null)
+                {
+                    g = ButtonTo(f.Name).gameObject;
+                    Label(f.Name + "Label", "", g.transform);
+                }
+                f.SetValue(script, g.GetComponent<Button>());
+            }
+        }
+        return script;
     }
 
     /// <summary>Scene 0: the main menu.</summary>
@@ -98,4 +124,209 @@ public static class Scenes
 
     /// <summary>The build index of the battle against the computer.</summary>
     public const int VsComputerScene = 2;
+
+    static GameObject Part(string name, Transform parent, float x = 0, float y = 0)
+    {
+        GameObject g = Make(name, parent);
+        g.transform.localPosition = new Vector3(x, y, 0);
+        return g;
+    }
+
+    static GameObject Body(string name, string tag, Vector2 size)
+    {
+        GameObject g = Make(name);
+        g.tag = tag;
+        g.layer = LayerMask.NameToLayer("Player");
+        g.AddComponent<Rigidbody2D>().mass = 10;
+        g.AddComponent<Collider2D>().size = size;
+        g.AddComponent<SpriteRenderer>();
+        return g;
+    }
+
+    static GameObject Prefab(string path) { return Resources.Load<GameObject>(path); }
+
+    /// <summary>The prefab of player one's tank: hull, tracks, barrel with its gun, decal, shield,
+    /// flare launcher and smoke, with the scripts that drive it.</summary>
+    public static GameObject PlayerOneTank()
+    {
+        GameObject tank = Body("PlayerOneTank", "Player One", new Vector2(2, 1));
+        tank.AddComponent<AudioSource>();
+        GameObject tracks = Part("Tracks", tank.transform, 0, -0.4f);
+        tracks.AddComponent<Animator>();
+        GameObject pivot = Part("BarrelPivot", tank.transform, 0.2f, 0.4f);
+        GameObject gun = Part("Gun", Part("Barrel", pivot.transform, 0.5f).transform, 0.6f);
+        Part("Decal", tank.transform).AddComponent<SpriteRenderer>();
+        GameObject shield = Part("Shield", tank.transform);
+        shield.AddComponent<SpriteRenderer>();
+        shield.AddComponent<Collider2D>().size = new Vector2(3, 2);
+        Part("FlareLaunch", tank.transform, -0.5f, 0.5f);
+        Part("TankSmoke", tank.transform, -0.8f, 0.2f).AddComponent<TankSmokeUp>().tankDir = tank;
+        GameObject wreck = Engine.AsPrefab(Make("Wreck"));
+        wreck.AddComponent<SpriteRenderer>();
+
+        HealthScript health = tank.AddComponent<HealthScript>();
+        health.hp = health.maxHealth = 200;
+        health.player = wreck;
+        health.tankExplosion = Prefab("Prefab/Explosions/TankExplosion");
+        health.shieldImage = shield;
+        MoveTank move = tank.AddComponent<MoveTank>();
+        move.tankMove = tank.GetComponent<AudioSource>();
+        move.tracks = tracks;
+        tank.AddComponent<CenterOfMass>().com = new Vector2(0, -0.3f);
+        tank.AddComponent<Barrel>().barrel = pivot;
+        FireCannon cannon = tank.AddComponent<FireCannon>();
+        cannon.Bullet_Emitter = gun;
+        cannon.Shell = Prefab("Prefab/Weapons/01-Basic Shell");
+        cannon.shellSprite = Resources.Load<Sprite>("WeaponSprites/01-Basic Shell");
+        cannon.launchSmoke = Prefab("Prefab/Explosions/TankExplosion");
+        cannon.shootSound = new AudioClip { name = "shot" };
+        return Engine.AsPrefab(tank);
+    }
+
+    /// <summary>The prefab of the computer's tank, which aims and fires on its own.</summary>
+    public static GameObject EnemyTank()
+    {
+        GameObject tank = Body("EnemyTank", "Enemy", new Vector2(2, 1));
+        GameObject pivot = Part("BarrelPivot", tank.transform, -0.2f, 0.4f);
+        GameObject gun = Part("Gun", Part("Barrel", pivot.transform, 0.5f).transform, 0.6f);
+        GameObject wreck = Engine.AsPrefab(Make("EnemyWreck"));
+        HealthEnemyScript health = tank.AddComponent<HealthEnemyScript>();
+        health.player = wreck;
+        health.tankExplosion = Prefab("Prefab/Explosions/TankExplosion");
+        EnemyAI ai = tank.AddComponent<EnemyAI>();
+        ai.Bullet_Emitter = gun;
+        string[] weapons = { "01-Basic Shell", "02-Advanced-Shell", "03-rocket", "10-Napalm", "09-ClusterBombActual", "11-FireBall", "14-StickyGrenade", "19-FreezeBomb" };
+        FieldInfo[] slots = { typeof(EnemyAI).GetField("shell"), typeof(EnemyAI).GetField("ashell"), typeof(EnemyAI).GetField("rocket"), typeof(EnemyAI).GetField("napalm"),
+            typeof(EnemyAI).GetField("clusterBomb"), typeof(EnemyAI).GetField("fireBall"), typeof(EnemyAI).GetField("stickyGrenade"), typeof(EnemyAI).GetField("freezeBomb") };
+        for (int i = 0; i < slots.Length; i++) slots[i].SetValue(ai, Prefab("Prefab/Weapons/" + weapons[i]));
+        ai.shootSound = new AudioClip { name = "enemy shot" };
+        EnemyBarrel barrel = tank.AddComponent<EnemyBarrel>();
+        barrel.barrel = pivot;
+        barrel.sightStart = Part("SightStart", tank.transform, -1.5f, 0.5f);
+        barrel.sightEnd = Part("SightEnd", tank.transform, -6f, 1.5f);
+        return Engine.AsPrefab(tank);
+    }
+
+    static T Under<T>(T component, Transform parent) where T : Component
+    {
+        component.transform.SetParent(parent, false);
+        return component;
+    }
+
+    /// <summary>The battle HUD that the tank scripts look up, the ground, and player one's
+    /// weapon picker; shared by the battle scenes.</summary>
+    public static void BattleHud(TurnControl turn, CanvasGroup playerOneControls)
+    {
+        Make("PlayerControl").AddComponent<PlayerControl>();
+        GameObject sound = Make("SoundFXManager");
+        sound.AddComponent<AudioSource>();
+        sound.AddComponent<SoundFXManager>();
+        GameObject ground = Make("Ground");
+        ground.layer = LayerMask.NameToLayer("Ground");
+        ground.transform.position = new Vector3(0, -1.5f, 0);
+        ground.AddComponent<Collider2D>().size = new Vector2(200, 1);
+        Make("Health").AddComponent<Image>();
+        Label("HPText");
+        Make("CurrentWeapon").AddComponent<Image>();
+        Label("WeaponAmount");
+        Under(SliderNamed("PowerSlider", 0, 200), playerOneControls.transform).value = 100;
+        Under(SliderNamed("Barrel Angle", 0, 90), playerOneControls.transform).value = 45;
+        Under(ButtonTo("FireButton"), playerOneControls.transform);
+        Make("Player1Spawn").transform.position = new Vector3(-10, 0, 0);
+    }
+
+    static InGameInventoryVSComp WeaponPicker()
+    {
+        GameObject picker = Make("Inventory");
+        picker.AddComponent<RectTransform>().sizeDelta = new Vector2(80, 240);
+        picker.AddComponent<GridLayoutGroup>();
+        InGameInventoryVSComp inventory = picker.AddComponent<InGameInventoryVSComp>();
+        GameObject compare = Make("PositionCompare");
+        compare.AddComponent<RectTransform>();
+        GameObject prefab = Make("WeaponButton");
+        prefab.AddComponent<RectTransform>();
+        prefab.AddComponent<Button>();
+        prefab.AddComponent<InGameItemDisplay>();
+        Part("Icon", prefab.transform).AddComponent<Image>();
+        Image inactive = Part("Inactive", prefab.transform).AddComponent<Image>();
+        inactive.gameObject.AddComponent<CanvasGroup>().alpha = 0;
+        prefab.AddComponent<ButtonActiveScript>().inactive = inactive;
+        inventory.buttonPrefab = Engine.AsPrefab(prefab);
+        inventory.buttonContainer = picker.transform;
+        inventory.currentWeaponImage = GameObject.Find("CurrentWeapon").GetComponent<Image>();
+        inventory.weaponAmount = GameObject.Find("WeaponAmount").GetComponent<Text>();
+        inventory.panel = (RectTransform)picker.transform;
+        inventory.center = (RectTransform)compare.transform;
+        return inventory;
+    }
+
+    /// <summary>Scene 2: a battle against the computer, with its pre-match shop.</summary>
+    public static void VsComputer()
+    {
+        GameObject turnControl = Make("TurnControl");
+        TurnControl turn = turnControl.AddComponent<TurnControl>();
+        turn.vsPC = true;
+        CanvasGroup controls = Panel("PlayerOneControls", true);
+        turnControl.AddComponent<PlayerTurnControlScript>().playerOneControls = controls;
+        BattleHud(turn, controls);
+        Make("HealthPlayerTwo").AddComponent<Image>();
+        Label("HPTextP2");
+        InGameInventoryVSComp inventory = WeaponPicker();
+
+        AddOnBtnVsPC addOn = Wire(ButtonTo("AddOnButton").gameObject.AddComponent<AddOnBtnVsPC>());
+        addOn.gameObject.AddComponent<Image>();
+        addOn.flare = Prefab("Prefab/Warheads/Flare");
+        addOn.laserGuide = Prefab("Prefab/Explosions/TankExplosion");
+        addOn.transform.SetParent(controls.transform, false);
+        HealthBtnVsPC repair = Wire(ButtonTo("RepairButton").gameObject.AddComponent<HealthBtnVsPC>());
+        repair.gameObject.AddComponent<Image>();
+        repair.transform.SetParent(controls.transform, false);
+
+        CanvasGroup shop = Panel("ShopPanel", true);
+        GameObject shopScripts = Make("Shop", shop.transform);
+        SetDifficultyScript difficulty = shopScripts.AddComponent<SetDifficultyScript>();
+        Under(ButtonTo("EasyButton", difficulty.SavePlayerEasy), shop.transform);
+        Under(ButtonTo("MediumButton", difficulty.SavePlayerMedium), shop.transform);
+        Under(ButtonTo("HardButton", difficulty.SavePlayerHard), shop.transform);
+        GameObject shopButton = Make("ShopWeaponButton");
+        shopButton.AddComponent<Button>();
+        shopButton.AddComponent<InGameItemDisplay>();
+        Part("Icon", shopButton.transform).AddComponent<Image>();
+        InGameWeaponGallery gallery = shopScripts.AddComponent<InGameWeaponGallery>();
+        gallery.buttonPrefab = Engine.AsPrefab(shopButton);
+        gallery.buttonContainer = Make("ShopWeapons", shop.transform).transform;
+        Wire(gallery);
+        ArmorBtnVSComp armor = Wire(shopScripts.AddComponent<ArmorBtnVSComp>());
+        armor.plusArmorRating = 50;
+        armor.cost = 300;
+        BuyRepairPackVsPC kit = Wire(shopScripts.AddComponent<BuyRepairPackVsPC>());
+        BuyShieldGeneratorVsPC shield = Wire(shopScripts.AddComponent<BuyShieldGeneratorVsPC>());
+        BuyFlaresVsPC flares = Wire(shopScripts.AddComponent<BuyFlaresVsPC>());
+        BuyGuidesVsPC guides = Wire(shopScripts.AddComponent<BuyGuidesVsPC>());
+        Under(ButtonTo("ArmorButton", armor.SelectArmor), shop.transform);
+        Under(ButtonTo("RepairKitButton", kit.BuyRepair), shop.transform);
+        Under(ButtonTo("ShieldButton", shield.SelectShield), shop.transform);
+        Under(ButtonTo("FlaresButton", flares.SelectFlare), shop.transform);
+        Under(ButtonTo("GuidesButton", guides.SelectGuides), shop.transform);
+        foreach (string shared in new[] { "purchase", "addBundle", "subtractBundle" }) GameObject.Find(shared).transform.SetParent(shop.transform, false);
+
+        LoadLevel level = shopScripts.AddComponent<LoadLevel>();
+        level.player = PlayerOneTank();
+        level.enemy = EnemyTank();
+        level.spawnOne = GameObject.Find("Player1Spawn");
+        level.spawnTwo = Make("Player2Spawn");
+        level.spawnTwo.transform.position = new Vector3(10, 0, 0);
+        level.inv = inventory.gameObject;
+        TurnPanelClose close = shopScripts.AddComponent<TurnPanelClose>();
+        close.closePanel = shop;
+        close.nonPlayerClosePanel = Panel("ShopBackground", true);
+        Under(ButtonTo("StartButton", level.StartLevel, addOn.AddOnBtnSetup, repair.SetupHealthBtn, close.TransitionPanel), shop.transform);
+
+        GameOver gameOver = Panel("GameOverPanel").gameObject.AddComponent<GameOver>();
+        gameOver.winnerImage = Make("WinnerImage", gameOver.transform).AddComponent<Image>();
+        gameOver.blueSprite = new Sprite { name = "blue wins" };
+        gameOver.redSprite = new Sprite { name = "red wins" };
+        LoadSceneOnClick menu = gameOver.gameObject.AddComponent<LoadSceneOnClick>();
+        Under(ButtonTo("MenuButton", () => menu.LoadByIndex(0)), gameOver.transform);
+    }
 }

@@ -42,6 +42,9 @@ namespace StandIn
         /// <summary>Scenes in the build; unset, one past the highest registered index.</summary>
         public static int SceneCount = -1;
         public static bool QuitRequested;
+        /// <summary>The host's physics, run each frame before FixedUpdate: it moves bodies and
+        /// delivers collisions, as the engine's physics would.</summary>
+        public static Action Physics;
 
         // Settings of the plugin stand-ins.
         public static bool SignInSucceeds = Environment.GetEnvironmentVariable("PLAY_GAMES_SIGNIN") != "fail";
@@ -107,6 +110,15 @@ namespace StandIn
                 objects.Remove(h);
             }
             return g;
+        }
+
+        /// <summary>Particles of a system hit an object: it gets OnParticleCollision with that many
+        /// collision events.</summary>
+        public static void DeliverParticleHits(ParticleSystem particles, GameObject target, int count)
+        {
+            particles.hits[target] = count;
+            particles.gameObject.SendMessage("OnParticleCollision", target, SendMessageOptions.DontRequireReceiver);
+            particles.hits.Remove(target);
         }
 
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
@@ -223,6 +235,7 @@ namespace StandIn
                 b.started = true;
                 Call(b, "Start", null);
             }
+            Physics?.Invoke();
             foreach (string message in new[] { "FixedUpdate", "Update" })
                 foreach (MonoBehaviour b in Running().Where(b => b.started).ToArray())
                     if (!b.destroyed) Call(b, message, null);

@@ -14,6 +14,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying;
+        internal readonly Dictionary<GameObject, int> hits = new Dictionary<GameObject, int>();
         public EmissionModule emission { get; } = new EmissionModule();
 
         public class EmissionModule
@@ -32,12 +33,14 @@ namespace UnityEngine
 
     public static class ParticlePhysicsExtensions
     {
-        /// <summary>No particles are simulated, so a particle collision the host delivers carries no
-        /// events.</summary>
+        /// <summary>No particles are simulated: the events are the hits the host delivered with
+        /// StandIn.Engine.DeliverParticleHits.</summary>
         public static int GetCollisionEvents(this ParticleSystem ps, GameObject go, List<ParticleCollisionEvent> collisionEvents)
         {
             collisionEvents.Clear();
-            return 0;
+            int n = ps.hits.TryGetValue(go, out int count) ? count : 0;
+            for (int i = 0; i < n; i++) collisionEvents.Add(new ParticleCollisionEvent { intersection = go.transform.position });
+            return n;
         }
     }
 
@@ -57,7 +60,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition;
+        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
         public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
     }
 }

@@ -78,11 +78,14 @@ namespace UnityEngine
             return g;
         }
 
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
         static Type ComponentType(string name)
         {
+            if (types.TryGetValue(name, out Type known)) return known;
             Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetTypes().FirstOrDefault(t => (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t))).FirstOrDefault(t => t != null);
             if (type == null) throw new InvalidDataException("No component class named " + name);
-            return type;
+            return types[name] = type;
         }
 
         internal static void SetMember(object target, string name, JsonElement value)

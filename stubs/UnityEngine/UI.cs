@@ -63,6 +63,17 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
+
+        /// <summary>As in the engine: off when it or a CanvasGroup above it is not interactable.</summary>
+        public bool IsInteractable()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                CanvasGroup g = t.GetComponent<CanvasGroup>();
+                if (g != null && !g.interactable) return false;
+            }
+            return interactable && isActiveAndEnabled;
+        }
     }
 
     public class Button : Selectable
@@ -97,8 +108,16 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.UI
 {
+    /// <summary>Lays its active children out in one column, a cell apart, each frame.</summary>
     public class GridLayoutGroup : MonoBehaviour
     {
         public Vector2 cellSize = new Vector2(100, 100);
+
+        void LateUpdate()
+        {
+            int i = 0;
+            foreach (Transform child in transform)
+                if (child.gameObject.activeSelf) child.localPosition = new Vector3(0, -cellSize.y * i++, 0);
+        }
     }
 }

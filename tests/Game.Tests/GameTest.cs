@@ -3,7 +3,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -29,28 +28,7 @@ public abstract class GameTest : IDisposable
         Directory.Delete(dataPath, true);
     }
 
-    /// <summary>Sets a script's unset inspector fields of UI and sprite types to scene objects named
-    /// as the fields, made on first use, so scripts that name the same field share one object.</summary>
-    protected static T Wire<T>(T script) where T : Component
-    {
-        foreach (FieldInfo f in typeof(T).GetFields().Where(f => f.GetValue(script) == null))
-        {
-            GameObject g = GameObject.Find(f.Name);
-            if (f.FieldType == typeof(Sprite)) f.SetValue(script, new Sprite { name = f.Name });
-            else if (f.FieldType == typeof(Text)) f.SetValue(script, g != null ? g.GetComponent<Text>() : Scenes.Label(f.Name));
-            else if (f.FieldType == typeof(Image)) f.SetValue(script, g != null ? g.GetComponent<Image>() : Scenes.Make(f.Name).AddComponent<Image>());
-            else if (f.FieldType == typeof(Button))
-            {
-                if (g == null)
-                {
-                    g = Scenes.ButtonTo(f.Name).gameObject;
-                    Scenes.Label(f.Name + "Label", "", g.transform);
-                }
-                f.SetValue(script, g.GetComponent<Button>());
-            }
-        }
-        return script;
-    }
+    protected static T Wire<T>(T script) where T : Component { return Scenes.Wire(script); }
 
     protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 

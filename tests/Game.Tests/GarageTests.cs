@@ -207,8 +207,8 @@ public class GarageTests : GameTest
         Click("Weapon Button2");
         Assert.Equal("Rocket", TextOf("WeaponName"));
         Assert.Equal("Flies straight and hits hard.", TextOf("WeaponDescription"));
-        Assert.Equal(0.4f, Find<Image>("DamageBar").fillAmount, 4);
-        Assert.Equal(0.04f, Find<Image>("WeightBar").fillAmount, 4);
+        Assert.Equal(0.5f, Find<Image>("DamageBar").fillAmount, 4);
+        Assert.Equal(0.53f, Find<Image>("WeightBar").fillAmount, 4);
 
         WeaponInventoryDisplay inventory = Scenes.Make("InventoryButton").AddComponent<WeaponInventoryDisplay>();
         inventory.btnName = Scenes.Label("InventoryName");

@@ -1,0 +1,31 @@
+// The host's physics, which the engine would do: shells fly under gravity and a shell that
+// reaches a collider gets OnTriggerEnter2D (or OnCollisionEnter2D when neither is a trigger).
+// Other bodies stay where they are.
+using System.Linq;
+using StandIn;
+using UnityEngine;
+
+public static class Flight
+{
+    public static void MoveShells()
+    {
+        foreach (Rigidbody2D body in Engine.Active<Rigidbody2D>())
+        {
+            if (!body.CompareTag("Projectile") || body.GetComponent<FixedJoint2D>() != null) continue;
+            body.velocity += Physics2D.gravity * body.gravityScale * Time.deltaTime;
+            Vector2 from = body.transform.position;
+            Vector2 to = from + body.velocity * Time.deltaTime;
+            body.transform.position = to;
+            Collider2D own = body.GetComponent<Collider2D>();
+            if (own == null || !own.enabled) continue;
+            // The shell's own colliders and other shells are passed through.
+            Collider2D[] passed = Engine.Active<Collider2D>().Where(c => c.enabled && (c.transform.root == body.transform.root || c.CompareTag("Projectile"))).ToArray();
+            foreach (Collider2D c in passed) c.enabled = false;
+            Collider2D hit = Physics2D.Linecast(from, to).collider;
+            foreach (Collider2D c in passed) c.enabled = true;
+            if (hit == null) continue;
+            if (own.isTrigger || hit.isTrigger) body.SendMessage("OnTriggerEnter2D", hit, SendMessageOptions.DontRequireReceiver);
+            else body.SendMessage("OnCollisionEnter2D", new Collision2D { collider = hit }, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
