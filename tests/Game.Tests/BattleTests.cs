@@ -1,0 +1,233 @@
+// Issue 6: aiming, moving, firing, shells, explosions and damage, in the battle against the
+// computer as the example builds it.
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class BattleTests : GameTest
+{
+    protected GameObject player, enemy;
+
+    public BattleTests()
+    {
+        Engine.RegisterScene(Scenes.VsComputerScene, "VsComputer", Scenes.VsComputer);
+        Engine.Physics = Flight.MoveShells;
+    }
+
+    public override void Dispose()
+    {
+        Engine.Physics = null;
+        base.Dispose();
+    }
+
+    /// <summary>From the menu to a started match, with the given ammo bought.</summary>
+    protected void StartMatch(params (string weapon, int rounds)[] ammo)
+    {
+        Load(0);
+        Click("VsComputerButton");
+        Click("EasyButton");
+        foreach (var a in ammo) PlayerControl.Instance.weapon[a.weapon] = a.rounds;
+        Click("StartButton");
+        Engine.Run(1.2f);
+        player = GameObject.FindWithTag("Player One");
+        enemy = GameObject.FindWithTag("Enemy");
+    }
+
+    protected static void Set(string slider, float value) { Find<Slider>(slider).value = value; }
+
+    protected static GameObject Spawn(string prefab, Vector3 at)
+    {
+        return Object.Instantiate(Resources.Load<GameObject>(prefab), at, Quaternion.identity);
+    }
+
+    [Fact]
+    public void TheBarrelFollowsItsSliderAndTheTankDrivesWhileGrounded()
+    {
+        StartMatch();
+        PlayerPrefs.SetFloat("FXVol", 0.3f);
+        Set("Barrel Angle", 30);
+        Engine.SetAxis("Horizontal", 1);
+        Engine.Step(2);
+        Assert.Equal(30f, player.transform.Find("BarrelPivot").eulerAngles.z, 3);
+        Assert.Equal(30f, TurnControl.Instance.p1BarrelAngle);
+        Assert.Equal(30f, PlayerControl.Instance.barrelAngle.eulerAngles.z, 3);
+        Rigidbody2D body = player.GetComponent<Rigidbody2D>();
+        Assert.Equal(2700 * Engine.FrameTime / body.mass, body.velocity.x, 2);
+        Assert.Equal(0.3f, player.GetComponent<AudioSource>().volume);
+        Assert.True(player.transform.Find("Tracks").GetComponent<Animator>().bools["Moving"]);
+        Assert.Equal(new Vector2(0, -0.3f), body.centerOfMass);
+
+        player.GetComponent<MoveTank>().disrupted = true;
+        Engine.Step();
+        body.velocity = Vector2.zero;
+        Engine.Step();
+        Assert.Equal(1500 * Engine.FrameTime / body.mass, body.velocity.x, 2);
+        player.SendMessage("OnTriggerExit2D", GameObject.Find("Ground").GetComponent<Collider2D>());
+        Engine.Step();
+        Assert.Equal(1500 * Engine.FrameTime / body.mass, body.velocity.x, 2);
+        Engine.SetAxis("Horizontal", 0);
+        player.SendMessage("OnTriggerEnter2D", GameObject.Find("Ground").GetComponent<Collider2D>());
+        Engine.Step();
+        Assert.Equal(0f, player.GetComponent<AudioSource>().volume);
+    }
+
+    [Fact]
+    public void TheCameraFollowsThePlayerBetweenItsMarkers()
+    {
+        StartMatch();
+        CameraFollow follow = Scenes.Make("Main Camera").AddComponent<CameraFollow>();
+        follow.transform.position = new Vector3(0, 5, -10);
+        follow.cameraStart = Scenes.Make("CameraStart");
+        follow.cameraEnd = Scenes.Make("CameraEnd");
+        follow.cameraEnd.transform.position = new Vector3(5, 0, 0);
+        follow.cameraStart.transform.position = new Vector3(-12, 0, 0);
+        Engine.Step();
+        player.transform.position = new Vector3(-8, 0, 0);
+        Engine.Step();
+        Assert.Equal(new Vector3(2, 5, -10), follow.transform.position);
+        player.transform.position = new Vector3(8, 0, 0);
+        Engine.Step();
+        Assert.Equal(new Vector3(2, 5, -10), follow.transform.position);
+    }
+
+    [Fact]
+    public void FiringSpendsARoundAndFallsBackToTheBasicShell()
+    {
+        StartMatch(("03-rocket", 2));
+        Click("Weapon Button2");
+        Assert.Equal("03-rocket", PlayerControl.Instance.weaponName);
+        Set("PowerSlider", 106);
+        Click("FireButton");
+        Assert.Equal("1", TextOf("WeaponAmount"));
+        Assert.Equal(3, TurnControl.Instance.p1FiredWeapon);
+        Assert.True(TurnControl.Instance.playerOneFired);
+        Assert.Equal("shot", Find<AudioSource>("SoundFXManager").played.Last().name);
+        Rigidbody2D shell = GameObject.Find("03-rocket(Clone)").GetComponent<Rigidbody2D>();
+        Assert.Equal(10f * Mathf.Cos(45 * Mathf.Deg2Rad), shell.velocity.x, 3);
+
+        Engine.Run(6);
+        Engine.Run(12);
+        Click("FireButton");
+        Assert.Equal(0, PlayerControl.Instance.weapon["03-rocket"]);
+        Assert.Equal(1, PlayerControl.Instance.weaponId);
+        Engine.Run(12);
+        Click("FireButton");
+        Assert.Equal(1, TurnControl.Instance.p1FiredWeapon);
+        Assert.Equal(0, PlayerControl.Instance.weapon["03-rocket"]);
+    }
+
+    [Fact]
+    public void RainOfFireSendsAVolleyAndTurnsTheEmitterBack()
+    {
+        StartMatch(("05-RainOfFireShell", 2));
+        PlayerControl.Instance.weaponName = "05-RainOfFireShell";
+        PlayerControl.Instance.weaponId = 6;
+        Click("FireButton");
+        Engine.Run(0.6f);
+        Assert.Equal(6, Engine.Active<StandardMissileScript>().Length);
+        Assert.Equal(45f, player.transform.Find("BarrelPivot").Find("Barrel").Find("Gun").eulerAngles.z, 2);
+    }
+
+    [Fact]
+    public void AShellExplodesWhereItLandsAndTheBlastDamagesByDistance()
+    {
+        StartMatch();
+        Set("PowerSlider", 130);
+        Click("FireButton");
+        Engine.Run(3);
+        ExplosionDamage blast = Engine.Active<ExplosionDamage>().Single();
+        Assert.InRange(blast.transform.position.x, 9f, 11.5f);
+        HealthEnemyScript health = enemy.GetComponent<HealthEnemyScript>();
+        Assert.Equal(180f, health.hp);
+        Assert.Equal("180", TextOf("HPTextP2"));
+
+        foreach (var (x, hp) in new[] { (11.3f, 160f), (11.8f, 148f), (12.3f, 143f), (13f, 143f) })
+        {
+            Spawn("Prefab/Explosions/SmallExplosion", new Vector3(x, 0, 0));
+            Engine.Step();
+            Assert.Equal(hp, health.hp);
+        }
+    }
+
+    [Fact]
+    public void AShieldedTankTakesNoDamageAndADisruptingBlastSlowsIt()
+    {
+        StartMatch();
+        HealthScript health = player.GetComponent<HealthScript>();
+        health.shield = true;
+        Engine.Step();
+        Spawn("Prefab/Explosions/Explosion", player.transform.position);
+        Engine.Step();
+        Assert.Equal(200f, health.hp);
+        Assert.True(player.transform.Find("Shield").GetComponent<Collider2D>().enabled);
+        Engine.Run(5);
+        Assert.False(health.shield);
+
+        ExplosionDamage freeze = Spawn("Prefab/Explosions/SmallExplosion", player.transform.position).GetComponent<ExplosionDamage>();
+        freeze.disrupt = true;
+        Engine.Step();
+        Assert.Equal(180f, health.hp);
+        Assert.True(player.GetComponent<MoveTank>().disrupted);
+    }
+
+    [Fact]
+    public void ShellKindsDoWhatTheirWeaponDoes()
+    {
+        StartMatch();
+        Vector3 above = enemy.transform.position + new Vector3(-3, 3, 0);
+        Spawn("Prefab/Weapons/04-Grenade", above).GetComponent<Rigidbody2D>().isKinematic = true;
+        GameObject mirv = Spawn("Prefab/Weapons/16-MirvShell", above);
+        mirv.tag = "Untagged";
+        mirv.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
+        GameObject carpet = Spawn("Prefab/Weapons/06-Carpet-Bomb", new Vector3(0, 5, 0));
+        Engine.Step(2);
+        Assert.Equal(5, Engine.Active<MirvShellScript>().Length);
+        Assert.False(mirv);
+        carpet.SendMessage("OnTriggerEnter2D", GameObject.Find("Ground").GetComponent<Collider2D>());
+        Assert.Equal(5, Engine.Active<ClusterShellScript>().Length);
+        Engine.Run(3.1f);
+        Assert.Equal(1, Engine.Active<ExplosionDamage>().Count(e => Vector3.Distance(e.transform.position, above) < 0.1f));
+
+        GameObject freeze = Spawn("Prefab/Weapons/19-FreezeBomb", enemy.transform.position);
+        Engine.Step();
+        Assert.False(freeze);
+        Assert.Equal(195f, enemy.GetComponent<HealthEnemyScript>().hp);
+        Assert.Single(Engine.Active<DestroyExplosion>().Where(d => d.name == "FreezeBlast(Clone)"));
+    }
+
+    [Fact]
+    public void PlayerOneDiesAtZeroAndTheComputerWins()
+    {
+        StartMatch();
+        player.GetComponent<HealthScript>().hp = 0;
+        Engine.Step();
+        Assert.Equal(2, PlayerControl.Instance.winner);
+        Assert.True(TurnControl.Instance.gameOver);
+        Assert.False(player);
+        Assert.NotNull(GameObject.Find("Wreck(Clone)"));
+        Engine.Run(2.1f);
+        Assert.True(Shown("GameOverPanel"));
+        Assert.Equal("red wins", Find<Image>("WinnerImage").sprite.name);
+    }
+
+    [Fact]
+    public void AShieldWallLosesHpToBlastsAndGoesAtZero()
+    {
+        StartMatch();
+        GameObject wall = Scenes.Make("Wall");
+        wall.tag = "Shield";
+        wall.layer = LayerMask.NameToLayer("Player");
+        wall.AddComponent<Rigidbody2D>();
+        wall.AddComponent<Collider2D>();
+        ShieldWallScript shieldWall = wall.AddComponent<ShieldWallScript>();
+        shieldWall.hp = 40;
+        Spawn("Prefab/Explosions/Explosion", Vector3.zero);
+        Engine.Step();
+        Assert.Equal(5f, shieldWall.hp);
+        Spawn("Prefab/Explosions/SmallExplosion", Vector3.zero);
+        Engine.Step(2);
+        Assert.False(wall);
+    }
+}
