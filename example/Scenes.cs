@@ -149,7 +149,7 @@ public static class Scenes
     /// flare launcher and smoke, with the scripts that drive it.</summary>
     public static GameObject PlayerOneTank()
     {
-        GameObject tank = Body("PlayerOneTank", "Player One", new Vector2(2, 1));
+        GameObject tank = Body("PlayerOneTank", "Player One", new Vector2(2, 2));
         tank.AddComponent<AudioSource>();
         GameObject tracks = Part("Tracks", tank.transform, 0, -0.4f);
         tracks.AddComponent<Animator>();
@@ -186,7 +186,7 @@ public static class Scenes
     /// <summary>The prefab of the computer's tank, which aims and fires on its own.</summary>
     public static GameObject EnemyTank()
     {
-        GameObject tank = Body("EnemyTank", "Enemy", new Vector2(2, 1));
+        GameObject tank = Body("EnemyTank", "Enemy", new Vector2(2, 2));
         GameObject pivot = Part("BarrelPivot", tank.transform, -0.2f, 0.4f);
         GameObject gun = Part("Gun", Part("Barrel", pivot.transform, 0.5f).transform, 0.6f);
         GameObject wreck = Engine.AsPrefab(Make("EnemyWreck"));
@@ -276,10 +276,11 @@ public static class Scenes
         AddOnBtnVsPC addOn = Wire(ButtonTo("AddOnButton").gameObject.AddComponent<AddOnBtnVsPC>());
         addOn.gameObject.AddComponent<Image>();
         addOn.flare = Prefab("Prefab/Warheads/Flare");
-        addOn.laserGuide = Prefab("Prefab/Explosions/TankExplosion");
+        addOn.laserGuide = Prefab("Prefab/Warheads/LaserGuide");
         addOn.transform.SetParent(controls.transform, false);
         HealthBtnVsPC repair = Wire(ButtonTo("RepairButton").gameObject.AddComponent<HealthBtnVsPC>());
         repair.gameObject.AddComponent<Image>();
+        repair.GetComponent<Button>().onClick.AddListener(repair.UseRepairKit);
         repair.transform.SetParent(controls.transform, false);
 
         CanvasGroup shop = Panel("ShopPanel", true);

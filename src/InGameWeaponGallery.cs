@@ -87,12 +87,11 @@ public class InGameWeaponGallery : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sells a bundle when at least one unit is owned and the money is under 1000; the stock can go
-	/// below zero if fewer than a bundle remain.
+	/// Sells a bundle when at least a bundle is owned and the money is under 1000.
 	/// </summary>
 	public void OnSubtractClick(string wid, int wbundle, int wpcost) {
 		int val = PlayerControl.Instance.weapon[wid];
-		if (val >= 1 && PlayerControl.Instance.currentAmount < 1000) {
+		if (val >= wbundle && PlayerControl.Instance.currentAmount < 1000) {
 			val = val - wbundle;
 			PlayerControl.Instance.weapon[wid] = val;
 			PlayerControl.Instance.currentAmount += wpcost;

@@ -86,12 +86,11 @@ public class InGameWeaponGalleryP2 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sells while player two owns at least one unit and has less than 1000; the stock can drop
-	/// below zero.
+	/// Sells a bundle while player two owns at least a bundle and has less than 1000.
 	/// </summary>
 	public void OnSubtractClick(string wid, int wbundle, int wpcost) {
 		int val = PlayerControlP2.Instance.weaponP2[wid];
-		if (val >= 1 && PlayerControlP2.Instance.currentAmount < 1000) {
+		if (val >= wbundle && PlayerControlP2.Instance.currentAmount < 1000) {
 			val = val - wbundle;
 			PlayerControlP2.Instance.weaponP2[wid] = val;
 			PlayerControlP2.Instance.currentAmount += wpcost;

@@ -108,12 +108,13 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.UI
 {
-    /// <summary>Lays its active children out in one column, a cell apart, each frame.</summary>
+    /// <summary>Lays its active children out in one column, a cell apart, each frame before the
+    /// scripts added after it run, as the engine lays out a canvas before it is used.</summary>
     public class GridLayoutGroup : MonoBehaviour
     {
         public Vector2 cellSize = new Vector2(100, 100);
 
-        void LateUpdate()
+        void Update()
         {
             int i = 0;
             foreach (Transform child in transform)

@@ -6,11 +6,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class BattleTests : GameTest
+/// <summary>The battle against the computer, registered as the example registers it, with the
+/// host's shell flight.</summary>
+public abstract class MatchTest : GameTest
 {
     protected GameObject player, enemy;
 
-    public BattleTests()
+    protected MatchTest()
     {
         Engine.RegisterScene(Scenes.VsComputerScene, "VsComputer", Scenes.VsComputer);
         Engine.Physics = Flight.MoveShells;
@@ -42,6 +44,10 @@ public class BattleTests : GameTest
         return Object.Instantiate(Resources.Load<GameObject>(prefab), at, Quaternion.identity);
     }
 
+}
+
+public class BattleTests : MatchTest
+{
     [Fact]
     public void TheBarrelFollowsItsSliderAndTheTankDrivesWhileGrounded()
     {
@@ -107,12 +113,11 @@ public class BattleTests : GameTest
         Rigidbody2D shell = GameObject.Find("03-rocket(Clone)").GetComponent<Rigidbody2D>();
         Assert.Equal(10f * Mathf.Cos(45 * Mathf.Deg2Rad), shell.velocity.x, 3);
 
-        Engine.Run(6);
-        Engine.Run(12);
+        Engine.Run(16);
         Click("FireButton");
         Assert.Equal(0, PlayerControl.Instance.weapon["03-rocket"]);
         Assert.Equal(1, PlayerControl.Instance.weaponId);
-        Engine.Run(12);
+        Engine.Run(16);
         Click("FireButton");
         Assert.Equal(1, TurnControl.Instance.p1FiredWeapon);
         Assert.Equal(0, PlayerControl.Instance.weapon["03-rocket"]);

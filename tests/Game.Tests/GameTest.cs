@@ -38,7 +38,7 @@ public abstract class GameTest : IDisposable
 
     protected static void Click(string button)
     {
-        Find<Button>(button).onClick.Invoke();
+        Engine.Active<Button>().First(b => b.name == button && b.IsInteractable()).onClick.Invoke();
         Engine.Step();
     }
 
