@@ -145,41 +145,45 @@ public static class Scenes
 
     static GameObject Prefab(string path) { return Resources.Load<GameObject>(path); }
 
-    /// <summary>The prefab of player one's tank: hull, tracks, barrel with its gun, decal, shield,
-    /// flare launcher and smoke, with the scripts that drive it.</summary>
-    public static GameObject PlayerOneTank()
+    /// <summary>The prefab of a player's tank: hull, tracks, barrel with its gun, decal, shield,
+    /// flare launcher and smoke, with the scripts that drive it (player two's are the P2 ones,
+    /// their parts named with P2).</summary>
+    public static GameObject PlayerTank(bool two = false)
     {
-        GameObject tank = Body("PlayerOneTank", "Player One", new Vector2(2, 2));
+        string p = two ? "P2" : "";
+        GameObject tank = Body(two ? "PlayerTwoTank" : "PlayerOneTank", two ? "Player Two" : "Player One", new Vector2(2, 2));
         tank.AddComponent<AudioSource>();
         GameObject tracks = Part("Tracks", tank.transform, 0, -0.4f);
         tracks.AddComponent<Animator>();
-        GameObject pivot = Part("BarrelPivot", tank.transform, 0.2f, 0.4f);
-        GameObject gun = Part("Gun", Part("Barrel", pivot.transform, 0.5f).transform, 0.6f);
+        float side = two ? -1 : 1;
+        GameObject pivot = Part("BarrelPivot" + p, tank.transform, 0.2f * side, 0.4f);
+        GameObject gun = Part("Gun" + p, Part("Barrel" + p, pivot.transform, 0.5f).transform, 0.6f);
         Part("Decal", tank.transform).AddComponent<SpriteRenderer>();
         GameObject shield = Part("Shield", tank.transform);
         shield.AddComponent<SpriteRenderer>();
         shield.AddComponent<Collider2D>().size = new Vector2(3, 2);
-        Part("FlareLaunch", tank.transform, -0.5f, 0.5f);
-        Part("TankSmoke", tank.transform, -0.8f, 0.2f).AddComponent<TankSmokeUp>().tankDir = tank;
-        GameObject wreck = Engine.AsPrefab(Make("Wreck"));
+        Part("FlareLaunch" + p, tank.transform, -0.5f * side, 0.5f);
+        Part("TankSmoke", tank.transform, -0.8f * side, 0.2f).AddComponent<TankSmokeUp>().tankDir = tank;
+        GameObject wreck = Engine.AsPrefab(Make("Wreck" + p));
         wreck.AddComponent<SpriteRenderer>();
 
-        HealthScript health = tank.AddComponent<HealthScript>();
-        health.hp = health.maxHealth = 200;
+        dynamic health = tank.AddComponent(two ? typeof(HealthScriptP2) : typeof(HealthScript));
+        health.hp = health.maxHealth = 200f;
         health.player = wreck;
         health.tankExplosion = Prefab("Prefab/Explosions/TankExplosion");
         health.shieldImage = shield;
-        MoveTank move = tank.AddComponent<MoveTank>();
+        dynamic move = tank.AddComponent(two ? typeof(MoveTankP2) : typeof(MoveTank));
         move.tankMove = tank.GetComponent<AudioSource>();
         move.tracks = tracks;
         tank.AddComponent<CenterOfMass>().com = new Vector2(0, -0.3f);
-        tank.AddComponent<Barrel>().barrel = pivot;
-        FireCannon cannon = tank.AddComponent<FireCannon>();
+        dynamic barrel = tank.AddComponent(two ? typeof(BarrelP2) : typeof(Barrel));
+        barrel.barrel = pivot;
+        dynamic cannon = tank.AddComponent(two ? typeof(FireCannonP2) : typeof(FireCannon));
         cannon.Bullet_Emitter = gun;
         cannon.Shell = Prefab("Prefab/Weapons/01-Basic Shell");
         cannon.shellSprite = Resources.Load<Sprite>("WeaponSprites/01-Basic Shell");
         cannon.launchSmoke = Prefab("Prefab/Explosions/TankExplosion");
-        cannon.shootSound = new AudioClip { name = "shot" };
+        cannon.shootSound = new AudioClip { name = "shot" + p };
         return Engine.AsPrefab(tank);
     }
 
@@ -213,9 +217,8 @@ public static class Scenes
         return component;
     }
 
-    /// <summary>The battle HUD that the tank scripts look up, the ground, and player one's
-    /// weapon picker; shared by the battle scenes.</summary>
-    public static void BattleHud(TurnControl turn, CanvasGroup playerOneControls)
+    /// <summary>What every battle scene holds: the player and sound objects and the ground.</summary>
+    public static void Battlefield()
     {
         Make("PlayerControl").AddComponent<PlayerControl>();
         GameObject sound = Make("SoundFXManager");
@@ -225,39 +228,59 @@ public static class Scenes
         ground.layer = LayerMask.NameToLayer("Ground");
         ground.transform.position = new Vector3(0, -1.5f, 0);
         ground.AddComponent<Collider2D>().size = new Vector2(200, 1);
-        Make("Health").AddComponent<Image>();
-        Label("HPText");
-        Make("CurrentWeapon").AddComponent<Image>();
-        Label("WeaponAmount");
-        Under(SliderNamed("PowerSlider", 0, 200), playerOneControls.transform).value = 100;
-        Under(SliderNamed("Barrel Angle", 0, 90), playerOneControls.transform).value = 45;
-        Under(ButtonTo("FireButton"), playerOneControls.transform);
         Make("Player1Spawn").transform.position = new Vector3(-10, 0, 0);
     }
 
-    static InGameInventoryVSComp WeaponPicker()
+    /// <summary>A player's HUD that the tank scripts look up (player two's named with P2), the
+    /// aiming controls under the given panel, and the weapon picker.</summary>
+    public static void Hud(bool two, CanvasGroup controls)
     {
-        GameObject picker = Make("Inventory");
+        string p = two ? "P2" : "";
+        Make(two ? "HealthPlayerTwo" : "Health").AddComponent<Image>();
+        Label(two ? "HPTextP2" : "HPText");
+        Make("CurrentWeapon" + p).AddComponent<Image>();
+        Label("WeaponAmount" + p);
+        Under(SliderNamed("PowerSlider" + p, 0, 200), controls.transform).value = 100;
+        Under(SliderNamed("Barrel Angle" + p, 0, 90), controls.transform).value = 45;
+        Under(ButtonTo("FireButton" + p), controls.transform);
+    }
+
+    /// <summary>A weapon picker: a one-column grid of weapon buttons scrolled past a marker.</summary>
+    public static dynamic WeaponPicker(System.Type inventoryType, System.Type activeScript, string p = "")
+    {
+        GameObject picker = Make("Inventory" + p);
         picker.AddComponent<RectTransform>().sizeDelta = new Vector2(80, 240);
         picker.AddComponent<GridLayoutGroup>();
-        InGameInventoryVSComp inventory = picker.AddComponent<InGameInventoryVSComp>();
-        GameObject compare = Make("PositionCompare");
+        dynamic inventory = picker.AddComponent(inventoryType);
+        GameObject compare = Make("PositionCompare" + p);
         compare.AddComponent<RectTransform>();
-        GameObject prefab = Make("WeaponButton");
+        GameObject prefab = Make("WeaponButton" + p);
         prefab.AddComponent<RectTransform>();
         prefab.AddComponent<Button>();
         prefab.AddComponent<InGameItemDisplay>();
         Part("Icon", prefab.transform).AddComponent<Image>();
         Image inactive = Part("Inactive", prefab.transform).AddComponent<Image>();
         inactive.gameObject.AddComponent<CanvasGroup>().alpha = 0;
-        prefab.AddComponent<ButtonActiveScript>().inactive = inactive;
+        ((dynamic)prefab.AddComponent(activeScript)).inactive = inactive;
         inventory.buttonPrefab = Engine.AsPrefab(prefab);
         inventory.buttonContainer = picker.transform;
-        inventory.currentWeaponImage = GameObject.Find("CurrentWeapon").GetComponent<Image>();
-        inventory.weaponAmount = GameObject.Find("WeaponAmount").GetComponent<Text>();
+        inventory.currentWeaponImage = GameObject.Find("CurrentWeapon" + p).GetComponent<Image>();
+        inventory.weaponAmount = GameObject.Find("WeaponAmount" + p).GetComponent<Text>();
         inventory.panel = (RectTransform)picker.transform;
         inventory.center = (RectTransform)compare.transform;
         return inventory;
+    }
+
+    /// <summary>The panel that shows the winner when the match is over, with a way back to the
+    /// menu.</summary>
+    public static void GameOverPanel()
+    {
+        GameOver gameOver = Panel("GameOverPanel").gameObject.AddComponent<GameOver>();
+        gameOver.winnerImage = Make("WinnerImage", gameOver.transform).AddComponent<Image>();
+        gameOver.blueSprite = new Sprite { name = "blue wins" };
+        gameOver.redSprite = new Sprite { name = "red wins" };
+        LoadSceneOnClick menu = gameOver.gameObject.AddComponent<LoadSceneOnClick>();
+        Under(ButtonTo("MenuButton", () => menu.LoadByIndex(0)), gameOver.transform);
     }
 
     /// <summary>Scene 2: a battle against the computer, with its pre-match shop.</summary>
@@ -268,10 +291,11 @@ public static class Scenes
         turn.vsPC = true;
         CanvasGroup controls = Panel("PlayerOneControls", true);
         turnControl.AddComponent<PlayerTurnControlScript>().playerOneControls = controls;
-        BattleHud(turn, controls);
+        Battlefield();
+        Hud(false, controls);
         Make("HealthPlayerTwo").AddComponent<Image>();
         Label("HPTextP2");
-        InGameInventoryVSComp inventory = WeaponPicker();
+        InGameInventoryVSComp inventory = WeaponPicker(typeof(InGameInventoryVSComp), typeof(ButtonActiveScript));
 
         AddOnBtnVsPC addOn = Wire(ButtonTo("AddOnButton").gameObject.AddComponent<AddOnBtnVsPC>());
         addOn.gameObject.AddComponent<Image>();
@@ -312,7 +336,7 @@ public static class Scenes
         foreach (string shared in new[] { "purchase", "addBundle", "subtractBundle" }) GameObject.Find(shared).transform.SetParent(shop.transform, false);
 
         LoadLevel level = shopScripts.AddComponent<LoadLevel>();
-        level.player = PlayerOneTank();
+        level.player = PlayerTank();
         level.enemy = EnemyTank();
         level.spawnOne = GameObject.Find("Player1Spawn");
         level.spawnTwo = Make("Player2Spawn");
@@ -323,11 +347,6 @@ public static class Scenes
         close.nonPlayerClosePanel = Panel("ShopBackground", true);
         Under(ButtonTo("StartButton", level.StartLevel, addOn.AddOnBtnSetup, repair.SetupHealthBtn, close.TransitionPanel), shop.transform);
 
-        GameOver gameOver = Panel("GameOverPanel").gameObject.AddComponent<GameOver>();
-        gameOver.winnerImage = Make("WinnerImage", gameOver.transform).AddComponent<Image>();
-        gameOver.blueSprite = new Sprite { name = "blue wins" };
-        gameOver.redSprite = new Sprite { name = "red wins" };
-        LoadSceneOnClick menu = gameOver.gameObject.AddComponent<LoadSceneOnClick>();
-        Under(ButtonTo("MenuButton", () => menu.LoadByIndex(0)), gameOver.transform);
+        GameOverPanel();
     }
 }

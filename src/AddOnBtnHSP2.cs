@@ -121,7 +121,7 @@ public class AddOnBtnHSP2 : MonoBehaviour {
 	}
 	/// <summary>
 	/// In multiplayer the add-on is sent to the other side before the shield is raised on
-	/// HealthScriptP2; offline, HealthScript is used instead.
+	/// HealthScriptP2; offline too.
 	/// </summary>
 	public void ActivateShield(){
 		if (TurnControl.Instance.multiplayer) {
@@ -129,7 +129,7 @@ public class AddOnBtnHSP2 : MonoBehaviour {
 			MultiplayerController.Instance.SendAddonData (addon);
 			playerShield.shield = true;
 		}else{
-			HealthScript playerShield = player.GetComponent<HealthScript>();
+			HealthScriptP2 playerShield = player.GetComponent<HealthScriptP2>();
 			playerShield.shield = true;
 		}
 		btn.GetComponent<Button>().interactable = false;

@@ -17,7 +17,7 @@ public class TankGalleryHS : MonoBehaviour {
 
 	private void Awake()
 	{
-		player.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("TankSkin/Grey-Tank");
+		player.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("TankSkin/00-Grey-Tank");
 		player.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Decal/00-Decal-Transparent");
 		
 		string tankColor = PlayerPrefs.GetString("TankColor");
