@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Adds this level's earnings to the saved "Wealth" total once, when the turn controller reports a
-/// death game over.
+/// Adds this level's earnings to the player's money once, when the turn controller reports a death
+/// game over, and saves it as LevelStats does.
 /// </summary>
 public class DeathStats : MonoBehaviour
 {
@@ -34,10 +34,10 @@ public class DeathStats : MonoBehaviour
         if (levelDone == false)
         {
             earningsText.text = "$" + LevelStats.Instance.levelEarnings;
-            // A missing "Wealth" key reads as 0, so the first payout starts from zero.
-            int wealth = PlayerPrefs.GetInt("Wealth");
+            int wealth = GlobalControl.Instance.wealth;
             int newWealth = LevelStats.Instance.levelEarnings + wealth;
-            PlayerPrefs.SetInt("Wealth", newWealth);
+            GlobalControl.Instance.wealth = newWealth;
+            GameSave.SaveGame();
 
             levelDone = true;
         }

@@ -24,7 +24,8 @@ public abstract class GameTest : IDisposable
 
     public virtual void Dispose()
     {
-        Assert.Empty(Engine.Errors.Select(e => e.message));
+        string[] errors = Engine.Errors.Select(e => e.message).ToArray();
+        Assert.True(errors.Length == 0, string.Join("\n", errors.Take(1)));
         Directory.Delete(dataPath, true);
     }
 
