@@ -444,4 +444,50 @@ public class CampaignTests : MatchTest
         Engine.Run(3.1f);
         Assert.True(Find<CanvasGroup>("PlayerPanel").interactable);
     }
+
+    [Fact]
+    public void MovingEnemiesCloseInBarrelsAimAndTheFinalBossFalls()
+    {
+        Play();
+        LavaEnemyAI lava = Enemy<LavaEnemyAI>(new Vector3(0, 0, 0));
+        Engine.Step();
+        lava.SendMessage("OnBecameVisible");
+        Engine.Step();
+        Assert.True(lava.GetComponent<Rigidbody2D>().velocity.x < 0);
+
+        GameObject pod = Scenes.Make("GunPod");
+        pod.transform.position = new Vector3(-10, 5.5f, 0);
+        EnemyGunPodBarrelC podBarrel = pod.AddComponent<EnemyGunPodBarrelC>();
+        podBarrel.barrel = pod;
+        EnemyCampaignBarrel campaignBarrel = Enemy<EnemyCampaignBarrel>(new Vector3(5, 0, 0));
+        campaignBarrel.sightStart.transform.position = new Vector3(2, 0, 0);
+        campaignBarrel.sightEnd.transform.position = new Vector3(-12, 0, 0);
+        TurnControl.Instance.playerTurn = 2;
+        Scenes.Make("HealthCanvas", lava.transform).AddComponent<EnemyHealthCanvas>();
+        lava.transform.rotation = Quaternion.Euler(0, 0, 20);
+        Engine.Step(3);
+        Assert.Equal(270f, pod.transform.eulerAngles.z, 1);
+        Assert.Equal(165.47f, TurnControl.Instance.enemyAngle, 2);
+        Assert.Equal(0f, lava.transform.Find("HealthCanvas").eulerAngles.z, 2);
+
+        FinalBossScript boss = Enemy<FinalBossScript>(new Vector3(3, 0, 0));
+        Engine.Step();
+        boss.finalBossState = 3;
+        Engine.Step(2);
+        Assert.False(boss);
+        Assert.NotNull(GameObject.Find("finalBossDeath(Clone)"));
+    }
+
+    [Fact]
+    public void TheRestarterReloadsTheLevel()
+    {
+        Play();
+        GameObject restarter = Scenes.Make("Restarter");
+        restarter.AddComponent<UnityStandardAssets._2D.Restarter>();
+        Scenes.Make("Marker");
+        player.tag = "Player";
+        restarter.SendMessage("OnTriggerEnter2D", player.GetComponent<Collider2D>());
+        Assert.Null(GameObject.Find("Marker"));
+        Assert.NotNull(GameObject.FindWithTag("Player One"));
+    }
 }
