@@ -54,16 +54,17 @@ public static class Scenes
         {
             GameObject g = GameObject.Find(f.Name);
             if (f.FieldType == typeof(Sprite)) f.SetValue(script, new Sprite { name = f.Name });
-            else if (f.FieldType == typeof(Text)) f.SetValue(script, g != null ? g.GetComponent<Text>() : Label(f.Name));
-            else if (f.FieldType == typeof(Image)) f.SetValue(script, g != null ? g.GetComponent<Image>() : Make(f.Name).AddComponent<Image>());
+            else if (f.FieldType == typeof(GameObject)) f.SetValue(script, g ?? Make(f.Name));
+            else if (g != null && typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(script, g.GetComponent(f.FieldType));
+            else if (f.FieldType == typeof(Text)) f.SetValue(script, Label(f.Name));
+            else if (f.FieldType == typeof(Image)) f.SetValue(script, Make(f.Name).AddComponent<Image>());
+            else if (f.FieldType == typeof(CanvasGroup)) f.SetValue(script, Panel(f.Name));
+            else if (f.FieldType == typeof(Slider)) f.SetValue(script, SliderNamed(f.Name));
             else if (f.FieldType == typeof(Button))
             {
-                if (g == null)
-                {
-                    g = ButtonTo(f.Name).gameObject;
-                    Label(f.Name + "Label", "", g.transform);
-                }
-                f.SetValue(script, g.GetComponent<Button>());
+                Button b = ButtonTo(f.Name);
+                Label(f.Name + "Label", "", b.transform);
+                f.SetValue(script, b);
             }
         }
         return script;
@@ -147,8 +148,9 @@ public static class Scenes
 
     /// <summary>The prefab of a player's tank: hull, tracks, barrel with its gun, decal, shield,
     /// flare launcher and smoke, with the scripts that drive it (player two's are the P2 ones,
-    /// their parts named with P2).</summary>
-    public static GameObject PlayerTank(bool two = false)
+    /// their parts named with P2; a remote player's tank has the scripts that mirror the
+    /// opponent's messages).</summary>
+    public static GameObject PlayerTank(bool two = false, bool remote = false)
     {
         string p = two ? "P2" : "";
         GameObject tank = Body(two ? "PlayerTwoTank" : "PlayerOneTank", two ? "Player Two" : "Player One", new Vector2(2, 2));
@@ -167,22 +169,26 @@ public static class Scenes
         GameObject wreck = Engine.AsPrefab(Make("Wreck" + p));
         wreck.AddComponent<SpriteRenderer>();
 
-        dynamic health = tank.AddComponent(two ? typeof(HealthScriptP2) : typeof(HealthScript));
+        dynamic health = tank.AddComponent(remote ? (two ? typeof(HealthScriptP2MP) : typeof(HealthScriptMP)) : two ? typeof(HealthScriptP2) : typeof(HealthScript));
         health.hp = health.maxHealth = 200f;
         health.player = wreck;
         health.tankExplosion = Prefab("Prefab/Explosions/TankExplosion");
         health.shieldImage = shield;
-        dynamic move = tank.AddComponent(two ? typeof(MoveTankP2) : typeof(MoveTank));
-        move.tankMove = tank.GetComponent<AudioSource>();
-        move.tracks = tracks;
         tank.AddComponent<CenterOfMass>().com = new Vector2(0, -0.3f);
-        dynamic barrel = tank.AddComponent(two ? typeof(BarrelP2) : typeof(Barrel));
+        dynamic barrel = tank.AddComponent(remote ? (two ? typeof(BarrelP2MP) : typeof(BarrelMP)) : two ? typeof(BarrelP2) : typeof(Barrel));
         barrel.barrel = pivot;
-        dynamic cannon = tank.AddComponent(two ? typeof(FireCannonP2) : typeof(FireCannon));
+        dynamic cannon = tank.AddComponent(remote ? (two ? typeof(FireCannonP2MP) : typeof(FireCannonMP)) : two ? typeof(FireCannonP2) : typeof(FireCannon));
         cannon.Bullet_Emitter = gun;
-        cannon.Shell = Prefab("Prefab/Weapons/01-Basic Shell");
-        cannon.shellSprite = Resources.Load<Sprite>("WeaponSprites/01-Basic Shell");
         cannon.launchSmoke = Prefab("Prefab/Explosions/TankExplosion");
+        if (remote) tank.AddComponent(two ? typeof(MoveMPP2) : typeof(MoveMPP1));
+        else
+        {
+            dynamic move = tank.AddComponent(two ? typeof(MoveTankP2) : typeof(MoveTank));
+            move.tankMove = tank.GetComponent<AudioSource>();
+            move.tracks = tracks;
+            cannon.Shell = Prefab("Prefab/Weapons/01-Basic Shell");
+            cannon.shellSprite = Resources.Load<Sprite>("WeaponSprites/01-Basic Shell");
+        }
         cannon.shootSound = new AudioClip { name = "shot" + p };
         return Engine.AsPrefab(tank);
     }

@@ -20,6 +20,8 @@ public class MPLoadLevelP1 : MonoBehaviour {
 		int color = TurnControl.Instance.color;
 		int decal = TurnControl.Instance.decal;
 		var health = PlayerControl.Instance.playerOneHealth;
+		// Kept for the resends until the opponent acknowledges the start data.
+		TurnControl.Instance.p1MaxHealth = health;
 		// Sends this side's health, skin and decal indices to the opponent as the blue update.
 		MultiplayerController.Instance.SendBlueSelectUpdate (health, color, decal);
 	}

@@ -22,6 +22,8 @@ public class MPLoadLevelP2 : MonoBehaviour {
 		int color = TurnControl.Instance.color2;
 		int decal = TurnControl.Instance.decal2;
 		var health = PlayerControlP2.Instance.playerTwoHealth;
+		// Kept for the resends until the opponent acknowledges the start data.
+		TurnControl.Instance.p2MaxHealth = health;
 		MultiplayerController.Instance.SendRedSelectUpdate (health, color, decal);
 	}
 }

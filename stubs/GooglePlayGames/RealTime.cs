@@ -50,11 +50,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
         public readonly List<SentMessage> Sent = new List<SentMessage>();
         public readonly List<string> Declined = new List<string>();
 
-        void Join(RealTimeMultiplayerListener l)
-        {
-            listener = l;
-            l.OnRoomSetupProgress(20f);
-        }
+        void Join(RealTimeMultiplayerListener l) { listener = l; }
 
         public void CreateQuickGame(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener l) { Join(l); }
         public void CreateWithInvitationScreen(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener l) { Join(l); }
@@ -113,6 +109,7 @@ namespace StandIn
         /// <summary>The room the game asked for is set up (or fails).</summary>
         public static void ConnectRoom(bool success = true)
         {
+            Room.listener.OnRoomSetupProgress(50f);
             Room.Connected = success;
             if (success) Room.listener.OnPeersConnected(new[] { Room.remote.ParticipantId });
             Room.listener.OnRoomConnected(success);

@@ -1,0 +1,273 @@
+// Issue 10: an online match through the Play Games stand-in. The test plays the remote side by
+// handing the listener the messages that side would send, in the game's own format.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi.Multiplayer;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class OnlineTests : MatchTest
+{
+    static readonly int[] Maps = { 4, 41, 42, 43, 44, 45 };
+
+    /// <summary>An online map: both players' HUDs and pickers, the online turn controller, this
+    /// side's start buttons, the opponent's loaders and the online panels.</summary>
+    static void Map()
+    {
+        TurnControl turn = Scenes.Make("TurnControl").AddComponent<TurnControl>();
+        Scenes.Battlefield();
+        Scenes.Make("PlayerControlP2").AddComponent<PlayerControlP2>();
+        Scenes.Make("Player2Spawn").transform.position = new Vector3(10, 0, 0);
+        Scenes.Hud(false, Scenes.Panel("playerOneControls"));
+        Scenes.Hud(true, Scenes.Panel("playerTwoControls"));
+        InGameInventory one = Scenes.WeaponPicker(typeof(InGameInventory), typeof(ButtonActiveScript));
+        InGameInventoryP2 two = Scenes.WeaponPicker(typeof(InGameInventoryP2), typeof(ButtonActiveScriptP2), "P2");
+        foreach (string panel in new[] { "ConnectionLost", "MessagePanel", "ErrorPanelGeneric" }) Scenes.Panel(panel);
+        foreach (string text in new[] { "CLMessageText", "MessageText", "ErrorText", "timerText" }) Scenes.Label(text);
+
+        GameObject opponents = Scenes.Make("opponentControl");
+        LoadLevelP1MPOpponent blue = opponents.AddComponent<LoadLevelP1MPOpponent>();
+        blue.player = Scenes.PlayerTank(false, true);
+        blue.spawnOne = GameObject.Find("Player1Spawn");
+        blue.sprite = Scenes.Make("OpponentIcon").AddComponent<Image>();
+        LoadLevelP2MPOpponent red = opponents.AddComponent<LoadLevelP2MPOpponent>();
+        red.playerTwo = Scenes.PlayerTank(true, true);
+        red.spawnTwo = GameObject.Find("Player2Spawn");
+        red.sprite = blue.sprite;
+        PlayerTurnControlScriptMP online = turn.gameObject.AddComponent<PlayerTurnControlScriptMP>();
+        online.p1power = GameObject.Find("PowerSlider").GetComponent<Slider>();
+        online.p2power = GameObject.Find("PowerSliderP2").GetComponent<Slider>();
+        online.weaponAmountP1 = GameObject.Find("WeaponAmount").GetComponent<Text>();
+        online.weaponAmountP2 = GameObject.Find("WeaponAmountP2").GetComponent<Text>();
+        Scenes.Wire(online);
+
+        MPLoadLevelP1 startOne = opponents.AddComponent<MPLoadLevelP1>();
+        startOne.player = Scenes.PlayerTank();
+        startOne.spawnOne = blue.spawnOne;
+        startOne.inv = one.gameObject;
+        MPLoadLevelP2 startTwo = opponents.AddComponent<MPLoadLevelP2>();
+        startTwo.player = Scenes.PlayerTank(true);
+        startTwo.spawnTwo = red.spawnTwo;
+        startTwo.inv = two.gameObject;
+        Scenes.ButtonTo("StartButton", startOne.StartLevel);
+        Scenes.ButtonTo("StartButtonP2", startTwo.StartLevel);
+        ExitMpGame exit = opponents.AddComponent<ExitMpGame>();
+        Scenes.ButtonTo("ExitButton", exit.ExitGame);
+        Scenes.GameOverPanel();
+    }
+
+    public OnlineTests()
+    {
+        foreach (int map in Maps) Engine.RegisterScene(map, "Map" + map, Map);
+    }
+
+    public override void Dispose()
+    {
+        MultiplayerController.Instance.updateListener = null;
+        base.Dispose();
+    }
+
+    static RealTimeMultiplayerClient Room { get { return PlayGamesPlatform.Instance.RealTime; } }
+
+    static byte[] Message(char type, params object[] fields)
+    {
+        var bytes = new List<byte> { 3, (byte)type };
+        foreach (object f in fields) bytes.AddRange(f is int i ? BitConverter.GetBytes(i) : BitConverter.GetBytes((float)f));
+        return bytes.ToArray();
+    }
+
+    static IEnumerable<byte[]> Sent(char type) { return Room.Sent.Where(m => m.data[1] == type).Select(m => m.data); }
+
+    /// <summary>The menu with the online buttons and panels the matchmaking scripts look up.</summary>
+    void Menu(string self = "p_1", string remote = "p_2")
+    {
+        Load(0);
+        Engine.SetParticipants(self, remote, "Rival");
+        Scenes.Panel("SettingUpPanel");
+        Scenes.Label("SettingUpText");
+        GameObject online = Scenes.Make("Online");
+        Scenes.ButtonTo("QuickMatchButton", online.AddComponent<GPSGameType>().SetPlayModeQuickStart);
+        Scenes.ButtonTo("FriendMatchButton", () => online.AddComponent<LoadInviteScene>().LoadInviteByIndex(43));
+        MPInviteBtns invite = online.AddComponent<MPInviteBtns>();
+        Scenes.ButtonTo("AcceptButton", invite.AcceptInvite);
+        Scenes.ButtonTo("LeaveButton", online.AddComponent<LeaveMatchMaking>().ExitMatchMaking);
+    }
+
+    [Fact]
+    public void PlayerOnePicksTheMapSendsItAndLoadsIt()
+    {
+        Menu();
+        Click("QuickMatchButton");
+        Assert.Equal("Finding your next victim...", TextOf("SettingUpText"));
+        Assert.True(Shown("SettingUpPanel"));
+        Engine.ConnectRoom();
+        byte[] load = Sent('L').Single();
+        Assert.Equal(6, load.Length);
+        Assert.Equal(3, load[0]);
+        Assert.Contains(BitConverter.ToInt32(load, 2), Maps);
+        Assert.Equal(BitConverter.ToInt32(load, 2), SceneManager.GetActiveScene().buildIndex);
+        Engine.Step();
+        Assert.Equal(1, TurnControl.Instance.playerNumber);
+    }
+
+    [Fact]
+    public void AFriendMatchLoadsTheChosenMapAndPlayerTwoLoadsWhatItReceives()
+    {
+        Menu();
+        Click("FriendMatchButton");
+        Engine.ConnectRoom();
+        Assert.Equal(43, BitConverter.ToInt32(Sent('L').Single(), 2));
+        Assert.Equal(43, SceneManager.GetActiveScene().buildIndex);
+
+        Menu("p_2", "p_1");
+        Engine.ReceiveInvitation("invite-7", false);
+        Engine.Step();
+        Assert.Equal("Rival has challenged you.", TextOf("InviteText"));
+        Click("AcceptButton");
+        Engine.ConnectRoom();
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Engine.ReceiveMessage(Message('L', 99));
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Engine.ReceiveMessage(Message('L', 45));
+        Assert.Equal(45, SceneManager.GetActiveScene().buildIndex);
+        Engine.Step();
+        Assert.Equal(2, TurnControl.Instance.playerNumber);
+        Assert.Equal("Rival", TextOf("playerOneName"));
+    }
+
+    [Fact]
+    public void LeavingTheRoomGoesBackToTheMenuAndALeaverBringsUpTheError()
+    {
+        Menu();
+        Click("QuickMatchButton");
+        Engine.ConnectRoom();
+        Engine.Step();
+        Engine.RemoteLeaves();
+        Assert.True(Shown("ErrorPanelGeneric"));
+        Assert.Equal("Your opponent has run for the hills in fear.", TextOf("ErrorText"));
+        Click("ExitButton");
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.False(Room.Connected);
+    }
+
+    /// <summary>This device is player one on map 4 with both tanks in place.</summary>
+    void PlayAsPlayerOne()
+    {
+        Menu();
+        MultiplayerController.Instance.StartFriendMatch(4);
+        Engine.ConnectRoom();
+        Engine.Step();
+        Click("StartButton");
+        Engine.ReceiveMessage(Message('2', 200f, 3, 1));
+        Engine.Run(1.2f);
+        // Until the controller looks the tanks up, 0.5 s after both are ready, its pose updates
+        // throw, as they would in the engine.
+        Assert.All(Engine.Errors, e => Assert.Contains("PlayerTurnControlScriptMP.Update", e.message));
+        Engine.Log.Clear();
+        player = GameObject.FindWithTag("Player One");
+        enemy = GameObject.FindWithTag("Player Two");
+    }
+
+    [Fact]
+    public void StartDataIsResentUntilAcknowledgedAndTheOpponentAppearsInItsColours()
+    {
+        PlayAsPlayerOne();
+        byte[] start = Sent('1').Last();
+        Assert.Equal(200f, BitConverter.ToSingle(start, 2));
+        Assert.Equal(1, BitConverter.ToInt32(start, 6));
+        Assert.True(Sent('1').Count() > 10);
+        Assert.Equal(200f, TurnControl.Instance.p1MaxHealth);
+        Assert.Equal(1, Sent('H').Count());
+        Engine.ReceiveMessage(Message('G', 1));
+        int sends = Sent('1').Count();
+        Engine.Step(5);
+        Assert.Equal(sends, Sent('1').Count());
+        Assert.Equal("03-Green-Tank", enemy.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("01-Decal-Skull", enemy.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite.name);
+        Assert.True(Shown("playerOneControls"));
+        Assert.True(Shown("playerOneStartScreen"));
+    }
+
+    [Fact]
+    public void ThisSideStreamsItsAimAndPoseAndPassesTheTurnAfterAShot()
+    {
+        PlayAsPlayerOne();
+        Find<Slider>("Barrel Angle").value = 30;
+        Engine.Run(0.5f);
+        Assert.Equal(30f, BitConverter.ToSingle(Sent('3').Last(), 2));
+        byte[] pose = Sent('C').Last();
+        Assert.Equal(-10f, BitConverter.ToSingle(pose, 6));
+        Assert.True(BitConverter.ToInt32(pose, 2) > 1);
+
+        Find<Slider>("PowerSlider").value = 120;
+        Click("FireButton");
+        Engine.Run(0.2f);
+        byte[] shot = Sent('B').Single();
+        Assert.Equal(120f, BitConverter.ToSingle(shot, 2));
+        Assert.Equal(1, BitConverter.ToInt32(shot, 6));
+        Assert.False(Shown("playerOneControls"));
+        Engine.Run(5.4f);
+        Assert.Equal(2f, TurnControl.Instance.playerTurn);
+        Assert.Equal(2, TurnControl.Instance.mpTurn);
+    }
+
+    [Fact]
+    public void TheOpponentsShotMovesAndShieldAreMirrored()
+    {
+        PlayAsPlayerOne();
+        Engine.ReceiveMessage(Message('D', 5, 8f, 0.5f, 10f));
+        Engine.Run(0.2f);
+        Assert.Equal(new Vector3(8, 0.5f, 0), enemy.transform.position);
+        Assert.Equal(10f, enemy.transform.eulerAngles.z, 2);
+        Engine.ReceiveMessage(Message('D', 4, 0f, 0f, 0f));
+        Engine.Run(0.2f);
+        Assert.Equal(new Vector3(8, 0.5f, 0), enemy.transform.position);
+
+        Engine.ReceiveMessage(Message('4', 40f));
+        Engine.Step();
+        Assert.Equal(140f, enemy.transform.Find("BarrelPivotP2").eulerAngles.z, 2);
+        Engine.ReceiveMessage(Message('9', 1));
+        Assert.True(enemy.GetComponent<HealthScriptP2MP>().shield);
+        Engine.ReceiveMessage(Message('F', 150f));
+        Engine.Step();
+        Assert.Equal("150", TextOf("HPTextP2"));
+
+        TurnControl.Instance.playerTurn = 2;
+        Engine.ReceiveMessage(Message('R', 130f, 3));
+        Assert.NotNull(GameObject.Find("03-rocket(Clone)").GetComponent<MPMissileScript>());
+        Assert.True(TurnControl.Instance.playerTwoFired);
+        Engine.ReceiveMessage(Message('5', -10f, -1f, TurnControl.Instance.mpTurn));
+        Assert.Equal(TurnControl.Instance.mpTurn, BitConverter.ToInt32(Sent('7').Last(), 2));
+        Engine.Run(3);
+        Assert.Single(Engine.Active<ExplosionDamage>().Where(e => e.transform.position == new Vector3(-10, -1, 0)));
+        Engine.Run(3.1f);
+        Assert.Equal(1f, TurnControl.Instance.playerTurn);
+    }
+
+    [Fact]
+    public void TheWinnerCountsTheWinAndALostConnectionShowsItsPanel()
+    {
+        PlayAsPlayerOne();
+        Engine.Run(1.1f);
+        Assert.True(Shown("ConnectionLost"));
+        Assert.Equal("Waiting For Connection...", TextOf("CLMessageText"));
+        Engine.ReceiveMessage(Message('D', 1, 10f, 0f, 0f));
+        Engine.Step();
+        Assert.False(Shown("ConnectionLost"));
+
+        enemy.GetComponent<HealthScriptP2MP>().hp = 0;
+        Engine.Step(3);
+        Assert.Equal(1, PlayerControl.Instance.winner);
+        Assert.Equal(1, GlobalControl.Instance.mpWins);
+        Assert.Equal(1, GameSave.LoadGame()[34]);
+        Assert.Equal(1, PlayGamesPlatform.Instance.Scores["YOUR_LEADERBOARD_ID"]);
+        Assert.Equal(100.0, PlayGamesPlatform.Instance.Achievements["YOUR_ACHIEVEMENT_ID"]);
+        Engine.Run(3);
+        Assert.Equal(1, GlobalControl.Instance.mpWins);
+    }
+}
