@@ -96,7 +96,7 @@ namespace UnityEngine
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
@@ -107,12 +107,11 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen
     {
-        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static int sleepTimeout;
     }
 
     /// <summary>An art asset: a blank placeholder that only has its name.</summary>
@@ -124,14 +123,12 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
         public bool isPlaying;
         /// <summary>Stand-in record: the clips played, in order.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
 
         public void Play() { isPlaying = true; played.Add(clip); }
-        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip c) { played.Add(c); }
         public void PlayOneShot(AudioClip c, float volumeScale) { played.Add(c); }
     }

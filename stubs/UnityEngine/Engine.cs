@@ -24,7 +24,7 @@ namespace StandIn
         {
             public MonoBehaviour target;
             public string method;
-            public float time, repeat;
+            public float time;
         }
 
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -191,19 +191,9 @@ namespace StandIn
             return true;
         }
 
-        internal static void AddInvoke(MonoBehaviour b, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour b, string method, float delay)
         {
-            invokes.Add(new Invocation { target = b, method = method, time = Time.time + delay, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour b, string method)
-        {
-            invokes.RemoveAll(i => i.target == b && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour b, string method)
-        {
-            return invokes.Any(i => i.target == b && i.method == method);
+            invokes.Add(new Invocation { target = b, method = method, time = Time.time + delay });
         }
 
         static IEnumerable<MonoBehaviour> Running()
@@ -241,9 +231,8 @@ namespace StandIn
                     if (!b.destroyed) Call(b, message, null);
             foreach (Invocation inv in invokes.Where(x => x.time <= Time.time).ToArray())
             {
-                if (inv.repeat > 0) inv.time += inv.repeat; else invokes.Remove(inv);
-                if (inv.target.destroyed) invokes.Remove(inv);
-                else Call(inv.target, inv.method, null);
+                invokes.Remove(inv);
+                if (!inv.target.destroyed) Call(inv.target, inv.method, null);
             }
             foreach (MonoBehaviour b in Running().Where(b => b.started).ToArray())
                 if (!b.destroyed) Call(b, "LateUpdate", null);

@@ -14,7 +14,6 @@ namespace UnityEngine
         public Vector2 velocity;
         public float mass = 1f;
         public float gravityScale = 1f;
-        public float angularVelocity;
         public Vector2 centerOfMass;
         public bool isKinematic;
 
@@ -29,7 +28,7 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         public bool isTrigger;
 
         internal Vector2 Center { get { return transform.TransformPoint(offset); } }

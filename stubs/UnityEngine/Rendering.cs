@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public int sortingOrder;
     }
 
     public class ParticleSystem : Component
