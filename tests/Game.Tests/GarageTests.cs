@@ -40,12 +40,10 @@ public class GarageTests : GameTest
         return save;
     }
 
-    static string Sprite(string image) { return Find<Image>(image).sprite.name; }
-
-    [Fact]
-    public void TheTankDesignerShowsSavesAndResetsTheLook()
+    /// <summary>The tank designer: the tank with its decal at child 2, the icons and the colour
+    /// gallery, woken after its inspector fields are set.</summary>
+    static TankGallery TankDesigner()
     {
-        Load(0);
         Scenes.Make("TurnControl").AddComponent<TurnControl>();
         GameObject player = Scenes.Make("Player");
         player.AddComponent<SpriteRenderer>();
@@ -57,6 +55,17 @@ public class GarageTests : GameTest
         gallery.player = player;
         gallery.showTank = ImageWithChild("ShowTank");
         gallery.gameObject.SetActive(true);
+        return gallery;
+    }
+
+    static string Sprite(string image) { return Find<Image>(image).sprite.name; }
+
+    [Fact]
+    public void TheTankDesignerShowsSavesAndResetsTheLook()
+    {
+        Load(0);
+        TankGallery gallery = TankDesigner();
+        GameObject player = gallery.player;
         SaveTankBuild save = SaveTankBuild();
         ResetTankBuild reset = Scenes.Make("Reset").AddComponent<ResetTankBuild>();
         reset.tank = save.tank;
@@ -87,17 +96,8 @@ public class GarageTests : GameTest
         Load(0);
         PlayerPrefs.SetString("TankColor", "05-Red-Tank");
         PlayerPrefs.SetString("TankDecal", "03-Decal-Star");
-        Scenes.Make("TurnControl").AddComponent<TurnControl>();
-        GameObject player = Scenes.Make("Player");
-        player.AddComponent<SpriteRenderer>();
-        for (int i = 0; i < 3; i++) Scenes.Make("Part" + i, player.transform).AddComponent<SpriteRenderer>();
-        ImageWithChild("Player-One-Icon");
-        TankGallery gallery = Inactive<TankGallery>("TankGallery");
-        gallery.buttonPrefab = ButtonPrefab(2);
-        gallery.buttonContainer = Scenes.Make("Buttons").transform;
-        gallery.player = player;
-        gallery.showTank = ImageWithChild("ShowTank");
-        gallery.gameObject.SetActive(true);
+        TankGallery gallery = TankDesigner();
+        GameObject player = gallery.player;
         Engine.Step();
         Click("Color Button0");
         Assert.Equal("03-Decal-Star", player.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite.name);
