@@ -235,4 +235,64 @@ public class BattleTests : MatchTest
         Engine.Step(2);
         Assert.False(wall);
     }
+
+    static int Blasts() { return Engine.Active<ExplosionDamage>().Length; }
+
+    static GameObject Shell<T>(Vector3 at) where T : Component
+    {
+        GameObject shell = Scenes.Make(typeof(T).Name);
+        shell.transform.position = at;
+        shell.AddComponent<Rigidbody2D>();
+        shell.AddComponent<T>();
+        Scenes.Wire(shell.GetComponent<T>());
+        return shell;
+    }
+
+    [Fact]
+    public void MoreShellKindsSpreadTheirBlastsAndDamage()
+    {
+        StartMatch();
+        Collider2D ground = GameObject.Find("Ground").GetComponent<Collider2D>();
+        HealthEnemyScript target = enemy.GetComponent<HealthEnemyScript>();
+        foreach (var (weapon, blasts) in new[] { ("17-Chain-Lightning", 13), ("05-CyclonBomb", 6) })
+        {
+            Spawn("Prefab/Weapons/" + weapon, new Vector3(0, 3, 0)).SendMessage("OnTriggerEnter2D", ground);
+            Engine.Run(0.7f);
+            Assert.Equal(blasts, Blasts());
+            foreach (ExplosionDamage blast in Engine.Active<ExplosionDamage>()) Object.Destroy(blast.gameObject);
+            Engine.Step();
+        }
+        Spawn("Prefab/Weapons/13-MeteorShowerLocatorBeacon", new Vector3(0, 3, 0)).SendMessage("OnTriggerEnter2D", ground);
+        Assert.Equal(10, Engine.Active<MeteorScript>().Length);
+        Engine.Active<MeteorScript>()[0].SendMessage("OnTriggerEnter2D", ground);
+        Engine.Step();
+        Assert.Equal(2, Blasts());
+
+        GameObject rock = Shell<RockWallScript>(enemy.transform.position);
+        rock.GetComponent<RockWallScript>().Explosion = Resources.Load<GameObject>("Prefab/Explosions/SmallExplosion");
+        rock.SendMessage("OnTriggerEnter2D", enemy.GetComponent<Collider2D>());
+        Assert.NotNull(GameObject.Find("Signal(Clone)"));
+        Assert.Single(Engine.Active<ExplosionDamage>().Where(e => e.transform.position == enemy.transform.position + new Vector3(0, 5, 0)));
+
+        Shell<MGScript>(enemy.transform.position).SendMessage("OnTriggerEnter2D", enemy.GetComponent<Collider2D>());
+        Engine.Step();
+        Assert.Equal(190f, target.hp);
+        GameObject minigun = Shell<MiniGunShellScript>(enemy.transform.position);
+        minigun.GetComponent<MiniGunShellScript>().damage = 4;
+        minigun.GetComponent<MiniGunShellScript>().explosionKey = "Prefab/Explosions/TankExplosion";
+        minigun.SendMessage("OnTriggerEnter2D", enemy.GetComponent<Collider2D>());
+        Assert.Equal(186f, target.hp);
+        Shell<BlueExplosionScript>(enemy.transform.position).GetComponent<BlueExplosionScript>().soundFX = new AudioClip { name = "soundFX" };
+        Engine.Step();
+        Assert.Equal(185f, target.hp);
+        Assert.Equal("soundFX", Find<AudioSource>("SoundFXManager").played.Last().name);
+
+        GameObject napalm = Spawn("Prefab/Explosions/NapalmFire", enemy.transform.position);
+        Engine.Step();
+        Engine.DeliverParticleHits(napalm.GetComponent<ParticleSystem>(), enemy, 50);
+        Assert.Equal(184f, target.hp, 3);
+        FlareBarrel flareBarrel = Scenes.Make("FlareBarrel").AddComponent<FlareBarrel>();
+        Engine.Step();
+        Assert.Equal(335f, flareBarrel.transform.eulerAngles.z, 2);
+    }
 }

@@ -270,4 +270,17 @@ public class OnlineTests : MatchTest
         Engine.Run(3);
         Assert.Equal(1, GlobalControl.Instance.mpWins);
     }
+
+    [Fact]
+    public void AnotherDevicesPlayerObjectIsNotDrivenFromHere()
+    {
+        PlayAsPlayerOne();
+        GameObject copy = UnityEngine.Object.Instantiate(Scenes.PlayerTank());
+        copy.SetActive(false);
+        copy.AddComponent<SetupLocalPlayer>().isLocalPlayer = false;
+        copy.SetActive(true);
+        Engine.Step();
+        Assert.False(copy.GetComponent<MoveTank>().enabled || copy.GetComponent<FireCannon>().enabled || copy.GetComponent<Barrel>().enabled);
+        Assert.True(player.GetComponent<MoveTank>().enabled);
+    }
 }
