@@ -1,6 +1,6 @@
 // The host's physics, which the engine would do: shells fly under gravity and a shell that
 // reaches a collider gets OnTriggerEnter2D (or OnCollisionEnter2D when neither is a trigger).
-// Other bodies stay where they are.
+// Other bodies, kinematic ones and shells stuck by a joint stay where they are.
 using System.Linq;
 using StandIn;
 using UnityEngine;
@@ -11,7 +11,7 @@ public static class Flight
     {
         foreach (Rigidbody2D body in Engine.Active<Rigidbody2D>())
         {
-            if (!body.CompareTag("Projectile") || body.GetComponent<FixedJoint2D>() != null) continue;
+            if (!body.CompareTag("Projectile") || body.isKinematic || body.GetComponent<FixedJoint2D>() != null) continue;
             body.velocity += Physics2D.gravity * body.gravityScale * Time.deltaTime;
             Vector2 from = body.transform.position;
             Vector2 to = from + body.velocity * Time.deltaTime;

@@ -123,7 +123,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
         public bool isPlaying;
         /// <summary>Stand-in record: the clips played, in order.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();

@@ -39,8 +39,6 @@ namespace StandIn
         /// <summary>The seconds one frame lasts before Time.timeScale.</summary>
         public static float FrameTime = 0.02f;
         public static int ActiveScene = -1;
-        /// <summary>Scenes in the build; unset, one past the highest registered index.</summary>
-        public static int SceneCount = -1;
         public static bool QuitRequested;
         /// <summary>The host's physics, run each frame before FixedUpdate: it moves bodies and
         /// delivers collisions, as the engine's physics would.</summary>
@@ -76,7 +74,8 @@ namespace StandIn
             scenes[buildIndex] = new KeyValuePair<string, Action>(name, builder);
         }
 
-        internal static int SceneCountInBuild { get { return SceneCount >= 0 ? SceneCount : scenes.Keys.DefaultIfEmpty(-1).Max() + 1; } }
+        /// <summary>The scenes in the build: one past the highest registered index.</summary>
+        internal static int SceneCountInBuild { get { return scenes.Keys.DefaultIfEmpty(-1).Max() + 1; } }
 
         internal static string SceneName(int index) { return scenes.TryGetValue(index, out var s) ? s.Key : ""; }
 

@@ -55,15 +55,11 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public Rigidbody2D rigidbody { get { return collider.GetComponent<Rigidbody2D>(); } }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
@@ -102,7 +98,7 @@ namespace UnityEngine
                 if (hit && t0 < bestT)
                 {
                     bestT = t0;
-                    best = new RaycastHit2D { collider = c, point = start + d * t0 };
+                    best = new RaycastHit2D { collider = c };
                 }
             }
             return best;

@@ -39,7 +39,6 @@ namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
     {
-        public Color color = Color.white;
         /// <summary>Stand-in record: the alpha the last CrossFadeAlpha faded to.</summary>
         public float crossFadeAlpha = 1f;
 

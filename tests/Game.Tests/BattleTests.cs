@@ -182,7 +182,8 @@ public class BattleTests : MatchTest
     {
         StartMatch();
         Vector3 above = enemy.transform.position + new Vector3(-3, 3, 0);
-        Spawn("Prefab/Weapons/04-Grenade", above).GetComponent<Rigidbody2D>().isKinematic = true;
+        Vector3 resting = new Vector3(0, 5, 0);
+        Spawn("Prefab/Weapons/04-Grenade", resting).GetComponent<Rigidbody2D>().isKinematic = true;
         GameObject mirv = Spawn("Prefab/Weapons/16-MirvShell", above);
         mirv.tag = "Untagged";
         mirv.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
@@ -192,8 +193,9 @@ public class BattleTests : MatchTest
         Assert.False(mirv);
         carpet.SendMessage("OnTriggerEnter2D", GameObject.Find("Ground").GetComponent<Collider2D>());
         Assert.Equal(5, Engine.Active<ClusterShellScript>().Length);
+        Assert.Empty(Engine.Active<ExplosionDamage>().Where(e => e.transform.position == resting));
         Engine.Run(3.1f);
-        Assert.Equal(1, Engine.Active<ExplosionDamage>().Count(e => Vector3.Distance(e.transform.position, above) < 0.1f));
+        Assert.Single(Engine.Active<ExplosionDamage>().Where(e => e.transform.position == resting));
 
         GameObject freeze = Spawn("Prefab/Weapons/19-FreezeBomb", enemy.transform.position);
         Engine.Step();
