@@ -9,6 +9,15 @@ public class CampaignShopTests : GameTest
 {
     static T Shop<T>() where T : Component { return Wire(Scenes.Make(typeof(T).Name).AddComponent<T>()); }
 
+    /// <summary>The armour upgrade as the shop sets it: +50 HP for 300.</summary>
+    static ArmorBtn Armor()
+    {
+        ArmorBtn armor = Shop<ArmorBtn>();
+        armor.plusArmorRating = 50;
+        armor.cost = 300;
+        return armor;
+    }
+
     void Open(int wealth)
     {
         Load(0);
@@ -19,9 +28,7 @@ public class CampaignShopTests : GameTest
     public void PurchasesSpendWealthAndAreSaved()
     {
         Open(2000);
-        ArmorBtn armor = Shop<ArmorBtn>();
-        armor.plusArmorRating = 50;
-        armor.cost = 300;
+        ArmorBtn armor = Armor();
         UpgradeReload reload = Shop<UpgradeReload>();
         BuyRepairPack repair = Shop<BuyRepairPack>();
         BuyHaste haste = Shop<BuyHaste>();
@@ -53,9 +60,7 @@ public class CampaignShopTests : GameTest
     public void TooLittleMoneyBuysNothingAndArmourStopsAt400()
     {
         Open(99);
-        ArmorBtn armor = Shop<ArmorBtn>();
-        armor.plusArmorRating = 50;
-        armor.cost = 300;
+        ArmorBtn armor = Armor();
         BuyRepairPack repair = Shop<BuyRepairPack>();
         BuyShieldGenerator shield = Shop<BuyShieldGenerator>();
         Engine.Step();
