@@ -90,6 +90,14 @@ namespace StandIn
     {
         static RealTimeMultiplayerClient Room { get { return PlayGamesPlatform.Instance.RealTime; } }
 
+        /// <summary>Calls the game back as the plugin does, on the main thread: an exception is
+        /// logged and the game goes on.</summary>
+        static void Deliver(Action callback)
+        {
+            try { callback(); }
+            catch (Exception e) { UnityEngine.Debug.LogException(e); }
+        }
+
         /// <summary>Sets the participant ids of this device and of the remote side (the room orders
         /// participants by id) and the remote side's name.</summary>
         public static void SetParticipants(string selfId, string remoteId, string remoteName)
@@ -103,29 +111,36 @@ namespace StandIn
         public static void ReceiveInvitation(string invitationId, bool shouldAutoAccept)
         {
             var invitation = new Invitation { InvitationId = invitationId, Inviter = Room.remote };
-            PlayGamesPlatform.Instance.Configuration?.InvitationDelegate?.Invoke(invitation, shouldAutoAccept);
+            Deliver(() => PlayGamesPlatform.Instance.Configuration?.InvitationDelegate?.Invoke(invitation, shouldAutoAccept));
         }
 
-        /// <summary>The room the game asked for is set up (or fails).</summary>
-        public static void ConnectRoom(bool success = true)
+        /// <summary>The room the game asked for is set up (or fails); false when it asked for none.</summary>
+        public static bool ConnectRoom(bool success = true)
         {
-            Room.listener.OnRoomSetupProgress(50f);
+            if (Room.listener == null) return false;
+            Deliver(() => Room.listener.OnRoomSetupProgress(50f));
             Room.Connected = success;
-            if (success) Room.listener.OnPeersConnected(new[] { Room.remote.ParticipantId });
-            Room.listener.OnRoomConnected(success);
+            if (success) Deliver(() => Room.listener.OnPeersConnected(new[] { Room.remote.ParticipantId }));
+            Deliver(() => Room.listener.OnRoomConnected(success));
+            return true;
         }
 
-        /// <summary>Hands the game's listener a message from the remote side.</summary>
-        public static void ReceiveMessage(byte[] data, bool reliable = false)
+        /// <summary>Hands the game's listener a message from the remote side; false when the game has
+        /// no room.</summary>
+        public static bool ReceiveMessage(byte[] data, bool reliable = false)
         {
-            Room.listener.OnRealTimeMessageReceived(reliable, Room.remote.ParticipantId, data);
+            if (Room.listener == null) return false;
+            Deliver(() => Room.listener.OnRealTimeMessageReceived(reliable, Room.remote.ParticipantId, data));
+            return true;
         }
 
-        /// <summary>The remote side leaves the room.</summary>
-        public static void RemoteLeaves()
+        /// <summary>The remote side leaves the room; false when the game has no room.</summary>
+        public static bool RemoteLeaves()
         {
-            Room.listener.OnParticipantLeft(Room.remote);
-            Room.listener.OnPeersDisconnected(new[] { Room.remote.ParticipantId });
+            if (Room.listener == null) return false;
+            Deliver(() => Room.listener.OnParticipantLeft(Room.remote));
+            Deliver(() => Room.listener.OnPeersDisconnected(new[] { Room.remote.ParticipantId }));
+            return true;
         }
     }
 }

@@ -6,17 +6,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The battle against the computer, registered as the example registers it, with the
-/// host's shell flight.</summary>
+/// <summary>A match with the host's shell flight (tanks stay where the test puts them, and
+/// enemies fire once the test shows them).</summary>
 public abstract class MatchTest : GameTest
 {
     protected GameObject player, enemy;
 
-    protected MatchTest()
-    {
-        Engine.RegisterScene(Scenes.VsComputerScene, "VsComputer", Scenes.VsComputer);
-        Engine.Physics = Flight.MoveShells;
-    }
+    protected MatchTest() { Engine.Physics = Flight.MoveShells; }
 
     public override void Dispose()
     {
@@ -54,6 +50,10 @@ public class BattleTests : MatchTest
         StartMatch();
         PlayerPrefs.SetFloat("FXVol", 0.3f);
         Set("Barrel Angle", 30);
+        Click("PowerUp");
+        Click("PowerUp");
+        Click("PowerDown");
+        Assert.Equal("101", TextOf("PowerText"));
         Engine.SetAxis("Horizontal", 1);
         Engine.Step(2);
         Assert.Equal(30f, player.transform.Find("BarrelPivot").eulerAngles.z, 3);

@@ -1,4 +1,4 @@
-// Issue 5: the campaign shop, the level-select panel and progress through the campaign map.
+// Issue 5: the campaign shop, the map with its level-select panel, and progress through the map.
 using System.Linq;
 using StandIn;
 using UnityEngine;
@@ -7,50 +7,39 @@ using Xunit;
 
 public class CampaignShopTests : GameTest
 {
-    static T Shop<T>() where T : Component { return Wire(Scenes.Make(typeof(T).Name).AddComponent<T>()); }
-
-    /// <summary>The armour upgrade as the shop sets it: +50 HP for 300.</summary>
-    static ArmorBtn Armor()
-    {
-        ArmorBtn armor = Shop<ArmorBtn>();
-        armor.plusArmorRating = 50;
-        armor.cost = 300;
-        return armor;
-    }
-
+    /// <summary>From the menu to the campaign map, then the shop, with the given wealth.</summary>
     void Open(int wealth)
     {
         Load(0);
         GlobalControl.Instance.wealth = wealth;
+        Click("CampaignButton");
+        Click("ShopButton");
+    }
+
+    static void Buy(params string[] items)
+    {
+        foreach (string item in items)
+        {
+            Click(item);
+            Click("purchase");
+        }
     }
 
     [Fact]
     public void PurchasesSpendWealthAndAreSaved()
     {
         Open(2000);
-        ArmorBtn armor = Armor();
-        UpgradeReload reload = Shop<UpgradeReload>();
-        BuyRepairPack repair = Shop<BuyRepairPack>();
-        BuyHaste haste = Shop<BuyHaste>();
-        ArmorStart armorStart = Scenes.Make("ArmorStart").AddComponent<ArmorStart>();
-        armorStart.armorLevel = Find<Text>("armorLevel");
-        Engine.Step();
         Assert.Equal("0", TextOf("armorLevel"));
-
-        armor.SelectArmor();
-        Click("purchase");
-        reload.SelectReload();
-        Click("purchase");
-        repair.BuyRepair();
-        Click("purchase");
-        haste.SelectHaste();
-        Click("purchase");
+        Buy("ArmorButton", "ReloadButton", "RepairKitButton", "HasteButton");
         Assert.True(Find<Button>("equip").interactable);
         Click("equip");
 
         Assert.Equal("1", TextOf("armorLevel"));
         Assert.Equal("$1025", TextOf("capitol"));
         Assert.Equal("addonImage", Find<Image>("currentAddon").sprite.name);
+        Click("MapButton");
+        Assert.Equal(new[] { "$1025", "250", "4.8 s" }, new[] { TextOf("currentTotal"), TextOf("currentHP"), TextOf("currentTime") });
+        Assert.Equal("hasteIcon", Find<Image>("currentAddon").sprite.name);
         Restart();
         GlobalControl saved = GlobalControl.Instance;
         Assert.Equal(new[] { 1025, 250, 48, 1, 1, 5 }, new[] { saved.wealth, saved.playerHP, saved.shootTime, saved.healthInv, saved.haste, saved.attachment });
@@ -60,20 +49,11 @@ public class CampaignShopTests : GameTest
     public void TooLittleMoneyBuysNothingAndArmourStopsAt400()
     {
         Open(99);
-        ArmorBtn armor = Armor();
-        BuyRepairPack repair = Shop<BuyRepairPack>();
-        BuyShieldGenerator shield = Shop<BuyShieldGenerator>();
-        Engine.Step();
-        armor.SelectArmor();
-        Click("purchase");
-        repair.BuyRepair();
-        Click("purchase");
-        shield.SelectShield();
-        Click("purchase");
+        Buy("ArmorButton", "RepairKitButton", "ShieldButton");
         Assert.Equal(new[] { 99, 200, 0, 0 }, new[] { GlobalControl.Instance.wealth, GlobalControl.Instance.playerHP, GlobalControl.Instance.healthInv, GlobalControl.Instance.shield });
 
         GlobalControl.Instance.playerHP = 400;
-        armor.SelectArmor();
+        Click("ArmorButton");
         Assert.False(Find<Button>("purchase").interactable);
         Assert.Equal("Upgrade Maxed", TextOf("purchaseLabel"));
     }
@@ -82,50 +62,41 @@ public class CampaignShopTests : GameTest
     public void TheReloadUpgradeSpendsWhatIsLeftAfterOtherItemsAndStopsAtThreeSeconds()
     {
         Open(1000);
-        UpgradeReload reload = Shop<UpgradeReload>();
-        BuyRepairPack repair = Shop<BuyRepairPack>();
-        Engine.Step();
-        repair.BuyRepair();
-        Click("purchase");
-        reload.SelectReload();
-        Click("purchase");
+        Buy("RepairKitButton", "ReloadButton");
         Assert.Equal(650, GlobalControl.Instance.wealth);
         Assert.Equal(650, GameSave.LoadGame()[0]);
 
         GlobalControl.Instance.shootTime = 32;
         GameSave.SaveGame();
         Restart();
-        reload = Shop<UpgradeReload>();
-        Engine.Step();
         GlobalControl.Instance.wealth = 1000;
-        reload.SelectReload();
-        Click("purchase");
+        Click("CampaignButton");
+        Click("ShopButton");
+        Buy("ReloadButton");
         Assert.Equal(30, GlobalControl.Instance.shootTime);
-        reload.SelectReload();
+        Click("ReloadButton");
         Assert.False(Find<Button>("purchase").interactable);
     }
 
     [Fact]
     public void TheEquipButtonFollowsTheAddOnEquippedSinceTheShopOpened()
     {
-        Open(0);
+        Load(0);
         GlobalControl.Instance.flares = 1;
         GlobalControl.Instance.guides = 1;
         GlobalControl.Instance.stealth = 1;
         GlobalControl.Instance.attachment = 2;
-        BuyFlares flares = Shop<BuyFlares>();
-        BuyGuides guides = Shop<BuyGuides>();
-        BuyStealth stealth = Shop<BuyStealth>();
-        Engine.Step();
-        guides.SelectGuides();
+        Click("CampaignButton");
+        Click("ShopButton");
+        Click("GuidesButton");
         Click("equip");
         Assert.Equal(3, GlobalControl.Instance.attachment);
-        flares.SelectFlare();
+        Click("FlaresButton");
         Assert.True(Find<Button>("equip").interactable);
         Click("equip");
-        guides.SelectGuides();
+        Click("GuidesButton");
         Assert.True(Find<Button>("equip").interactable);
-        stealth.SelectStealth();
+        Click("StealthButton");
         Click("equip");
         Assert.Equal(4, GameSave.LoadGame()[5]);
     }
@@ -134,16 +105,7 @@ public class CampaignShopTests : GameTest
     public void WeaponBundlesAreBoughtAndSoldBack()
     {
         Open(500);
-        CampaignWeaponGallery gallery = Scenes.Make("CampaignWeaponGallery").AddComponent<CampaignWeaponGallery>();
-        GameObject prefab = Scenes.Make("WeaponButton");
-        prefab.AddComponent<Button>();
-        prefab.AddComponent<InGameItemDisplay>();
-        Scenes.Make("Icon", prefab.transform).AddComponent<Image>();
-        gallery.buttonPrefab = Engine.AsPrefab(prefab);
-        gallery.buttonContainer = Scenes.Make("Weapons").transform;
-        Wire(gallery);
-        Engine.Step();
-        Assert.Equal(20, gallery.buttonContainer.childCount);
+        Assert.Equal(20, Find<Transform>("ShopWeapons").childCount);
 
         Click("Weapon Button0");
         Assert.Equal("Advanced Shell", TextOf("weaponName"));
@@ -161,79 +123,27 @@ public class CampaignShopTests : GameTest
     }
 
     [Fact]
-    public void TheLevelSelectPanelShowsTheBuild()
+    public void TheMapShowsProgressAndOpensOnlyReachedLevels()
     {
         Load(0);
-        GlobalControl global = GlobalControl.Instance;
-        global.wealth = 420;
-        global.playerHP = 300;
-        global.shootTime = 46;
-        global.attachment = 3;
-        TurnControl turn = Scenes.Make("TurnControl").AddComponent<TurnControl>();
-        turn.campaign = true;
-        Wire(Scenes.Make("LevelSelectAddon").AddComponent<LevelSelectAddon>()).currentAddon = Scenes.Make("Addon1").AddComponent<Image>();
-        Wire(Scenes.Make("AddOnStart").AddComponent<AddOnStart>()).currentAddon = Scenes.Make("Addon2").AddComponent<Image>();
-        Wire(Scenes.Make("Total").AddComponent<LevelSelectCurrentTotal>());
-        Wire(Scenes.Make("Reload").AddComponent<LevelSelectReloadTime>());
-        Wire(Scenes.Make("Hp").AddComponent<LevelSelectCurrentPlayerHp>());
-        Engine.Step();
-        Assert.Equal(new[] { "$420", "4.6 s", "300" }, new[] { TextOf("currentTotal"), TextOf("currentTime"), TextOf("currentHP") });
-        Assert.Equal("guideIcon", Find<Image>("Addon1").sprite.name);
-        Assert.Equal("guideIcon", Find<Image>("Addon2").sprite.name);
-    }
+        GlobalControl.Instance.currentLevel = 0;
+        GlobalControl.Instance.currentWorld = 0;
+        Click("CampaignButton");
+        Assert.Equal(new[] { "locked", "locked" }, new[] { Find<Image>("Level1Status").sprite.name, Find<Image>("World1Status").sprite.name });
+        Assert.False(Find<Button>("Level1").interactable);
 
-    [Fact]
-    public void ProgressOpensLevelsAndNeverGoesBack()
-    {
         Load(0);
         GlobalControl.Instance.currentLevel = 3;
         GlobalControl.Instance.currentWorld = 2;
-        foreach (int id in new[] { 2, 3, 4 })
-        {
-            LevelCheck level = Scenes.ButtonTo("Level" + id).gameObject.AddComponent<LevelCheck>();
-            level.levelID = id;
-            Wire(level).status = Scenes.Make("LevelStatus" + id).AddComponent<Image>();
-            WorldCheck world = Scenes.ButtonTo("World" + id).gameObject.AddComponent<WorldCheck>();
-            world.worldID = id - 1;
-            Wire(world).status = Scenes.Make("WorldStatus" + id).AddComponent<Image>();
-        }
-        Engine.Step();
-        Assert.Equal(new[] { "complete", "unlocked", "locked" }, new[] { 2, 3, 4 }.Select(id => Find<Image>("LevelStatus" + id).sprite.name));
-        Assert.Equal(new[] { "complete", "unlocked", "locked" }, new[] { 2, 3, 4 }.Select(id => Find<Image>("WorldStatus" + id).sprite.name));
-        Assert.False(Find<Button>("Level4").interactable);
-
-        LevelEndCheck end = Scenes.Make("End").AddComponent<LevelEndCheck>();
-        end.levelID = 2;
-        end.nextLevel = 3;
-        end.SetLevelStatus();
-        Assert.Equal(3, GlobalControl.Instance.currentLevel);
-        end.levelID = 3;
-        end.nextLevel = 4;
-        end.SetLevelStatus();
-        WorldEndCheck worldEnd = Scenes.Make("WorldEnd").AddComponent<WorldEndCheck>();
-        worldEnd.WorldID = 1;
-        worldEnd.nextWorld = 2;
-        worldEnd.SetWorldStatus();
-        worldEnd.WorldID = 2;
-        worldEnd.nextWorld = 3;
-        worldEnd.SetWorldStatus();
-        Assert.Equal(new[] { 4, 3 }, GameSave.LoadGame().Skip(2).Take(2));
-    }
-
-    [Fact]
-    public void OlderArmourButtonsOpenOnlyTheNextLevel()
-    {
-        Load(0);
-        ArmorLevel[] levels = new[] { 1, 2, 3 }.Select(n =>
-        {
-            ArmorLevel a = Scenes.ButtonTo("ArmorLvl" + n).gameObject.AddComponent<ArmorLevel>();
-            a.buttonArmorLevel = n;
-            return a;
-        }).ToArray();
-        Engine.Step();
-        Assert.Equal(new[] { true, false, false }, levels.Select(a => a.GetComponent<Button>().interactable));
-        levels[0].purchaseArmor();
-        Assert.Equal(1, PlayerPrefs.GetInt("ArmorLevel"));
-        Assert.Equal(1, levels[0].armorLevel);
+        Click("CampaignButton");
+        Assert.Equal(new[] { "complete", "complete" }, new[] { Find<Image>("Level1Status").sprite.name, Find<Image>("World1Status").sprite.name });
+        Click("Level1");
+        Assert.Equal(Scenes.CampaignLevelScene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        // Replaying an earlier level keeps the progress.
+        TurnControl.Instance.gameOver = true;
+        Engine.Run(2.1f);
+        Click("ContinueButton");
+        Assert.Equal(new[] { 3, 2 }, GameSave.LoadGame().Skip(2).Take(2));
+        Assert.NotNull(GameObject.Find("LevelSelectPanel"));
     }
 }

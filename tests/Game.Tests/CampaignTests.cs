@@ -1,5 +1,5 @@
-// Issue 9: campaign battles in real time, hazards and pickups, the level's end, the rewarded ad
-// and the tutorial.
+// Issue 9: a campaign level from the map, battles in real time, hazards and pickups, the level's
+// end, the rewarded ad, and the tutorial from the menu.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -14,104 +14,17 @@ using Random = UnityEngine.Random;
 
 public class CampaignTests : MatchTest
 {
-    const int CampaignScene = 7;
     HealthScript health;
-
-    /// <summary>A campaign level: the player's tank already in place with the add-on, repair
-    /// and reload controls, the level's stats and end panels.</summary>
-    static void Level()
-    {
-        TurnControl turn = Scenes.Make("TurnControl").AddComponent<TurnControl>();
-        turn.campaign = true;
-        CanvasGroup controls = Scenes.Panel("PlayerOneControls", true);
-        turn.gameObject.AddComponent<PlayerTurnControlScriptC>();
-        Scenes.Battlefield();
-        Scenes.Hud(false, controls);
-        GameObject tank = Object.Instantiate(Scenes.PlayerTank(), new Vector3(-10, 0, 0), Quaternion.identity);
-        tank.GetComponent<HealthScript>().deathScreen = Scenes.Panel("DeathScreen").gameObject;
-        LevelStart start = Scenes.Make("LevelStart").AddComponent<LevelStart>();
-        start.player = tank;
-        start.showTank = Scenes.Make("ShowTank").AddComponent<Image>();
-        Scenes.Make("ShowDecal", start.showTank.transform).AddComponent<Image>();
-        InGameInventoryCampaign inventory = Scenes.WeaponPicker(typeof(InGameInventoryCampaign), typeof(ButtonActiveScript));
-        inventory.tank = tank;
-        Scenes.ButtonTo("InventoryButton", inventory.SetupInventory);
-
-        AddOnBtn addOn = Scenes.Wire(Scenes.ButtonTo("AddOnButton").gameObject.AddComponent<AddOnBtn>());
-        addOn.gameObject.AddComponent<Image>();
-        addOn.playerTurnControl = turn.gameObject;
-        addOn.flareEmitter = tank.transform.Find("FlareLaunch").gameObject;
-        addOn.bulletEmitter = tank.transform.Find("BarrelPivot").Find("Barrel").Find("Gun").gameObject;
-        addOn.flare = Resources.Load<GameObject>("Prefab/Warheads/Flare");
-        addOn.laserGuide = Resources.Load<GameObject>("Prefab/Warheads/LaserGuide");
-        HealthBtn repair = Scenes.Wire(Scenes.ButtonTo("RepairButton").gameObject.AddComponent<HealthBtn>());
-        repair.gameObject.AddComponent<Image>();
-        repair.GetComponent<Button>().onClick.AddListener(repair.UseRepairKit);
-
-        GameObject end = Scenes.Make("LevelEnd");
-        LevelStats stats = Scenes.Wire(end.AddComponent<LevelStats>());
-        stats.player = tank;
-        end.AddComponent<LevelEnd>().levelComplete = Scenes.Panel("LevelComplete").gameObject;
-        Scenes.Wire(end.AddComponent<DeathStats>());
-        DoubleEarnings ad = end.AddComponent<DoubleEarnings>();
-        ad.reward = Scenes.ButtonTo("DoubleButton", ad.ShowRewardedVideo).gameObject;
-        ad.total = GameObject.Find("total").GetComponent<Text>();
-    }
-
-    public CampaignTests() { Engine.RegisterScene(CampaignScene, "Level", Level); }
 
     void Play(Action before = null)
     {
         Load(0);
         before?.Invoke();
-        Load(CampaignScene);
+        Click("CampaignButton");
+        Click("Level1");
         player = GameObject.FindWithTag("Player One");
         health = player.GetComponent<HealthScript>();
         Engine.Run(1.1f);
-    }
-
-    /// <summary>An enemy on the Player layer with the given script, its inspector fields set:
-    /// emitters and barrels are its children, shells the basic shell.</summary>
-    static T Enemy<T>(Vector3 at) where T : MonoBehaviour
-    {
-        GameObject enemy = Scenes.Make(typeof(T).Name);
-        enemy.SetActive(false);
-        enemy.tag = "Enemy";
-        enemy.layer = LayerMask.NameToLayer("Player");
-        enemy.transform.position = at;
-        enemy.AddComponent<Rigidbody2D>().mass = 10;
-        enemy.AddComponent<Collider2D>().size = new Vector2(2, 2);
-        T script = enemy.AddComponent<T>();
-        foreach (FieldInfo f in typeof(T).GetFields())
-        {
-            if (f.FieldType == typeof(GameObject) && f.Name == "shell") f.SetValue(script, Resources.Load<GameObject>("Prefab/Weapons/01-Basic Shell"));
-            else if (f.FieldType == typeof(GameObject))
-            {
-                GameObject part = Scenes.Make(f.Name, enemy.transform);
-                part.transform.localPosition = new Vector3(-1.5f, 0.5f, 0);
-                part.transform.rotation = Quaternion.Euler(0, 0, 150);
-                f.SetValue(script, part);
-            }
-            else if (f.FieldType == typeof(Image)) f.SetValue(script, Scenes.Make(f.Name, enemy.transform).AddComponent<Image>());
-            else if (f.FieldType == typeof(AudioClip)) f.SetValue(script, new AudioClip { name = f.Name });
-            else if (f.FieldType == typeof(AudioSource)) f.SetValue(script, enemy.AddComponent<AudioSource>());
-            else if (f.FieldType == typeof(ParticleSystem)) f.SetValue(script, enemy.AddComponent<ParticleSystem>());
-            else if (f.Name == "shootTime") f.SetValue(script, 2f);
-            else if (f.Name == "max" || f.Name == "min") f.SetValue(script, 10f);
-            else if (f.Name == "range") f.SetValue(script, 30f);
-        }
-        FieldInfo barrel = typeof(T).GetField("barrel");
-        if (barrel != null && typeof(T) != typeof(LavaEnemyAI))
-        {
-            EnemyBarrelC aim = ((GameObject)barrel.GetValue(script)).AddComponent<EnemyBarrelC>();
-            aim.barrel = aim.gameObject;
-            aim.sightStart = Scenes.Make("SightStart", enemy.transform);
-            aim.sightEnd = Scenes.Make("SightEnd", enemy.transform);
-            aim.sightStart.transform.localPosition = new Vector3(-2, 2, 0);
-            aim.sightEnd.transform.localPosition = new Vector3(-6, 4, 0);
-        }
-        enemy.SetActive(true);
-        return script;
     }
 
     /// <summary>Shells in the air and the blasts of those that landed.</summary>
@@ -174,6 +87,7 @@ public class CampaignTests : MatchTest
             GlobalControl.Instance.healthInv = 1;
         });
         Engine.Step();
+        Assert.Equal("stealthIcon", Find<Image>("currentAddon").sprite.name);
         Click("AddOnButton");
         Assert.True(health.stealth);
         Assert.False(Find<Button>("AddOnButton").interactable);
@@ -202,7 +116,7 @@ public class CampaignTests : MatchTest
             typeof(GunPodRedCampaignAI), typeof(RangedEnemyCampaignAI), typeof(SmallMortorCampaignAI), typeof(MovingMiniBossAI) };
         foreach (Type kind in kinds)
         {
-            MonoBehaviour enemy = (MonoBehaviour)typeof(CampaignTests).GetMethod("Enemy", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(kind).Invoke(null, new object[] { new Vector3(10, 0, 0) });
+            MonoBehaviour enemy = (MonoBehaviour)typeof(Scenes).GetMethod("CampaignEnemy").MakeGenericMethod(kind).Invoke(null, new object[] { new Vector3(10, 0, 0) });
             health.stealth = true;
             Engine.Step();
             enemy.SendMessage("OnBecameVisible", null, SendMessageOptions.DontRequireReceiver);
@@ -223,13 +137,12 @@ public class CampaignTests : MatchTest
     public void ADisruptedEnemyStartsItsReloadAgain()
     {
         Play();
-        GunPodCampaignAI pod = Enemy<GunPodCampaignAI>(new Vector3(10, 0, 0));
-        Engine.Step();
+        GunPodCampaignAI pod = Find<GunPodCampaignAI>("GunPodCampaignAI");
         pod.SendMessage("OnBecameVisible");
         Engine.Run(0.6f);
         Assert.Equal(3, Shells());
         Engine.Run(0.9f);
-        Assert.InRange(pod.time.fillAmount, 0.7f, 0.8f);
+        Assert.InRange(pod.time.fillAmount, 0.2f, 0.3f);
         TurnControl.Instance.enemyDisrupted = true;
         Engine.Step(2);
         Assert.True(pod.time.fillAmount < 0.05f);
@@ -241,7 +154,7 @@ public class CampaignTests : MatchTest
     {
         Play();
         Random.InitState(1);
-        HealthEnemyScript grunt = Scenes.Wire(Enemy<HealthEnemyScript>(new Vector3(5, 0, 0)));
+        HealthEnemyScript grunt = Scenes.Wire(Scenes.CampaignEnemy<HealthEnemyScript>(new Vector3(5, 0, 0)));
         grunt.coins = 40;
         grunt.score = 7;
         grunt.min = 0;
@@ -254,24 +167,19 @@ public class CampaignTests : MatchTest
         Assert.Equal(7, GlobalControl.Instance.campaignScore);
         Assert.Single(Engine.Active<FlareScript>());
 
-        HealthEnemyScriptC small = Enemy<HealthEnemyScriptC>(new Vector3(6, 0, 0));
+        HealthEnemyScriptC small = Scenes.CampaignEnemy<HealthEnemyScriptC>(new Vector3(2, 0, 0));
         small.tag = "CEnemy";
         small.explosion = grunt.explosion;
-        Spawn("Prefab/Explosions/HugeExplosion", new Vector3(6, 0, 0));
+        Spawn("Prefab/Explosions/HugeExplosion", new Vector3(2, 0, 0));
         Engine.Step();
         Assert.Equal(110f / 200f, small.overHeadBar.fillAmount, 3);
 
-        HealthEnemyScript boss = Scenes.Wire(Enemy<HealthEnemyScript>(new Vector3(8, 0, 0)));
-        boss.boss = true;
-        boss.coins = 100;
-        boss.explosion = boss.tankExplosion = grunt.explosion;
-        boss.player = grunt.explosion;
-        boss.hp = 0;
+        GameObject.Find("EnemyCampaignAI").GetComponent<HealthEnemyScript>().hp = 0;
         Engine.Step(2);
         Assert.True(TurnControl.Instance.gameOver);
-        Assert.Equal(new[] { 240, 57 }, new[] { GlobalControl.Instance.wealth, GlobalControl.Instance.campaignScore });
-        Assert.Equal(new[] { 240, 57 }, GameSave.LoadGame().Where((v, i) => i == 0 || i == 33));
-        Assert.Equal(57, PlayGamesPlatform.Instance.Scores["LEADERBOARD_ID_PLACEHOLDER"]);
+        Assert.Equal(new[] { 240, 77 }, new[] { GlobalControl.Instance.wealth, GlobalControl.Instance.campaignScore });
+        Assert.Equal(new[] { 240, 77 }, GameSave.LoadGame().Where((v, i) => i == 0 || i == 33));
+        Assert.Equal(77, PlayGamesPlatform.Instance.Scores["LEADERBOARD_ID_PLACEHOLDER"]);
         Assert.Equal(new[] { "$140", "$100", "$240" }, new[] { TextOf("earnings"), TextOf("bonus"), TextOf("total") });
         Engine.Run(2.1f);
         Assert.True(Shown("LevelComplete"));
@@ -283,7 +191,7 @@ public class CampaignTests : MatchTest
         Play();
         LevelStats.Instance.levelEarnings = 60;
         TurnControl.Instance.gameOver = true;
-        Engine.Step();
+        Engine.Run(2.1f);
         int wealth = GlobalControl.Instance.wealth;
         Engine.AdResult = ShowResult.Skipped;
         Click("DoubleButton");
@@ -328,13 +236,10 @@ public class CampaignTests : MatchTest
     {
         Play();
         GameObject boom = Resources.Load<GameObject>("Prefab/Explosions/TankExplosion");
-        MineScript mine = Scenes.Make("Mine").AddComponent<MineScript>();
-        mine.mineExplosion = boom;
+        GameObject mine = GameObject.Find("Mine"), crate = GameObject.Find("HealthCrate(Clone)");
+        Engine.Step(2);
+        Assert.Equal(200f, health.hp);
         mine.transform.position = player.transform.position + new Vector3(0.5f, 0, 0);
-        HealthCrate crate = Scenes.Make("Crate").AddComponent<HealthCrate>();
-        crate.healthExplosion = boom;
-        crate.healAmount = 50;
-        crate.transform.position = new Vector3(20, 0, 0);
         Engine.Step(2);
         Assert.Equal(175f, health.hp);
         Assert.False(mine);
@@ -402,54 +307,35 @@ public class CampaignTests : MatchTest
     [Fact]
     public void TheTutorialStepsThroughItsTargets()
     {
-        Play();
-        GameObject target = Scenes.Make("TutorialEnemy");
-        target.tag = "Enemy";
-        HealthEnemyScript targetHealth = target.AddComponent<HealthEnemyScript>();
-        targetHealth.tutorial = true;
-        targetHealth.overHeadBar = Scenes.Make("Bar", target.transform).AddComponent<Image>();
-        targetHealth.explosion = Resources.Load<GameObject>("Prefab/Explosions/TankExplosion");
-        GameObject target2 = Object.Instantiate(target);
-        target2.name = "TutorialEnemy2";
-        Engine.AsPrefab(target);
-        Engine.AsPrefab(target2);
-        Scenes.Make("CurrentWeaponT").AddComponent<Image>();
-        Scenes.Label("WeaponAmountT");
-        GameObject picker = Scenes.WeaponPicker(typeof(InGameInventoryVSComp), typeof(ButtonActiveScript), "T").gameObject;
-        TutorialControl tutorial = Scenes.Make("Tutorial").AddComponent<TutorialControl>();
-        tutorial.inv = picker;
-        tutorial.spawn = Scenes.Make("TutorialSpawn");
-        tutorial.enemyCannon = target;
-        tutorial.enemyCannon2 = target2;
-        tutorial.stepTwoDialog = Scenes.Panel("StepTwo");
-        tutorial.stepFourDialog = Scenes.Panel("StepFour");
-        tutorial.playerPanel = Scenes.Panel("PlayerPanel", true);
-        Engine.Step();
-        tutorial.StepOne();
+        Load(0);
+        Click("TutorialYesButton");
+        Click("StepOneButton");
         Engine.Step();
         Assert.False(Shown("StepTwo"));
         GameObject.Find("TutorialEnemy(Clone)").GetComponent<HealthEnemyScript>().hp = 0;
         Engine.Step(2);
         Assert.True(Shown("StepTwo"));
-        Assert.Equal(0, LevelStats.Instance.levelEarnings);
 
-        tutorial.StepThree();
+        Click("StepThreeButton");
         Assert.Equal(new[] { 2, 2 }, new[] { PlayerControl.Instance.weapon["02-Advanced-Shell"], PlayerControl.Instance.weapon["03-rocket"] });
-        Assert.NotNull(GameObject.Find("TutorialEnemy2(Clone)"));
         Engine.Step(2);
-        Assert.Equal(3, Find<Transform>("InventoryT").childCount);
-        tutorial.FireButton();
+        Assert.Equal(3, Find<Transform>("Inventory").childCount);
+        Click("FireButton");
         Engine.Step();
-        Assert.False(Find<CanvasGroup>("PlayerPanel").interactable);
+        Assert.False(Find<CanvasGroup>("PlayerOneControls").interactable);
         Engine.Run(3.1f);
-        Assert.True(Find<CanvasGroup>("PlayerPanel").interactable);
+        Assert.True(Find<CanvasGroup>("PlayerOneControls").interactable);
+        GameObject.Find("TutorialEnemy2(Clone)").GetComponent<HealthEnemyScript>().hp = 0;
+        Engine.Step(2);
+        Click("FinishButton");
+        Assert.NotNull(GameObject.Find("GoogleText"));
     }
 
     [Fact]
     public void MovingEnemiesCloseInBarrelsAimAndTheFinalBossFalls()
     {
         Play();
-        LavaEnemyAI lava = Enemy<LavaEnemyAI>(new Vector3(0, 0, 0));
+        LavaEnemyAI lava = Scenes.CampaignEnemy<LavaEnemyAI>(new Vector3(0, 0, 0));
         Engine.Step();
         lava.SendMessage("OnBecameVisible");
         Engine.Step();
@@ -459,7 +345,7 @@ public class CampaignTests : MatchTest
         pod.transform.position = new Vector3(-10, 5.5f, 0);
         EnemyGunPodBarrelC podBarrel = pod.AddComponent<EnemyGunPodBarrelC>();
         podBarrel.barrel = pod;
-        EnemyCampaignBarrel campaignBarrel = Enemy<EnemyCampaignBarrel>(new Vector3(5, 0, 0));
+        EnemyCampaignBarrel campaignBarrel = Scenes.CampaignEnemy<EnemyCampaignBarrel>(new Vector3(5, 0, 0));
         campaignBarrel.sightStart.transform.position = new Vector3(2, 0, 0);
         campaignBarrel.sightEnd.transform.position = new Vector3(-12, 0, 0);
         TurnControl.Instance.playerTurn = 2;
@@ -470,7 +356,7 @@ public class CampaignTests : MatchTest
         Assert.Equal(165.47f, TurnControl.Instance.enemyAngle, 2);
         Assert.Equal(0f, lava.transform.Find("HealthCanvas").eulerAngles.z, 2);
 
-        FinalBossScript boss = Enemy<FinalBossScript>(new Vector3(3, 0, 0));
+        FinalBossScript boss = Scenes.CampaignEnemy<FinalBossScript>(new Vector3(3, 0, 0));
         Engine.Step();
         boss.finalBossState = 3;
         Engine.Step(2);

@@ -1,5 +1,5 @@
-// The host's part in every test: a fresh engine and data folder, the main menu registered as
-// scene 0, and no error or exception logged by the time the test ends.
+// The host's part in every test: a fresh engine and data folder, every scene registered as the
+// example registers it, and no error or exception logged by the time the test ends.
 using System;
 using System.IO;
 using System.Linq;
@@ -19,7 +19,7 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
         Engine.Reset();
-        Engine.RegisterScene(0, "MainMenu", Scenes.MainMenu);
+        Scenes.RegisterAll();
     }
 
     public virtual void Dispose()
@@ -29,13 +29,11 @@ public abstract class GameTest : IDisposable
         Directory.Delete(dataPath, true);
     }
 
-    protected static T Wire<T>(T script) where T : Component { return Scenes.Wire(script); }
-
     protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     protected static string TextOf(string name) { return Find<Text>(name).text; }
 
-    protected static bool Shown(string panel) { return Find<CanvasGroup>(panel).alpha > 0; }
+    protected static bool Shown(string panel) { return Program.Visible(Find<CanvasGroup>(panel)); }
 
     protected static void Click(string button)
     {

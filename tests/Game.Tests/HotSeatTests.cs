@@ -1,4 +1,4 @@
-// Issue 8: a hot-seat match of two players on one device, from player two's shop to the winner.
+// Issue 8: a hot-seat match of two players on one device, from the shops to the winner.
 using System.Linq;
 using StandIn;
 using UnityEngine;
@@ -7,134 +7,88 @@ using Xunit;
 
 public class HotSeatTests : MatchTest
 {
-    const int HotSeatScene = 3;
-
-    /// <summary>The hot-seat battle scene: both players' HUDs, pickers and start buttons, player
-    /// two's shop, add-on and repair buttons.</summary>
-    static void HotSeat()
-    {
-        TurnControl turn = Scenes.Make("TurnControl").AddComponent<TurnControl>();
-        turn.hotSeat = true;
-        PlayerTurnControlScript turns = turn.gameObject.AddComponent<PlayerTurnControlScript>();
-        turns.playerOneControls = Scenes.Panel("PlayerOneControls", true);
-        turns.playerTwoControls = Scenes.Panel("PlayerTwoControls");
-        Scenes.Battlefield();
-        Scenes.Make("PlayerControlP2").AddComponent<PlayerControlP2>();
-        Scenes.Make("Player2Spawn").transform.position = new Vector3(10, 0, 0);
-        Scenes.Hud(false, turns.playerOneControls);
-        Scenes.Hud(true, turns.playerTwoControls);
-        InGameInventory one = Scenes.WeaponPicker(typeof(InGameInventory), typeof(ButtonActiveScript));
-        InGameInventoryP2 two = Scenes.WeaponPicker(typeof(InGameInventoryP2), typeof(ButtonActiveScriptP2), "P2");
-
-        AddOnBtnHSP2 addOn = Scenes.Wire(Scenes.ButtonTo("AddOnButtonP2").gameObject.AddComponent<AddOnBtnHSP2>());
-        addOn.gameObject.AddComponent<Image>();
-        addOn.flare = Resources.Load<GameObject>("Prefab/Warheads/Flare");
-        addOn.laserGuide = Resources.Load<GameObject>("Prefab/Warheads/LaserGuide");
-        HealthBtnHSP2 repair = Scenes.Wire(Scenes.ButtonTo("RepairButtonP2").gameObject.AddComponent<HealthBtnHSP2>());
-        repair.gameObject.AddComponent<Image>();
-        repair.GetComponent<Button>().onClick.AddListener(repair.UseRepairKit);
-
-        GameObject shop = Scenes.Make("ShopP2");
-        GameObject shopButton = Scenes.Make("ShopWeaponButton");
-        shopButton.AddComponent<Button>();
-        shopButton.AddComponent<InGameItemDisplay>();
-        Scenes.Make("Icon", shopButton.transform).AddComponent<Image>();
-        InGameWeaponGalleryP2 gallery = shop.AddComponent<InGameWeaponGalleryP2>();
-        gallery.buttonPrefab = Engine.AsPrefab(shopButton);
-        gallery.buttonContainer = Scenes.Make("ShopWeapons").transform;
-        Scenes.Wire(gallery);
-        ArmorBtnHSP2 armor = Scenes.Wire(shop.AddComponent<ArmorBtnHSP2>());
-        armor.plusArmorRating = 50;
-        armor.cost = 300;
-        Scenes.Wire(shop.AddComponent<BuyGuidesHSP2>());
-        Scenes.Wire(shop.AddComponent<BuyShieldGeneratorP2MP>());
-        Scenes.Wire(shop.AddComponent<BuyRepairPackHS>()).playerNumber = 2;
-
-        HSLoadLevelP1 startOne = shop.AddComponent<HSLoadLevelP1>();
-        startOne.player = Scenes.PlayerTank();
-        startOne.spawnOne = GameObject.Find("Player1Spawn");
-        startOne.redSplashScreen = Scenes.Panel("RedSplash");
-        startOne.inv = one.gameObject;
-        HSLoadLevelP2 startTwo = shop.AddComponent<HSLoadLevelP2>();
-        startTwo.playerTwo = Scenes.PlayerTank(true);
-        startTwo.spawnTwo = GameObject.Find("Player2Spawn");
-        startTwo.blueSplashScreen = Scenes.Panel("BlueSplash");
-        startTwo.inv = two.gameObject;
-        Scenes.ButtonTo("StartButton", startOne.StartLevel);
-        Scenes.ButtonTo("StartButtonP2", startTwo.StartLevel, addOn.AddOnBtnSetup, repair.SetupHealthBtn);
-        Scenes.GameOverPanel();
-    }
-
     GameObject two;
-
-    public HotSeatTests() { Engine.RegisterScene(HotSeatScene, "HotSeat", HotSeat); }
 
     void Start()
     {
         Load(0);
-        Load(HotSeatScene);
+        Click("HotSeatButton");
     }
 
+    /// <summary>Player one starts, player two's shop fades in, player two starts, the fight
+    /// begins.</summary>
     void Play()
     {
         Click("StartButton");
+        Engine.Step(11);
         Click("StartButtonP2");
-        Engine.Run(1.2f);
+        Engine.Step(11);
+        Click("FightButton");
+        Engine.Run(1);
         player = GameObject.FindWithTag("Player One");
         two = GameObject.FindWithTag("Player Two");
     }
 
     [Fact]
-    public void PlayerTwoShopsWithTheirOwnMoney()
+    public void EachPlayerShopsWithTheirOwnMoneyInTurn()
     {
         Start();
+        Assert.False(Find<Button>("StartButtonP2").IsInteractable());
+        Click("Weapon Button1");
+        Click("addBundle");
+        Assert.Equal(5, PlayerControl.Instance.weapon["03-rocket"]);
+        Click("RepairKitButton");
+        Click("purchase");
+        Assert.Equal(1, PlayerControl.Instance.healthCrateInv);
+        Click("StartButton");
+        Engine.Step(11);
+        Assert.False(Find<Button>("StartButton").IsInteractable());
+
         PlayerControlP2 pc = PlayerControlP2.Instance;
         Click("Weapon Button0");
-        Click("addBundle");
+        Click("addBundleP2");
         Assert.Equal(5, pc.weaponP2["02-Advanced-Shell"]);
         pc.weaponP2["02-Advanced-Shell"] = 4;
-        Click("subtractBundle");
+        Click("subtractBundleP2");
         Assert.Equal(4, pc.weaponP2["02-Advanced-Shell"]);
-        GameObject.Find("ShopP2").GetComponent<ArmorBtnHSP2>().SelectArmor();
-        Click("purchase");
-        GameObject.Find("ShopP2").GetComponent<BuyRepairPackHS>().BuyRepair();
-        Click("purchase");
-        GameObject.Find("ShopP2").GetComponent<BuyGuidesHSP2>().SelectGuides();
-        Click("purchase");
+        foreach (string item in new[] { "ArmorButtonP2", "RepairKitButtonP2", "GuidesButtonP2" })
+        {
+            Click(item);
+            Click("purchaseP2");
+        }
         Assert.Equal(new[] { 250, 1, 3 }, new[] { (int)pc.playerTwoHealth, pc.healthCrateInv, pc.addon });
         Assert.Equal(1000 - 100 - 300 - 100 - 175, pc.currentAmount);
-        Assert.Equal(1000, PlayerControl.Instance.currentAmount);
-        GameObject.Find("ShopP2").GetComponent<BuyShieldGeneratorP2MP>().SelectShield();
-        Click("purchase");
+        Assert.Equal(1000 - 150 - 100, PlayerControl.Instance.currentAmount);
+        Click("ShieldButtonP2");
+        Click("purchaseP2");
         Assert.Equal(3, pc.addon);
     }
 
     [Fact]
-    public void PlayerTwoChoosesTheirLook()
+    public void EachPlayerPicksALookAndTheSavedBuildGetsTheFirstButton()
     {
-        Start();
-        GameObject tank = Scenes.Make("ShownP2");
-        tank.AddComponent<SpriteRenderer>();
-        for (int i = 0; i < 3; i++) Scenes.Make("Part" + i, tank.transform).AddComponent<SpriteRenderer>();
-        Image icon = Scenes.Make("Player-Two-Icon").AddComponent<Image>();
-        Scenes.Make("IconDecal", icon.transform).AddComponent<Image>();
-        GameObject prefab = Scenes.Make("ColourButton");
-        prefab.AddComponent<Button>();
-        Scenes.Make("Colour", prefab.transform).AddComponent<Image>();
-        Scenes.Make("Decal", prefab.transform).AddComponent<Image>();
-        GameObject holder = Scenes.Make("TankGalleryHS");
-        holder.SetActive(false);
-        TankGalleryHS gallery = holder.AddComponent<TankGalleryHS>();
-        gallery.buttonPrefab = Engine.AsPrefab(prefab);
-        gallery.buttonContainer = Scenes.Make("Colours").transform;
-        gallery.player = tank;
-        gallery.showTank = icon;
-        holder.SetActive(true);
+        Load(0);
+        PlayerPrefs.SetString("TankColor", "05-Red-Tank");
+        PlayerPrefs.SetString("TankDecal", "03-Decal-Star");
+        Click("HotSeatButton");
+        GameObject tank = GameObject.Find("LookTank");
         Assert.Equal("00-Grey-Tank", tank.GetComponent<SpriteRenderer>().sprite.name);
-        Engine.Step();
+        Assert.Equal(8, Find<Transform>("Colours").childCount);
+        Click("Color Button0");
+        Assert.Equal("03-Decal-Star", tank.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal(new[] { 5, 3 }, new[] { TurnControl.Instance.color, TurnControl.Instance.decal });
+        Click("Color Button3");
+        Assert.Equal("02-Blue-Tank", tank.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal(new[] { "02-Blue-Tank", "02-Blue-Tank" }, new[] { Find<Image>("ShowTank").sprite.name, Find<Image>("Player-One-Icon").sprite.name });
+        Assert.Equal(3, TurnControl.Instance.color);
+
+        Click("StartButton");
+        Engine.Step(11);
         Click("Color Button6");
         Assert.Equal(6, TurnControl.Instance.color2);
-        Assert.Equal("05-Red-Tank", tank.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("05-Red-Tank", GameObject.Find("LookTankP2").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("05-Red-Tank", Find<Image>("Player-Two-Icon").sprite.name);
+        Assert.Equal(3, TurnControl.Instance.color);
     }
 
     [Fact]
@@ -145,8 +99,7 @@ public class HotSeatTests : MatchTest
         Play();
         Assert.Equal(new Vector3(10, 0, 0), two.transform.position);
         Assert.NotNull(player);
-        Assert.True(Shown("RedSplash") && Find<CanvasGroup>("RedSplash").interactable);
-        Assert.True(Find<CanvasGroup>("BlueSplash").interactable);
+        Assert.False(Shown("ShopPanel") || Shown("RedSplash") || Shown("BlueSplash"));
         Assert.Equal(2, Find<Transform>("InventoryP2").childCount);
         Assert.Equal(1, Find<Transform>("Inventory").childCount);
         Assert.Equal(1f, TurnControl.Instance.playerTurn);
@@ -189,21 +142,20 @@ public class HotSeatTests : MatchTest
         TurnControl.Instance.playerTurn = 2;
         pc.weaponName = "03-rocket";
         Engine.Step();
-        Click("FireButtonP2");
-        Assert.Equal(0, pc.weaponP2["03-rocket"]);
-        Assert.Equal(3, TurnControl.Instance.p2FiredWeapon);
-        Assert.Equal(1, pc.weaponId);
-
-        Engine.SetAxis("HorizontalP2", -1);
-        Engine.Step(2);
-        Assert.True(two.GetComponent<Rigidbody2D>().velocity.x < 0);
-
         Click("AddOnButtonP2");
         Assert.True(two.GetComponent<HealthScriptP2>().shield);
         two.GetComponent<HealthScriptP2>().hp = 100;
         Click("RepairButtonP2");
         Assert.Equal(150f, two.GetComponent<HealthScriptP2>().hp);
         Assert.Equal(0, pc.healthCrateInv);
+
+        Click("FireButtonP2");
+        Assert.Equal(0, pc.weaponP2["03-rocket"]);
+        Assert.Equal(3, TurnControl.Instance.p2FiredWeapon);
+        Assert.Equal(1, pc.weaponId);
+        Engine.SetAxis("HorizontalP2", -1);
+        Engine.Step(2);
+        Assert.True(two.GetComponent<Rigidbody2D>().velocity.x < 0);
 
         two.GetComponent<HealthScriptP2>().hp = 0;
         Engine.Step();

@@ -93,7 +93,6 @@ public class MenuTests : GameTest
     [Fact]
     public void EscapePausesOutsideTheMenuAndAnInvitationIsShown()
     {
-        Engine.RegisterScene(1, "Garage", () => Scenes.Panel("OptionsBG"));
         Load(0);
         Engine.PressKey(KeyCode.Escape);
         Engine.Step();
@@ -107,7 +106,7 @@ public class MenuTests : GameTest
         MultiplayerController.Instance.DeclinePlayerInvite();
         Assert.Equal(new[] { "invite-1" }, PlayGamesPlatform.Instance.RealTime.Declined);
 
-        Load(1);
+        Load(Scenes.GarageScene);
         Engine.PressKey(KeyCode.Escape);
         Engine.Step();
         Assert.Equal(0f, Time.timeScale);
@@ -135,12 +134,22 @@ public class MenuTests : GameTest
     [Fact]
     public void ButtonsLoadScenesAndQuitAndTheVolumesAreKept()
     {
-        Engine.RegisterScene(Scenes.VsComputerScene, "Battle", () => { });
-        Load(0);
-        Time.timeScale = 0;
-        Click("VsComputerButton");
-        Assert.Equal(Scenes.VsComputerScene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        var buttons = new[] { ("GarageButton", Scenes.GarageScene), ("CampaignButton", Scenes.LevelMapScene), ("VsComputerButton", Scenes.VsComputerScene),
+            ("HotSeatButton", Scenes.HotSeatScene), ("TutorialYesButton", Scenes.TutorialScene) };
+        foreach (var (button, scene) in buttons)
+        {
+            Load(0);
+            Time.timeScale = 0;
+            Click(button);
+            Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(1f, Time.timeScale);
+        }
+        Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Step();
+        Click("QuitToMenuButton");
         Assert.Equal(1f, Time.timeScale);
+        Assert.NotNull(GameObject.Find("GoogleText"));
 
         Load(0);
         Find<UnityEngine.UI.Slider>("MusicSlider").value = 0.4f;

@@ -13,59 +13,6 @@ using Xunit;
 
 public class OnlineTests : MatchTest
 {
-    static readonly int[] Maps = { 4, 41, 42, 43, 44, 45 };
-
-    /// <summary>An online map: both players' HUDs and pickers, the online turn controller, this
-    /// side's start buttons, the opponent's loaders and the online panels.</summary>
-    static void Map()
-    {
-        TurnControl turn = Scenes.Make("TurnControl").AddComponent<TurnControl>();
-        Scenes.Battlefield();
-        Scenes.Make("PlayerControlP2").AddComponent<PlayerControlP2>();
-        Scenes.Make("Player2Spawn").transform.position = new Vector3(10, 0, 0);
-        Scenes.Hud(false, Scenes.Panel("playerOneControls"));
-        Scenes.Hud(true, Scenes.Panel("playerTwoControls"));
-        InGameInventory one = Scenes.WeaponPicker(typeof(InGameInventory), typeof(ButtonActiveScript));
-        InGameInventoryP2 two = Scenes.WeaponPicker(typeof(InGameInventoryP2), typeof(ButtonActiveScriptP2), "P2");
-        foreach (string panel in new[] { "ConnectionLost", "MessagePanel", "ErrorPanelGeneric" }) Scenes.Panel(panel);
-        foreach (string text in new[] { "CLMessageText", "MessageText", "ErrorText", "timerText" }) Scenes.Label(text);
-
-        GameObject opponents = Scenes.Make("opponentControl");
-        LoadLevelP1MPOpponent blue = opponents.AddComponent<LoadLevelP1MPOpponent>();
-        blue.player = Scenes.PlayerTank(false, true);
-        blue.spawnOne = GameObject.Find("Player1Spawn");
-        blue.sprite = Scenes.Make("OpponentIcon").AddComponent<Image>();
-        LoadLevelP2MPOpponent red = opponents.AddComponent<LoadLevelP2MPOpponent>();
-        red.playerTwo = Scenes.PlayerTank(true, true);
-        red.spawnTwo = GameObject.Find("Player2Spawn");
-        red.sprite = blue.sprite;
-        PlayerTurnControlScriptMP online = turn.gameObject.AddComponent<PlayerTurnControlScriptMP>();
-        online.p1power = GameObject.Find("PowerSlider").GetComponent<Slider>();
-        online.p2power = GameObject.Find("PowerSliderP2").GetComponent<Slider>();
-        online.weaponAmountP1 = GameObject.Find("WeaponAmount").GetComponent<Text>();
-        online.weaponAmountP2 = GameObject.Find("WeaponAmountP2").GetComponent<Text>();
-        Scenes.Wire(online);
-
-        MPLoadLevelP1 startOne = opponents.AddComponent<MPLoadLevelP1>();
-        startOne.player = Scenes.PlayerTank();
-        startOne.spawnOne = blue.spawnOne;
-        startOne.inv = one.gameObject;
-        MPLoadLevelP2 startTwo = opponents.AddComponent<MPLoadLevelP2>();
-        startTwo.player = Scenes.PlayerTank(true);
-        startTwo.spawnTwo = red.spawnTwo;
-        startTwo.inv = two.gameObject;
-        Scenes.ButtonTo("StartButton", startOne.StartLevel);
-        Scenes.ButtonTo("StartButtonP2", startTwo.StartLevel);
-        ExitMpGame exit = opponents.AddComponent<ExitMpGame>();
-        Scenes.ButtonTo("ExitButton", exit.ExitGame);
-        Scenes.GameOverPanel();
-    }
-
-    public OnlineTests()
-    {
-        foreach (int map in Maps) Engine.RegisterScene(map, "Map" + map, Map);
-    }
-
     public override void Dispose()
     {
         MultiplayerController.Instance.updateListener = null;
@@ -83,19 +30,11 @@ public class OnlineTests : MatchTest
 
     static IEnumerable<byte[]> Sent(char type) { return Room.Sent.Where(m => m.data[1] == type).Select(m => m.data); }
 
-    /// <summary>The menu with the online buttons and panels the matchmaking scripts look up.</summary>
+    /// <summary>The menu, this device and the remote side named in the room.</summary>
     void Menu(string self = "p_1", string remote = "p_2")
     {
         Load(0);
         Engine.SetParticipants(self, remote, "Rival");
-        Scenes.Panel("SettingUpPanel");
-        Scenes.Label("SettingUpText");
-        GameObject online = Scenes.Make("Online");
-        Scenes.ButtonTo("QuickMatchButton", online.AddComponent<GPSGameType>().SetPlayModeQuickStart);
-        Scenes.ButtonTo("FriendMatchButton", () => online.AddComponent<LoadInviteScene>().LoadInviteByIndex(43));
-        MPInviteBtns invite = online.AddComponent<MPInviteBtns>();
-        Scenes.ButtonTo("AcceptButton", invite.AcceptInvite);
-        Scenes.ButtonTo("LeaveButton", online.AddComponent<LeaveMatchMaking>().ExitMatchMaking);
     }
 
     [Fact]
@@ -109,7 +48,7 @@ public class OnlineTests : MatchTest
         byte[] load = Sent('L').Single();
         Assert.Equal(6, load.Length);
         Assert.Equal(3, load[0]);
-        Assert.Contains(BitConverter.ToInt32(load, 2), Maps);
+        Assert.Contains(BitConverter.ToInt32(load, 2), Scenes.OnlineMaps);
         Assert.Equal(BitConverter.ToInt32(load, 2), SceneManager.GetActiveScene().buildIndex);
         Engine.Step();
         Assert.Equal(1, TurnControl.Instance.playerNumber);
@@ -191,6 +130,10 @@ public class OnlineTests : MatchTest
         Assert.Equal("01-Decal-Skull", enemy.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite.name);
         Assert.True(Shown("playerOneControls"));
         Assert.True(Shown("playerOneStartScreen"));
+        Click("DebugButton");
+        Assert.True(Shown("DebugPanel"));
+        Click("DebugButton");
+        Assert.False(Shown("DebugPanel"));
     }
 
     [Fact]
@@ -260,7 +203,14 @@ public class OnlineTests : MatchTest
         Engine.Step();
         Assert.False(Shown("ConnectionLost"));
 
-        enemy.GetComponent<HealthScriptP2MP>().hp = 0;
+        // This side's shell hits the opponent's tank; only the opponent's report of its health
+        // counts.
+        Find<Slider>("PowerSlider").value = 130;
+        Click("FireButton");
+        Engine.Run(3);
+        Assert.Single(Engine.Active<ExplosionDamage>().Where(e => Mathf.Abs(e.transform.position.x - 10) < 1.5f));
+        Assert.Equal("200", TextOf("HPTextP2"));
+        Engine.ReceiveMessage(Message('F', 0f));
         Engine.Step(3);
         Assert.Equal(1, PlayerControl.Instance.winner);
         Assert.Equal(1, GlobalControl.Instance.mpWins);

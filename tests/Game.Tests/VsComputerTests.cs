@@ -15,10 +15,12 @@ public class VsComputerTests : MatchTest
     }
 
     [Fact]
-    public void ThePreMatchShopSpendsTheMatchMoney()
+    public void ThePreMatchShopOpensOnADifficultyAndSpendsTheMatchMoney()
     {
         OpenShop();
+        Assert.False(Find<Button>("StartButton").IsInteractable());
         Click("HardButton");
+        Assert.True(Find<Button>("StartButton").IsInteractable());
         Assert.Equal(3, GlobalControl.Instance.difficulty);
         Click("Weapon Button1");
         Click("addBundle");
@@ -101,8 +103,8 @@ public class VsComputerTests : MatchTest
     [Fact]
     public void AddOnsAndRepairKitsWorkInTheMatch()
     {
-        Load(0);
-        Click("VsComputerButton");
+        OpenShop();
+        Click("EasyButton");
         PlayerControl.Instance.addon = 1;
         PlayerControl.Instance.healthCrateInv = 2;
         Click("StartButton");
@@ -129,8 +131,8 @@ public class VsComputerTests : MatchTest
     [Fact]
     public void FlaresAndTheGuideFireFromTheTank()
     {
-        Load(0);
-        Click("VsComputerButton");
+        OpenShop();
+        Click("EasyButton");
         PlayerControl.Instance.addon = 2;
         Click("StartButton");
         Engine.Run(1.2f);
