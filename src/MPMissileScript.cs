@@ -433,28 +433,28 @@ public class MPMissileScript : MonoBehaviour {
         // orientation here.
         transform.rotation = new Quaternion(0,0,0,0);
         // Each step advances exPos upward in a zigzag, from exPos+(−1,5) and climbing about 1 per
-        // step. Every warhead is still instantiated at transform.position.
+        // step, and a warhead is instantiated at each advanced exPos.
         exPos += new Vector3 (-1, 5, 0);
         
-        Instantiate(warHeads, transform.position, transform.rotation);
+        Instantiate(warHeads, exPos, transform.rotation);
         exPos += new Vector3 (2, .9f, 0);
-        Instantiate(warHeads, transform.position, transform.rotation);
+        Instantiate(warHeads, exPos, transform.rotation);
         exPos += new Vector3 (-1.1f, 1.1f, 0);
-        Instantiate(warHeads, transform.position, transform.rotation);
+        Instantiate(warHeads, exPos, transform.rotation);
         exPos += new Vector3 (1f, .8f, 0);
-        Instantiate(warHeads, transform.position, transform.rotation);
+        Instantiate(warHeads, exPos, transform.rotation);
         exPos += new Vector3 (-1.5f, 1.1f, 0);
-        Instantiate(warHeads, transform.position, transform.rotation);
+        Instantiate(warHeads, exPos, transform.rotation);
         exPos += new Vector3 (1.2f, 1f, 0);
-        Instantiate(warHeads, transform.position, transform.rotation);
+        Instantiate(warHeads, exPos, transform.rotation);
         exPos += new Vector3 (-1.6f, .8f, 0);
-        Instantiate(warHeads, transform.position, transform.rotation);
+        Instantiate(warHeads, exPos, transform.rotation);
         exPos += new Vector3 (-.6f, 1.1f, 0);
-        Instantiate(warHeads, transform.position, transform.rotation);
+        Instantiate(warHeads, exPos, transform.rotation);
         exPos += new Vector3 (.9f, .8f, 0);
-        Instantiate(warHeads, transform.position, transform.rotation);
+        Instantiate(warHeads, exPos, transform.rotation);
         exPos += new Vector3 (1.2f, .9f, 0);
-        Instantiate(warHeads, transform.position, transform.rotation);
+        Instantiate(warHeads, exPos, transform.rotation);
 
     }
 

@@ -44,7 +44,7 @@ public class TankGallery : MonoBehaviour {
 						button.GetComponent<Button>().onClick.AddListener(()=>OnButtonClick(tankColor, decalname, sendIdPM, decalId));
 		
 		// The saved-choice button takes index 0, so the icon buttons start at 1 and their id is
-		// their position plus one.
+		// their position less one: colours count from 0, as the saved button's id does.
 		i++;
 		
 		var sprites = Resources.LoadAll<Sprite>("TankSkinIcon");
@@ -62,7 +62,7 @@ public class TankGallery : MonoBehaviour {
 						string sName = sprite.name;
 						// Copied into a local so each click handler keeps its own index instead of
 						// the final value of i.
-						int sendId = i;
+						int sendId = i - 1;
 
 						// Grab Decal Value to send (00-Decal-Transparent)
 						string decal = "00-Decal-Transparent";

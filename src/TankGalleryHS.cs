@@ -43,7 +43,8 @@ public class TankGalleryHS : MonoBehaviour {
 
 						button.GetComponent<Button>().onClick.AddListener(()=>OnButtonClick(tankColor, decalname, sendIdPM, decalId));
 		
-		// Index 0 belongs to the saved-choice button, so the icon buttons are numbered from 1.
+		// Index 0 belongs to the saved-choice button, so the icon buttons are numbered from 1; their
+		// ids count colours from 0, as the saved button's id does.
 		i++;
 		
 		var sprites = Resources.LoadAll<Sprite>("TankSkinIcon");
@@ -60,7 +61,7 @@ public class TankGalleryHS : MonoBehaviour {
 						
 						string sName = sprite.name;
 						// A per-iteration copy, so each click handler keeps its own index.
-						int sendId = i;
+						int sendId = i - 1;
 
 						// Grab Decal Value to send (00-Decal-Transparent)
 						string decal = "00-Decal-Transparent";

@@ -80,15 +80,15 @@ public class HotSeatTests : MatchTest
         Click("Color Button3");
         Assert.Equal("02-Blue-Tank", tank.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(new[] { "02-Blue-Tank", "02-Blue-Tank" }, new[] { Find<Image>("ShowTank").sprite.name, Find<Image>("Player-One-Icon").sprite.name });
-        Assert.Equal(3, TurnControl.Instance.color);
+        Assert.Equal(2, TurnControl.Instance.color);
 
         Click("StartButton");
         Engine.Step(11);
         Click("Color Button6");
-        Assert.Equal(6, TurnControl.Instance.color2);
+        Assert.Equal(5, TurnControl.Instance.color2);
         Assert.Equal("05-Red-Tank", GameObject.Find("LookTankP2").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("05-Red-Tank", Find<Image>("Player-Two-Icon").sprite.name);
-        Assert.Equal(3, TurnControl.Instance.color);
+        Assert.Equal(2, TurnControl.Instance.color);
     }
 
     [Fact]

@@ -137,6 +137,34 @@ public class OnlineTests : MatchTest
     }
 
     [Fact]
+    public void APickedColourReachesTheOpponentAsTheSameColour()
+    {
+        Menu();
+        MultiplayerController.Instance.StartFriendMatch(4);
+        Engine.ConnectRoom();
+        Engine.Step();
+        Click("Color Button3");
+        Click("StartButton");
+        int colour = BitConverter.ToInt32(Sent('1').Last(), 6);
+        // The same start data read by the opponent's loader, as the other device reads it.
+        Engine.ReceiveMessage(Message('2', 200f, colour, 0));
+        Assert.Equal("02-Blue-Tank", Find<Image>("Player-One-Icon").sprite.name);
+        Assert.Equal("02-Blue-Tank", Find<Image>("OpponentIcon").sprite.name);
+    }
+
+    [Fact]
+    public void AnOnlineMeteorShowerSpreadsItsMeteorsAboveTheBlast()
+    {
+        PlayAsPlayerOne();
+        GameObject beacon = Spawn("Prefab/MPWeapons/13-MeteorShowerLocatorBeacon", new Vector3(0, 3, 0));
+        beacon.GetComponent<MPMissileScript>().SetExPosData(2f, -1f, TurnControl.Instance.mpTurn);
+        beacon.SendMessage("OnTriggerEnter2D", GameObject.Find("Ground").GetComponent<Collider2D>());
+        Vector3[] meteors = Engine.Active<MeteorScript>().Select(m => m.transform.position).ToArray();
+        Assert.Equal(10, meteors.Distinct().Count());
+        Assert.Contains(new Vector3(1, 4, 0), meteors);
+    }
+
+    [Fact]
     public void ThisSideStreamsItsAimAndPoseAndPassesTheTurnAfterAShot()
     {
         PlayAsPlayerOne();
