@@ -374,8 +374,12 @@ public static class Scenes
         gameOver.winnerImage = Make("WinnerImage", gameOver.transform).AddComponent<Image>();
         gameOver.blueSprite = new Sprite { name = "blue wins" };
         gameOver.redSprite = new Sprite { name = "red wins" };
-        LoadSceneOnClick menu = gameOver.gameObject.AddComponent<LoadSceneOnClick>();
-        Under(ButtonTo("MenuButton", toMenu ?? (() => menu.LoadByIndex(0))), gameOver.transform);
+        if (toMenu == null)
+        {
+            LoadSceneOnClick menu = gameOver.gameObject.AddComponent<LoadSceneOnClick>();
+            toMenu = () => menu.LoadByIndex(0);
+        }
+        Under(ButtonTo("MenuButton", toMenu), gameOver.transform);
     }
 
     static GameObject ShopWeaponButton()

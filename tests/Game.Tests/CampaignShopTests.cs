@@ -1,4 +1,5 @@
 // Issue 5: the campaign shop, the map with its level-select panel, and progress through the map.
+using System;
 using System.Linq;
 using StandIn;
 using UnityEngine;
@@ -7,11 +8,13 @@ using Xunit;
 
 public class CampaignShopTests : GameTest
 {
-    /// <summary>From the menu to the campaign map, then the shop, with the given wealth.</summary>
-    void Open(int wealth)
+    /// <summary>From the menu to the campaign map, then the shop, with the given wealth and what
+    /// else the save holds set first.</summary>
+    static void Open(int wealth, Action saved = null)
     {
         Load(0);
         GlobalControl.Instance.wealth = wealth;
+        saved?.Invoke();
         Click("CampaignButton");
         Click("ShopButton");
     }
@@ -69,9 +72,7 @@ public class CampaignShopTests : GameTest
         GlobalControl.Instance.shootTime = 32;
         GameSave.SaveGame();
         Restart();
-        GlobalControl.Instance.wealth = 1000;
-        Click("CampaignButton");
-        Click("ShopButton");
+        Open(1000);
         Buy("ReloadButton");
         Assert.Equal(30, GlobalControl.Instance.shootTime);
         Click("ReloadButton");
@@ -81,13 +82,13 @@ public class CampaignShopTests : GameTest
     [Fact]
     public void TheEquipButtonFollowsTheAddOnEquippedSinceTheShopOpened()
     {
-        Load(0);
-        GlobalControl.Instance.flares = 1;
-        GlobalControl.Instance.guides = 1;
-        GlobalControl.Instance.stealth = 1;
-        GlobalControl.Instance.attachment = 2;
-        Click("CampaignButton");
-        Click("ShopButton");
+        Open(0, () =>
+        {
+            GlobalControl.Instance.flares = 1;
+            GlobalControl.Instance.guides = 1;
+            GlobalControl.Instance.stealth = 1;
+            GlobalControl.Instance.attachment = 2;
+        });
         Click("GuidesButton");
         Click("equip");
         Assert.Equal(3, GlobalControl.Instance.attachment);

@@ -2,7 +2,6 @@
 // end, the rewarded ad, and the tutorial from the menu.
 using System;
 using System.Linq;
-using System.Reflection;
 using GooglePlayGames;
 using StandIn;
 using UnityEngine;
