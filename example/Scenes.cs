@@ -904,6 +904,9 @@ public static class Scenes
         HealthEnemyScript targetHealth = target.AddComponent<HealthEnemyScript>();
         targetHealth.tutorial = true;
         targetHealth.hp = targetHealth.maxHealth = 20;
+        // Priced like any enemy; being tutorial targets is what keeps them from paying.
+        targetHealth.coins = 40;
+        targetHealth.score = 5;
         targetHealth.overHeadBar = Make("HealthBar", target.transform).AddComponent<Image>();
         targetHealth.explosion = Prefab("Prefab/Explosions/TankExplosion");
         GameObject target2 = Object.Instantiate(target);

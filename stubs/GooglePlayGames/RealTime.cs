@@ -35,9 +35,6 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
     public struct SentMessage
     {
-        public bool reliable;
-        /// <summary>The participant it was sent to; null when sent to all.</summary>
-        public string to;
         public byte[] data;
     }
 
@@ -68,12 +65,12 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
         public void SendMessage(bool reliable, string participantId, byte[] data)
         {
-            if (Connected) Sent.Add(new SentMessage { reliable = reliable, to = participantId, data = data });
+            if (Connected) Sent.Add(new SentMessage { data = data });
         }
 
         public void SendMessageToAll(bool reliable, byte[] data)
         {
-            if (Connected) Sent.Add(new SentMessage { reliable = reliable, data = data });
+            if (Connected) Sent.Add(new SentMessage { data = data });
         }
 
         public void LeaveRoom()

@@ -20,7 +20,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -96,7 +96,7 @@ namespace UnityEngine
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -123,11 +123,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool isPlaying;
         /// <summary>Stand-in record: the clips played, in order.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
 
-        public void Play() { isPlaying = true; played.Add(clip); }
+        public void Play() { played.Add(clip); }
         public void PlayOneShot(AudioClip c) { played.Add(c); }
         public void PlayOneShot(AudioClip c, float volumeScale) { played.Add(c); }
     }

@@ -17,7 +17,6 @@ namespace StandIn
         {
             public LogType type;
             public string message;
-            public override string ToString() { return type + ": " + message; }
         }
 
         class Invocation

@@ -34,8 +34,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public override string ToString() { return name; }
-
         public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
 
         public static void DestroyObject(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
@@ -56,10 +54,6 @@ namespace UnityEngine
             t.rotation = rotation;
             return copy;
         }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
-
-        internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -73,8 +67,6 @@ namespace UnityEngine
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
         public bool CompareTag(string t) { return owner.tag == t; }
@@ -102,8 +94,6 @@ namespace UnityEngine
         internal bool asset;
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; private set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, false) { }
 
@@ -155,7 +145,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
         internal IEnumerable<GameObject> Hierarchy()
@@ -167,8 +156,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return Hierarchy().Where(g => g == this || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray(); }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {

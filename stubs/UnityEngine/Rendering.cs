@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's renderers, particles, animator and RectTransform: state holders
-// that keep what was last set or played; nothing is drawn.
+// Stand-in for the Unity engine's renderers, particles, animator, RectTransform and UNet's
+// NetworkBehaviour: state holders that keep what was last set; nothing is drawn or networked.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,7 +12,6 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
         internal readonly Dictionary<GameObject, int> hits = new Dictionary<GameObject, int>();
         public EmissionModule emission { get; } = new EmissionModule();
 
@@ -20,15 +19,9 @@ namespace UnityEngine
         {
             public bool enabled = true;
         }
-
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
-    public struct ParticleCollisionEvent
-    {
-        public Vector3 intersection;
-    }
+    public struct ParticleCollisionEvent { }
 
     public static class ParticlePhysicsExtensions
     {
@@ -38,7 +31,7 @@ namespace UnityEngine
         {
             collisionEvents.Clear();
             int n = ps.hits.TryGetValue(go, out int count) ? count : 0;
-            for (int i = 0; i < n; i++) collisionEvents.Add(new ParticleCollisionEvent { intersection = go.transform.position });
+            for (int i = 0; i < n; i++) collisionEvents.Add(new ParticleCollisionEvent());
             return n;
         }
     }
@@ -52,15 +45,14 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public float width, height;
     }
 
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
+        public Rect rect { get { return new Rect { width = sizeDelta.x, height = sizeDelta.y }; } }
     }
 }
 

@@ -13,7 +13,6 @@ namespace UnityEngine.SocialPlatforms
 
     public interface ISocialPlatform
     {
-        ILocalUser localUser { get; }
         void ShowAchievementsUI();
         void ShowLeaderboardUI();
         void ReportProgress(string achievementID, double progress, Action<bool> callback);

@@ -129,10 +129,14 @@ public class BattleTests : MatchTest
         StartMatch(("05-RainOfFireShell", 2));
         PlayerControl.Instance.weaponName = "05-RainOfFireShell";
         PlayerControl.Instance.weaponId = 6;
+        Transform gun = player.transform.Find("BarrelPivot").Find("Barrel").Find("Gun");
+        Vector3 aim = gun.eulerAngles;
         Click("FireButton");
-        Engine.Run(0.6f);
+        Engine.Run(0.45f);
+        Assert.NotEqual(aim, gun.eulerAngles);
+        Engine.Run(0.15f);
         Assert.Equal(6, Engine.Active<StandardMissileScript>().Length);
-        Assert.Equal(45f, player.transform.Find("BarrelPivot").Find("Barrel").Find("Gun").eulerAngles.z, 2);
+        Assert.Equal(aim, gun.eulerAngles);
     }
 
     [Fact]

@@ -43,6 +43,9 @@ public class CampaignShopTests : GameTest
         Click("MapButton");
         Assert.Equal(new[] { "$1025", "250", "4.8 s" }, new[] { TextOf("currentTotal"), TextOf("currentHP"), TextOf("currentTime") });
         Assert.Equal("hasteIcon", Find<Image>("currentAddon").sprite.name);
+        Click("Level1");
+        Engine.Run(1.1f);
+        Assert.Equal(250f, GameObject.FindWithTag("Player One").GetComponent<HealthScript>().hp);
         Restart();
         GlobalControl saved = GlobalControl.Instance;
         Assert.Equal(new[] { 1025, 250, 48, 1, 1, 5 }, new[] { saved.wealth, saved.playerHP, saved.shootTime, saved.healthInv, saved.haste, saved.attachment });
@@ -62,17 +65,9 @@ public class CampaignShopTests : GameTest
     }
 
     [Fact]
-    public void TheReloadUpgradeSpendsWhatIsLeftAfterOtherItemsAndStopsAtThreeSeconds()
+    public void TheReloadUpgradeStopsAtThreeSeconds()
     {
-        Open(1000);
-        Buy("RepairKitButton", "ReloadButton");
-        Assert.Equal(650, GlobalControl.Instance.wealth);
-        Assert.Equal(650, GameSave.LoadGame()[0]);
-
-        GlobalControl.Instance.shootTime = 32;
-        GameSave.SaveGame();
-        Restart();
-        Open(1000);
+        Open(1000, () => GlobalControl.Instance.shootTime = 32);
         Buy("ReloadButton");
         Assert.Equal(30, GlobalControl.Instance.shootTime);
         Click("ReloadButton");
@@ -135,7 +130,7 @@ public class CampaignShopTests : GameTest
 
         Load(0);
         GlobalControl.Instance.currentLevel = 3;
-        GlobalControl.Instance.currentWorld = 2;
+        GlobalControl.Instance.currentWorld = 3;
         Click("CampaignButton");
         Assert.Equal(new[] { "complete", "complete" }, new[] { Find<Image>("Level1Status").sprite.name, Find<Image>("World1Status").sprite.name });
         Click("Level1");
@@ -144,7 +139,7 @@ public class CampaignShopTests : GameTest
         TurnControl.Instance.gameOver = true;
         Engine.Run(2.1f);
         Click("ContinueButton");
-        Assert.Equal(new[] { 3, 2 }, GameSave.LoadGame().Skip(2).Take(2));
+        Assert.Equal(new[] { 3, 3 }, GameSave.LoadGame().Skip(2).Take(2));
         Assert.NotNull(GameObject.Find("LevelSelectPanel"));
     }
 }

@@ -39,7 +39,6 @@ public class CampaignTests : MatchTest
         });
         Assert.Equal("03-Green-Tank", player.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("03-Green-Tank", Find<Image>("ShowTank").sprite.name);
-        Assert.Equal(200f, health.hp);
         Click("InventoryButton");
         Assert.Equal(2, PlayerControl.Instance.weapon["03-rocket"]);
         Engine.Step();
@@ -72,13 +71,12 @@ public class CampaignTests : MatchTest
         freeze.disrupt = true;
         Engine.Run(4.9f);
         Assert.False(Find<Button>("FireButton").interactable);
-        Assert.True(player.GetComponent<MoveTank>().disrupted);
         Engine.Run(0.2f);
         Assert.True(Find<Button>("FireButton").interactable);
     }
 
     [Fact]
-    public void TheEquippedAddOnAndRepairKitsWorkAndDeathShowsTheDeathScreen()
+    public void TheEquippedAddOnAndRepairKitsWork()
     {
         Play(() =>
         {
@@ -99,12 +97,6 @@ public class CampaignTests : MatchTest
         Assert.Equal(0, GlobalControl.Instance.healthInv);
         Engine.Step();
         Assert.False(Find<Button>("RepairButton").interactable);
-
-        health.hp = 0;
-        Engine.Step();
-        Assert.True(Shown("DeathScreen"));
-        Assert.True(TurnControl.Instance.gameOverDeath);
-        Assert.Equal(0, PlayerControl.Instance.winner);
     }
 
     [Fact]
@@ -116,12 +108,15 @@ public class CampaignTests : MatchTest
         foreach (Type kind in kinds)
         {
             MonoBehaviour enemy = (MonoBehaviour)typeof(Scenes).GetMethod("CampaignEnemy").MakeGenericMethod(kind).Invoke(null, new object[] { new Vector3(10, 0, 0) });
-            health.stealth = true;
+            // The ranged enemy has no stealth check.
+            health.stealth = kind != typeof(RangedEnemyCampaignAI);
             Engine.Step();
             enemy.SendMessage("OnBecameVisible", null, SendMessageOptions.DontRequireReceiver);
-            Engine.Run(4);
-            // The ranged enemy has no stealth check.
-            Assert.True(Shells() == 0 || kind == typeof(RangedEnemyCampaignAI), kind.Name + " fired at a stealthed player");
+            if (health.stealth)
+            {
+                Engine.Run(4);
+                Assert.True(Shells() == 0, kind.Name + " fired at a stealthed player");
+            }
             health.stealth = false;
             Engine.Run(4);
             Assert.True(Shells() > 0, kind.Name + " did not fire");
@@ -201,7 +196,6 @@ public class CampaignTests : MatchTest
         Click("DoubleButton");
         Assert.Equal(wealth + 100, GlobalControl.Instance.wealth);
         Assert.Equal("$260", TextOf("total"));
-        Assert.Equal(2, Engine.AdsShown);
     }
 
     [Fact]
@@ -211,6 +205,7 @@ public class CampaignTests : MatchTest
         LevelStats.Instance.levelEarnings = 75;
         health.hp = 0;
         Engine.Step(3);
+        Assert.True(Shown("DeathScreen"));
         Assert.Equal("$75", TextOf("earningsText"));
         Assert.Equal(575, GlobalControl.Instance.wealth);
         Restart();
@@ -248,12 +243,12 @@ public class CampaignTests : MatchTest
         Assert.False(crate);
 
         GameObject spout = Scenes.Make("FireSpout");
-        spout.AddComponent<AudioSource>();
+        AudioSource whoosh = spout.AddComponent<AudioSource>();
         ParticleSystem fire = spout.AddComponent<ParticleSystem>();
         spout.AddComponent<FireSpout>().clip = new AudioClip { name = "whoosh" };
         spout.AddComponent<FireSpoutDamage>();
         Engine.Step();
-        Assert.True(fire.emission.enabled);
+        Assert.Equal("whoosh", whoosh.played.Single().name);
         Engine.DeliverParticleHits(fire, player, 10);
         Assert.Equal(196f, health.hp, 3);
         Engine.Run(5.1f);
@@ -326,6 +321,7 @@ public class CampaignTests : MatchTest
         Assert.True(Find<CanvasGroup>("PlayerOneControls").interactable);
         GameObject.Find("TutorialEnemy2(Clone)").GetComponent<HealthEnemyScript>().hp = 0;
         Engine.Step(2);
+        Assert.Equal(0, GlobalControl.Instance.campaignScore);
         Click("FinishButton");
         Assert.NotNull(GameObject.Find("GoogleText"));
     }

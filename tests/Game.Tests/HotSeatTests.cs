@@ -118,9 +118,10 @@ public class HotSeatTests : MatchTest
         Assert.Equal(2, TurnControl.Instance.playerNumber);
         Assert.False(Find<Button>("FireButton").IsInteractable());
         Set("PowerSliderP2", 130);
-        Set("Barrel AngleP2", 45);
+        Set("Barrel AngleP2", 30);
         Engine.Step();
-        Assert.Equal(45f, TurnControl.Instance.p2BarrelAngle);
+        Assert.Equal(30f, TurnControl.Instance.p2BarrelAngle);
+        Assert.Equal(150f, two.transform.Find("BarrelPivotP2").eulerAngles.z, 3);
         Click("FireButtonP2");
         Assert.True(TurnControl.Instance.playerTwoFired);
         Engine.Run(3);
@@ -140,8 +141,9 @@ public class HotSeatTests : MatchTest
         pc.healthCrateInv = 1;
         Play();
         TurnControl.Instance.playerTurn = 2;
-        pc.weaponName = "03-rocket";
         Engine.Step();
+        Click("Weapon Button2");
+        Assert.Equal("03-rocket", pc.weaponName);
         Click("AddOnButtonP2");
         Assert.True(two.GetComponent<HealthScriptP2>().shield);
         two.GetComponent<HealthScriptP2>().hp = 100;

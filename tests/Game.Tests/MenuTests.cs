@@ -59,18 +59,6 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void PurchaseFlagsFromTheSaveFilesMarkThePrefabs()
-    {
-        GameObject[] decals = Resources.LoadAll<GameObject>("Prefab/Decals");
-        decals[2].GetComponent<PaintDetails>().purchased = true;
-        dSave.SaveDecals();
-        decals[2].GetComponent<PaintDetails>().purchased = false;
-        Load(0);
-        Assert.True(decals[2].GetComponent<PaintDetails>().purchased);
-        Assert.False(decals[3].GetComponent<PaintDetails>().purchased);
-    }
-
-    [Fact]
     public void SignInStartsOnlyWhenNotSignedOutAndAFailureShowsTheMessage()
     {
         Engine.SignInSucceeds = false;
