@@ -14,7 +14,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static void Show(ShowOptions options) { Engine.AdsShown++; options?.resultCallback?.Invoke(Engine.AdResult); }
+        public static void Show(ShowOptions options) { options?.resultCallback?.Invoke(Engine.AdResult); }
     }
 }
 
@@ -23,6 +23,5 @@ namespace StandIn
     public static partial class Engine
     {
         public static UnityEngine.Advertisements.ShowResult AdResult = UnityEngine.Advertisements.ShowResult.Finished;
-        public static int AdsShown;
     }
 }
