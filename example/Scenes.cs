@@ -901,14 +901,8 @@ public static class Scenes
         Component picker = WeaponPicker(typeof(InGameInventoryVSComp), typeof(ButtonActiveScript), "", controls);
 
         GameObject target = Body("TutorialEnemy", "Enemy", new Vector2(2, 2));
-        HealthEnemyScript targetHealth = target.AddComponent<HealthEnemyScript>();
-        targetHealth.tutorial = true;
-        targetHealth.hp = targetHealth.maxHealth = 20;
         // Priced like any enemy; being tutorial targets is what keeps them from paying.
-        targetHealth.coins = 40;
-        targetHealth.score = 5;
-        targetHealth.overHeadBar = Make("HealthBar", target.transform).AddComponent<Image>();
-        targetHealth.explosion = Prefab("Prefab/Explosions/TankExplosion");
+        EnemyHealth(target.transform, 20, 40, 5, null).tutorial = true;
         GameObject target2 = Object.Instantiate(target);
         target2.name = "TutorialEnemy2";
         TutorialControl tutorial = Make("Tutorial").AddComponent<TutorialControl>();
