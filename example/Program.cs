@@ -13,9 +13,9 @@ using UnityEngine.UI;
 public static class Program
 {
     const string Commands = "click NAME, set NAME VALUE, key NAME, axis NAME VALUE, step SECONDS, load INDEX, "
-        + "room connect|invite|leave, room message TYPE FIELD..., show, quit";
+        + "room connect [2]|invite|leave, room message TYPE FIELD..., show, quit";
 
-    static int errorsShown, invitations;
+    static int errorsShown, sentShown, invitations;
 
     static string Number(float v) { return v.ToString("0.#", CultureInfo.InvariantCulture); }
 
@@ -27,7 +27,7 @@ public static class Program
         foreach (CanvasGroup c in Engine.Active<CanvasGroup>()) shown["panel " + c.name] = Visible(c) ? "shown" : "hidden";
         foreach (Slider s in Engine.Active<Slider>()) shown["slider " + s.name] = Number(s.value);
         foreach (Rigidbody2D b in Engine.Active<Rigidbody2D>().Where(b => b.CompareTag("Player One") || b.CompareTag("Player Two")))
-            shown["tank  " + b.tag] = "at x " + Number(b.transform.position.x);
+            shown["tank  " + b.tag] = "at x " + Number(b.transform.position.x) + (b.transform.Find("Shield").GetComponent<Collider2D>().enabled ? ", shield up" : "");
         if (GooglePlayGames.PlayGamesPlatform.Instance.ScreensShown.Count > 0) shown["Play Games screens opened"] = string.Join(", ", GooglePlayGames.PlayGamesPlatform.Instance.ScreensShown);
         return shown;
     }
@@ -56,6 +56,23 @@ public static class Program
         foreach (var e in Engine.Errors.Skip(errorsShown).GroupBy(e => string.Join(" ", e.message.Split('\n').Take(2).Select(l => l.Trim()))))
             Console.WriteLine("  ERROR " + e.Key + (e.Count() > 1 ? " (" + e.Count() + " times)" : ""));
         errorsShown = Engine.Errors.Count();
+        // What this device sent the opponent, in the form `room message` takes, once a type with a
+        // count when it repeats.
+        var sent = GooglePlayGames.PlayGamesPlatform.Instance.RealTime.Sent;
+        foreach (var m in sent.Skip(sentShown).GroupBy(m => (char)m.data[1]))
+            Console.WriteLine("  sent " + Fields(m.Last().data) + (m.Count() > 1 ? " (" + m.Count() + " times)" : ""));
+        sentShown = sent.Count;
+    }
+
+    /// <summary>The kinds of each message type's fields in order (f a float, i an int), as the
+    /// game writes them.</summary>
+    const string FieldKinds = "1fii 2fii 3f 4f 5ffi 6ff 7i 8ffi 9i Bfi Rfi Ciff Diff Ef Ff Gi Hi Li";
+
+    static string Fields(byte[] data)
+    {
+        string kinds = FieldKinds.Split(' ').FirstOrDefault(k => k[0] == data[1])?.Substring(1) ?? "";
+        return (char)data[1] + string.Concat(kinds.Select((k, i) => " " + (k == 'i' ? BitConverter.ToInt32(data, 2 + 4 * i).ToString()
+            : BitConverter.ToSingle(data, 2 + 4 * i).ToString("0.0##", CultureInfo.InvariantCulture))));
     }
 
     /// <summary>A message in the game's own format: protocol version 3, the type letter, then each
@@ -74,12 +91,21 @@ public static class Program
     {
         string[] words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return null;
+        if (words[0] == "connect" && words.Length > 1 && words[1] == "2") Engine.SetParticipants("p_2", "p_1", "Opponent");
         if (words[0] == "connect") return Engine.ConnectRoom();
         if (words[0] == "leave") return Engine.RemoteLeaves();
         if (words[0] == "message" && words.Length > 1) return Engine.ReceiveMessage(Message(words.Skip(1).ToArray()));
         if (words[0] != "invite") return null;
         Engine.ReceiveInvitation("invite-" + ++invitations, false);
         return true;
+    }
+
+    /// <summary>Runs what a tap sets off; as in the engine, an exception is logged and the game
+    /// goes on.</summary>
+    static void Handle(System.Action tap)
+    {
+        try { tap(); }
+        catch (Exception e) { Debug.LogException(e); }
     }
 
     public static void Main()
@@ -103,13 +129,13 @@ public static class Program
                 case "click":
                     Button button = Engine.Active<Button>().FirstOrDefault(b => b.name == arg && b.IsInteractable());
                     if (button == null) { Console.WriteLine("  no button " + arg + " to click"); continue; }
-                    button.onClick.Invoke();
+                    Handle(button.onClick.Invoke);
                     Engine.Step();
                     break;
                 case "set":
                     Slider slider = space < 0 ? null : GameObject.Find(arg.Substring(0, space))?.GetComponent<Slider>();
                     if (slider == null || !slider.IsInteractable()) { Console.WriteLine("  no slider in '" + arg + "'"); continue; }
-                    slider.value = float.Parse(arg.Substring(space + 1), CultureInfo.InvariantCulture);
+                    Handle(() => slider.value = float.Parse(arg.Substring(space + 1), CultureInfo.InvariantCulture));
                     Engine.Step();
                     break;
                 case "key":
@@ -129,9 +155,12 @@ public static class Program
                     Engine.Step();
                     break;
                 case "room":
-                    bool? delivered = Room(arg);
+                    bool? delivered;
+                    // A field that doesn't parse is logged as the engine logs an exception.
+                    try { delivered = Room(arg); }
+                    catch (FormatException e) { Debug.LogException(e); break; }
                     if (delivered == null) { Console.WriteLine("  room events: connect, invite, leave, message TYPE FIELD..."); continue; }
-                    if (delivered == false) { Console.WriteLine("  the game has asked for no room"); continue; }
+                    if (delivered == false) { Console.WriteLine("  the game is in no room for that"); continue; }
                     Engine.Step();
                     break;
                 case "show":

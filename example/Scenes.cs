@@ -82,18 +82,20 @@ public static class Scenes
     public const int GarageScene = 1, VsComputerScene = 2, HotSeatScene = 3, CampaignShopScene = 5, LevelMapScene = 6, CampaignLevelScene = 7, TutorialScene = 8;
     public static readonly int[] OnlineMaps = { 4, 41, 42, 43, 44, 45 };
 
-    /// <summary>Registers every scene in the build, as the engine's build settings list them.</summary>
+    /// <summary>Registers every scene in the build, as the engine's build settings list them;
+    /// each holds the invitation panel, since GlobalControl runs in all of them.</summary>
     public static void RegisterAll()
     {
-        Engine.RegisterScene(0, "MainMenu", MainMenu);
-        Engine.RegisterScene(GarageScene, "Garage", Garage);
-        Engine.RegisterScene(VsComputerScene, "VsComputer", VsComputer);
-        Engine.RegisterScene(HotSeatScene, "HotSeat", HotSeat);
-        foreach (int map in OnlineMaps) Engine.RegisterScene(map, "OnlineMap" + map, OnlineMap);
-        Engine.RegisterScene(CampaignShopScene, "CampaignShop", CampaignShop);
-        Engine.RegisterScene(LevelMapScene, "LevelMap", LevelMap);
-        Engine.RegisterScene(CampaignLevelScene, "Level1", CampaignLevel);
-        Engine.RegisterScene(TutorialScene, "Tutorial", Tutorial);
+        void Register(int index, string name, System.Action build) { Engine.RegisterScene(index, name, () => { build(); InvitePanel(); }); }
+        Register(0, "MainMenu", MainMenu);
+        Register(GarageScene, "Garage", Garage);
+        Register(VsComputerScene, "VsComputer", VsComputer);
+        Register(HotSeatScene, "HotSeat", HotSeat);
+        foreach (int map in OnlineMaps) Register(map, "OnlineMap" + map, OnlineMap);
+        Register(CampaignShopScene, "CampaignShop", CampaignShop);
+        Register(LevelMapScene, "LevelMap", LevelMap);
+        Register(CampaignLevelScene, "Level1", CampaignLevel);
+        Register(TutorialScene, "Tutorial", Tutorial);
     }
 
     /// <summary>Scene 0: the main menu.</summary>
@@ -150,30 +152,45 @@ public static class Scenes
         ButtonTo("HotSeatButton", click.PlaySoundEffect, () => loader.LoadByIndex(HotSeatScene));
         ButtonTo("QuitButton", click.PlaySoundEffect, quit.Quite);
 
-        // Online play: matchmaking, a friend match on the fourth map, the inbox, the invitation.
+        // Online play: matchmaking, a friend match on the fourth map, the inbox.
         GameObject online = Make("Online");
         GPSGameType gameType = online.AddComponent<GPSGameType>();
         LoadInviteScene friendMatch = online.AddComponent<LoadInviteScene>();
-        MPInviteBtns inviteButtons = online.AddComponent<MPInviteBtns>();
         ButtonTo("QuickMatchButton", click.PlaySoundEffect, gameType.SetPlayModeQuickStart);
         ButtonTo("FriendMatchButton", click.PlaySoundEffect, () => friendMatch.LoadInviteByIndex(OnlineMaps[3]));
         ButtonTo("InboxButton", click.PlaySoundEffect, gameType.OpenGameInbox);
         CanvasGroup settingUp = Panel("SettingUpPanel");
         Label("SettingUpText", "", settingUp.transform);
         Under(ButtonTo("LeaveButton", online.AddComponent<LeaveMatchMaking>().ExitMatchMaking), settingUp.transform);
-        CanvasGroup invite = Panel("InvitePanel");
-        Label("InviteText", "", invite.transform);
-        Under(ButtonTo("AcceptButton", inviteButtons.AcceptInvite), invite.transform);
-        Under(ButtonTo("DeclineButton", inviteButtons.DeclineInvite), invite.transform);
     }
 
     /// <summary>The pause panel that Escape shows outside the menus, with a way back to the
-    /// menu.</summary>
-    static void PausePanel()
+    /// menu (by default the scene load; online, leaving the room).</summary>
+    static void PausePanel(UnityAction toMenu = null)
     {
-        CanvasGroup pause = Panel("OptionsBG");
-        LoadSceneOnClick loader = pause.gameObject.AddComponent<LoadSceneOnClick>();
-        Under(ButtonTo("QuitToMenuButton", () => loader.LoadByIndex(0)), pause.transform);
+        WayToMenu(Panel("OptionsBG"), "QuitToMenuButton", toMenu);
+    }
+
+    /// <summary>A panel's button back to the menu: the given action, or else the scene load.</summary>
+    static void WayToMenu(Component panel, string button, UnityAction toMenu)
+    {
+        if (toMenu == null)
+        {
+            LoadSceneOnClick loader = panel.gameObject.AddComponent<LoadSceneOnClick>();
+            toMenu = () => loader.LoadByIndex(0);
+        }
+        Under(ButtonTo(button, toMenu), panel.transform);
+    }
+
+    /// <summary>The invitation panel, which the game shows in whatever scene is open when an
+    /// invitation comes; Decline also closes it.</summary>
+    static void InvitePanel()
+    {
+        CanvasGroup invite = Panel("InvitePanel");
+        MPInviteBtns inviteButtons = invite.gameObject.AddComponent<MPInviteBtns>();
+        Label("InviteText", "", invite.transform);
+        Under(ButtonTo("AcceptButton", inviteButtons.AcceptInvite), invite.transform);
+        Under(ButtonTo("DeclineButton", inviteButtons.DeclineInvite, CloseDialog(invite, invite)), invite.transform);
     }
 
     static GameObject Part(string name, Transform parent, float x = 0, float y = 0)
@@ -374,12 +391,7 @@ public static class Scenes
         gameOver.winnerImage = Make("WinnerImage", gameOver.transform).AddComponent<Image>();
         gameOver.blueSprite = new Sprite { name = "blue wins" };
         gameOver.redSprite = new Sprite { name = "red wins" };
-        if (toMenu == null)
-        {
-            LoadSceneOnClick menu = gameOver.gameObject.AddComponent<LoadSceneOnClick>();
-            toMenu = () => menu.LoadByIndex(0);
-        }
-        Under(ButtonTo("MenuButton", toMenu), gameOver.transform);
+        WayToMenu(gameOver, "MenuButton", toMenu);
     }
 
     static GameObject ShopWeaponButton()
@@ -582,15 +594,22 @@ public static class Scenes
         Battlefield();
         Make("PlayerControlP2").AddComponent<PlayerControlP2>();
         Make("Player2Spawn").transform.position = new Vector3(10, 0, 0);
-        Hud(false, Panel("playerOneControls"));
-        Hud(true, Panel("playerTwoControls"));
+        CanvasGroup controlsOne = Panel("playerOneControls"), controlsTwo = Panel("playerTwoControls");
+        Hud(false, controlsOne);
+        Hud(true, controlsTwo);
         InGameInventory one = WeaponPicker(typeof(InGameInventory), typeof(ButtonActiveScript));
         InGameInventoryP2 two = WeaponPicker(typeof(InGameInventoryP2), typeof(ButtonActiveScriptP2), "P2");
+        UnityAction[] setupOne = MatchButtons(typeof(AddOnBtnVsPC), typeof(HealthBtnVsPC), controlsOne);
+        UnityAction[] setupTwo = MatchButtons(typeof(AddOnBtnHSP2), typeof(HealthBtnHSP2), controlsTwo, "P2");
         foreach (string panel in new[] { "ConnectionLost", "MessagePanel", "ErrorPanelGeneric" }) Panel(panel);
         foreach (string text in new[] { "CLMessageText", "MessageText", "ErrorText", "timerText" }) Label(text);
         CanvasGroup startOneScreen = Panel("playerOneStartScreen"), startTwoScreen = Panel("playerTwoStartScreen");
         LookPicker(typeof(TankGallery), "Player-One-Icon", startOneScreen.transform);
         LookPicker(typeof(TankGalleryHS), "Player-Two-Icon", startTwoScreen.transform, "P2");
+        // Each side's pre-match shop, which the online controller shows with its start screen.
+        CanvasGroup consumeOne = Panel("playerOneConsume"), consumeTwo = Panel("playerTwoConsume");
+        PreMatchShop(consumeOne, true);
+        PreMatchShopP2(consumeTwo);
 
         GameObject opponents = Make("opponentControl");
         LoadLevelP1MPOpponent blue = opponents.AddComponent<LoadLevelP1MPOpponent>();
@@ -616,14 +635,14 @@ public static class Scenes
         startTwo.player = PlayerTank(true);
         startTwo.spawnTwo = red.spawnTwo;
         startTwo.inv = two.gameObject;
-        Under(ButtonTo("StartButton", startOne.StartLevel), startOneScreen.transform);
-        Under(ButtonTo("StartButtonP2", startTwo.StartLevel), startTwoScreen.transform);
+        Under(ButtonTo("StartButton", startOne.StartLevel, setupOne[0], setupOne[1], CloseDialog(startOneScreen, consumeOne)), startOneScreen.transform);
+        Under(ButtonTo("StartButtonP2", startTwo.StartLevel, setupTwo[0], setupTwo[1], CloseDialog(startTwoScreen, consumeTwo)), startTwoScreen.transform);
         ExitMpGame exit = opponents.AddComponent<ExitMpGame>();
         ButtonTo("ExitButton", exit.ExitGame);
         DeBugMP debug = opponents.AddComponent<DeBugMP>();
         debug.debugPanel = Panel("DebugPanel");
         ButtonTo("DebugButton", debug.TogglePanel);
-        PausePanel();
+        PausePanel(exit.ExitGame);
         GameOverPanel(exit.ExitGame);
     }
 

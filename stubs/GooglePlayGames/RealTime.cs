@@ -47,18 +47,42 @@ namespace GooglePlayGames.BasicApi.Multiplayer
         public readonly List<SentMessage> Sent = new List<SentMessage>();
         public readonly List<string> Declined = new List<string>();
 
-        void Join(RealTimeMultiplayerListener l) { listener = l; }
+        /// <summary>The game asks for a room: the one it creates (its creator's id sorts first) or
+        /// the one it is invited to (the inviter's does).</summary>
+        void Join(RealTimeMultiplayerListener l, bool invited)
+        {
+            listener = l;
+            asked = true;
+            remoteLeft = false;
+            self.ParticipantId = invited ? "p_2" : "p_1";
+            remote.ParticipantId = invited ? "p_1" : "p_2";
+        }
 
-        public void CreateQuickGame(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener l) { Join(l); }
-        public void CreateWithInvitationScreen(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener l) { Join(l); }
-        public void AcceptFromInbox(RealTimeMultiplayerListener l) { Join(l); }
-        public void AcceptInvitation(string invitationId, RealTimeMultiplayerListener l) { Join(l); }
+        /// <summary>Set while the room the game asked for has not connected yet.</summary>
+        internal bool asked;
+        internal bool remoteLeft;
+
+        public void CreateQuickGame(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener l) { Join(l, false); }
+
+        public void CreateWithInvitationScreen(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener l)
+        {
+            PlayGamesPlatform.Instance.ScreensShown.Add("Invitation");
+            Join(l, false);
+        }
+
+        public void AcceptFromInbox(RealTimeMultiplayerListener l)
+        {
+            PlayGamesPlatform.Instance.ScreensShown.Add("Inbox");
+            Join(l, true);
+        }
+
+        public void AcceptInvitation(string invitationId, RealTimeMultiplayerListener l) { Join(l, true); }
         public void DeclineInvitation(string invitationId) { Declined.Add(invitationId); }
 
         public List<Participant> GetConnectedParticipants()
         {
             self.DisplayName = PlayGamesPlatform.Instance.localUser.userName;
-            return new[] { self, remote }.OrderBy(p => p.ParticipantId, StringComparer.Ordinal).ToList();
+            return (remoteLeft ? new[] { self } : new[] { self, remote }).OrderBy(p => p.ParticipantId, StringComparer.Ordinal).ToList();
         }
 
         public Participant GetSelf() { return self; }
@@ -75,7 +99,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
         public void LeaveRoom()
         {
-            Connected = false;
+            Connected = asked = false;
             listener?.OnLeftRoom();
         }
     }
@@ -111,10 +135,13 @@ namespace StandIn
             Deliver(() => PlayGamesPlatform.Instance.Configuration?.InvitationDelegate?.Invoke(invitation, shouldAutoAccept));
         }
 
-        /// <summary>The room the game asked for is set up (or fails); false when it asked for none.</summary>
+        /// <summary>The room the game asked for is set up (or fails, as it does for a player who is
+        /// not signed in); false when it asked for none since its last room.</summary>
         public static bool ConnectRoom(bool success = true)
         {
-            if (Room.listener == null) return false;
+            if (!Room.asked) return false;
+            Room.asked = false;
+            success &= PlayGamesPlatform.Instance.localUser.authenticated;
             Deliver(() => Room.listener.OnRoomSetupProgress(50f));
             Room.Connected = success;
             if (success) Deliver(() => Room.listener.OnPeersConnected(new[] { Room.remote.ParticipantId }));
@@ -122,19 +149,22 @@ namespace StandIn
             return true;
         }
 
-        /// <summary>Hands the game's listener a message from the remote side; false when the game has
-        /// no room.</summary>
+        /// <summary>Hands the game's listener a message from the remote side; false when the game is
+        /// in no room with it.</summary>
         public static bool ReceiveMessage(byte[] data, bool reliable = false)
         {
-            if (Room.listener == null) return false;
+            if (!Room.Connected) return false;
             Deliver(() => Room.listener.OnRealTimeMessageReceived(reliable, Room.remote.ParticipantId, data));
             return true;
         }
 
-        /// <summary>The remote side leaves the room; false when the game has no room.</summary>
+        /// <summary>The remote side leaves the room, which is then gone; false when the game is in no
+        /// room with it.</summary>
         public static bool RemoteLeaves()
         {
-            if (Room.listener == null) return false;
+            if (!Room.Connected) return false;
+            Room.Connected = false;
+            Room.remoteLeft = true;
             Deliver(() => Room.listener.OnParticipantLeft(Room.remote));
             Deliver(() => Room.listener.OnPeersDisconnected(new[] { Room.remote.ParticipantId }));
             return true;

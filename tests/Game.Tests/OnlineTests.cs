@@ -129,7 +129,7 @@ public class OnlineTests : MatchTest
         Assert.Equal("03-Green-Tank", enemy.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("01-Decal-Skull", enemy.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite.name);
         Assert.True(Shown("playerOneControls"));
-        Assert.True(Shown("playerOneStartScreen"));
+        Assert.False(Shown("playerOneStartScreen"));
         Click("DebugButton");
         Assert.True(Shown("DebugPanel"));
         Click("DebugButton");
@@ -246,6 +246,42 @@ public class OnlineTests : MatchTest
         Assert.Equal(1, PlayGamesPlatform.Instance.Scores["YOUR_LEADERBOARD_ID"]);
         Assert.Equal(100.0, PlayGamesPlatform.Instance.Achievements["YOUR_ACHIEVEMENT_ID"]);
         Engine.Run(3);
+        Assert.Equal(1, GlobalControl.Instance.mpWins);
+    }
+
+    [Fact]
+    public void AsPlayerTwoThisDeviceShopsTakesTheOpponentsShotFiresAndWins()
+    {
+        Menu("p_2", "p_1");
+        Engine.ReceiveInvitation("invite-3", false);
+        Engine.Step();
+        Click("AcceptButton");
+        Engine.ConnectRoom();
+        Engine.ReceiveMessage(Message('L', 43));
+        Engine.Step();
+        Click("Weapon Button1");
+        Click("addBundleP2");
+        Click("StartButtonP2");
+        Assert.Equal(200f, BitConverter.ToSingle(Sent('2').Last(), 2));
+        Engine.ReceiveMessage(Message('1', 200f, 2, 0));
+        Engine.ReceiveMessage(Message('H', 1));
+        Engine.Run(1.2f);
+        Assert.All(Engine.Errors, e => Assert.Contains("PlayerTurnControlScriptMP.Update", e.message));
+        Engine.Log.Clear();
+
+        // The opponent's shell lands on this tank; this side reports its own health.
+        Engine.ReceiveMessage(Message('B', 130f, 1));
+        Engine.ReceiveMessage(Message('5', 10f, -1f, 1));
+        Engine.Run(6.1f);
+        Assert.Equal(180f, BitConverter.ToSingle(Sent('F').Last(), 2));
+        Assert.True(Shown("playerTwoControls"));
+        Click("Weapon Button2");
+        Click("FireButtonP2");
+        Engine.Run(0.2f);
+        Assert.Equal(3, BitConverter.ToInt32(Sent('R').Single(), 6));
+        Engine.ReceiveMessage(Message('E', 0f));
+        Engine.Step(3);
+        Assert.Equal(2, PlayerControl.Instance.winner);
         Assert.Equal(1, GlobalControl.Instance.mpWins);
     }
 
