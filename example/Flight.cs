@@ -1,5 +1,5 @@
 // The host's physics and camera, which the engine would do: shells fly under gravity and a shell
-// that reaches a collider gets OnTriggerEnter2D (or OnCollisionEnter2D when neither is a trigger);
+// that reaches a collider (a flare's too) gets OnTriggerEnter2D (or OnCollisionEnter2D when neither is a trigger);
 // tanks roll on the flat ground with its friction; the camera, which shows the whole field, sends
 // OnBecameVisible once to each object that a sprite draws. Other bodies, kinematic ones and
 // shells stuck by a joint stay where they are.
@@ -39,8 +39,9 @@ public static class Flight
             body.transform.position = to;
             Collider2D own = body.GetComponent<Collider2D>();
             if (own == null || !own.enabled) continue;
-            // The shell's own colliders and other shells are passed through.
-            Collider2D[] passed = Engine.Active<Collider2D>().Where(c => c.enabled && (c.transform.root == body.transform.root || c.CompareTag("Projectile"))).ToArray();
+            // The shell's own colliders and other shells are passed through; flares are met.
+            Collider2D[] passed = Engine.Active<Collider2D>().Where(c => c.enabled && (c.transform.root == body.transform.root
+                || (c.CompareTag("Projectile") && c.GetComponent<FlareScript>() == null))).ToArray();
             foreach (Collider2D c in passed) c.enabled = false;
             Collider2D hit = Physics2D.Linecast(from, to).collider;
             foreach (Collider2D c in passed) c.enabled = true;

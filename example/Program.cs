@@ -27,10 +27,13 @@ public static class Program
         foreach (CanvasGroup c in Engine.Active<CanvasGroup>()) shown["panel " + c.name] = Visible(c) ? "shown" : "hidden";
         foreach (Slider s in Engine.Active<Slider>()) shown["slider " + s.name] = Number(s.value);
         foreach (Rigidbody2D b in Engine.Active<Rigidbody2D>().Where(b => b.CompareTag("Player One") || b.CompareTag("Player Two")))
-            shown["tank  " + b.tag] = "at x " + Number(b.transform.position.x) + (b.transform.Find("Shield").GetComponent<Collider2D>().enabled ? ", shield up" : "");
+            shown["tank  " + b.tag] = "at x " + Number(b.transform.position.x) + ", skin " + SpriteName(b) + ", decal " + SpriteName(b.transform.GetChild(2))
+                + (b.transform.Find("Shield").GetComponent<Collider2D>().enabled ? ", shield up" : "");
         if (GooglePlayGames.PlayGamesPlatform.Instance.ScreensShown.Count > 0) shown["Play Games screens opened"] = string.Join(", ", GooglePlayGames.PlayGamesPlatform.Instance.ScreensShown);
         return shown;
     }
+
+    static string SpriteName(Component c) { return c.GetComponent<SpriteRenderer>().sprite?.name ?? "none"; }
 
     /// <summary>As the engine draws a panel: its alpha and that of every panel above it.</summary>
     public static bool Visible(CanvasGroup panel)

@@ -1,5 +1,6 @@
 // The scenes the engine would load, built as the scene files hold them: the objects the game's
 // scripts look up, with those scripts attached and their inspector values and button wiring set.
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using StandIn;
@@ -46,14 +47,22 @@ public static class Scenes
         return s;
     }
 
+    /// <summary>The fields under which a shop's scripts show one thing, with the name of the shop's
+    /// one object for it: the money, the price, the item's name and its picture.</summary>
+    static readonly Dictionary<string, string> ShopFields = new Dictionary<string, string>
+    {
+        { "capitol2", "capitol" }, { "currentCapitol", "capitol" }, { "currentCapitol2", "capitol" }, { "currentWealth", "capitol" },
+        { "currentWealth2", "capitol" }, { "costText", "cost" }, { "weaponName", "upgradeName" }, { "sprite", "upgradeImage" },
+    };
+
     /// <summary>Sets a script's unset inspector fields of UI and sprite types to scene objects named
-    /// as the fields (and the suffix), made on first use, so scripts that name the same field share
-    /// one object.</summary>
+    /// as the fields (a shop's shared ones as ShopFields names them) and the suffix, made on first
+    /// use, so scripts that name the same field share one object.</summary>
     public static T Wire<T>(T script, string suffix = "") where T : Component
     {
         foreach (FieldInfo f in script.GetType().GetFields().Where(f => f.GetValue(script) == null))
         {
-            string name = f.Name + suffix;
+            string name = (ShopFields.TryGetValue(f.Name, out string shared) && f.FieldType != typeof(Sprite) ? shared : f.Name) + suffix;
             GameObject g = GameObject.Find(name);
             if (f.FieldType == typeof(Sprite)) f.SetValue(script, new Sprite { name = f.Name });
             else if (f.FieldType == typeof(GameObject)) f.SetValue(script, g ?? Make(name));
@@ -231,7 +240,10 @@ public static class Scenes
         GameObject shield = Part("Shield", tank.transform);
         shield.AddComponent<SpriteRenderer>();
         shield.AddComponent<Collider2D>().size = new Vector2(3, 2);
-        Part("FlareLaunch" + p, tank.transform, -0.5f * side, 0.5f);
+        GameObject flares = Part("FlareLaunch" + p, tank.transform, 0.6f * side, 1.2f);
+        // Player one's launcher is held tilted towards the opponent; player two's mirrors it.
+        if (two) flares.transform.localRotation = Quaternion.Euler(0, 0, 25);
+        else flares.AddComponent<FlareBarrel>();
         Part("TankSmoke", tank.transform, -0.8f * side, 0.2f).AddComponent<TankSmokeUp>().tankDir = tank;
         GameObject wreck = Engine.AsPrefab(Make("Wreck" + p));
         wreck.AddComponent<SpriteRenderer>();
@@ -361,11 +373,12 @@ public static class Scenes
     }
 
     /// <summary>The add-on and repair buttons of a match's player (player two's named with P2),
-    /// under that player's controls; the start button sets them up.</summary>
-    static UnityAction[] MatchButtons(System.Type addOnType, System.Type repairType, CanvasGroup controls, string p = "")
+    /// outside the turn's controls, so that a shield or flares can meet the opponent's shot; the
+    /// start button sets them up.</summary>
+    static UnityAction[] MatchButtons(System.Type addOnType, System.Type repairType, string p = "")
     {
-        Component addOn = Under(ButtonTo("AddOnButton" + p), controls.transform).gameObject.AddComponent(addOnType);
-        Component repair = Under(ButtonTo("RepairButton" + p), controls.transform).gameObject.AddComponent(repairType);
+        Component addOn = ButtonTo("AddOnButton" + p).gameObject.AddComponent(addOnType);
+        Component repair = ButtonTo("RepairButton" + p).gameObject.AddComponent(repairType);
         addOnType.GetField("flare").SetValue(addOn, Prefab("Prefab/Warheads/Flare"));
         addOnType.GetField("laserGuide").SetValue(addOn, Prefab("Prefab/Warheads/LaserGuide"));
         repair.GetComponent<Button>().onClick.AddListener(Handler(repair, "UseRepairKit"));
@@ -450,7 +463,7 @@ public static class Scenes
         Make("HealthPlayerTwo").AddComponent<Image>();
         Label("HPTextP2");
         InGameInventoryVSComp inventory = WeaponPicker(typeof(InGameInventoryVSComp), typeof(ButtonActiveScript));
-        UnityAction[] setup = MatchButtons(typeof(AddOnBtnVsPC), typeof(HealthBtnVsPC), controls);
+        UnityAction[] setup = MatchButtons(typeof(AddOnBtnVsPC), typeof(HealthBtnVsPC));
 
         // The shop screen holds the difficulty panel, which opens the shop panel; the start button
         // closes the screen.
@@ -484,13 +497,11 @@ public static class Scenes
     }
 
     /// <summary>A tank look picker under the given panel: the gallery's colour buttons, the tank
-    /// it dresses (decal at child 2), the player's icon and the shown tank, each icon with its
-    /// decal as child 0; the gallery wakes once its inspector fields are set.</summary>
-    static void LookPicker(System.Type galleryType, string icon, Transform panel, string p = "")
+    /// prefab it dresses (decal at child 2), which the side's start spawns, the player's icon and
+    /// the shown tank, each icon with its decal as child 0; the gallery wakes once its inspector
+    /// fields are set.</summary>
+    static void LookPicker(System.Type galleryType, string icon, Transform panel, GameObject tank, string p = "")
     {
-        GameObject tank = Make("LookTank" + p, panel);
-        tank.AddComponent<SpriteRenderer>();
-        for (int i = 0; i < 3; i++) Make("Part" + i, tank.transform).AddComponent<SpriteRenderer>();
         Icon(icon, panel);
         GameObject prefab = Make("ColourButton");
         prefab.AddComponent<Button>();
@@ -550,19 +561,21 @@ public static class Scenes
         Hud(true, turns.playerTwoControls);
         InGameInventory one = WeaponPicker(typeof(InGameInventory), typeof(ButtonActiveScript), "", turns.playerOneControls);
         InGameInventoryP2 two = WeaponPicker(typeof(InGameInventoryP2), typeof(ButtonActiveScriptP2), "P2", turns.playerTwoControls);
-        UnityAction[] setupOne = MatchButtons(typeof(AddOnBtnVsPC), typeof(HealthBtnVsPC), turns.playerOneControls);
-        UnityAction[] setupTwo = MatchButtons(typeof(AddOnBtnHSP2), typeof(HealthBtnHSP2), turns.playerTwoControls, "P2");
+        UnityAction[] setupOne = MatchButtons(typeof(AddOnBtnVsPC), typeof(HealthBtnVsPC));
+        UnityAction[] setupTwo = MatchButtons(typeof(AddOnBtnHSP2), typeof(HealthBtnHSP2), "P2");
 
         CanvasGroup shop = Panel("ShopPanel", true);
         GameObject scripts = PreMatchShop(shop, true);
-        LookPicker(typeof(TankGallery), "Player-One-Icon", shop.transform);
-        CanvasGroup shopTwo = Panel("RedSplash");
-        PreMatchShopP2(shopTwo);
-        LookPicker(typeof(TankGalleryHS), "Player-Two-Icon", shopTwo.transform, "P2");
-        CanvasGroup ready = Panel("BlueSplash");
-
         HSLoadLevelP1 startOne = scripts.AddComponent<HSLoadLevelP1>();
         startOne.player = PlayerTank();
+        LookPicker(typeof(TankGallery), "Player-One-Icon", shop.transform, startOne.player);
+        CanvasGroup shopTwo = Panel("RedSplash");
+        PreMatchShopP2(shopTwo);
+        HSLoadLevelP2 startTwo = shopTwo.transform.Find("ShopP2").gameObject.AddComponent<HSLoadLevelP2>();
+        startTwo.playerTwo = PlayerTank(true);
+        LookPicker(typeof(TankGalleryHS), "Player-Two-Icon", shopTwo.transform, startTwo.playerTwo, "P2");
+        CanvasGroup ready = Panel("BlueSplash");
+
         startOne.spawnOne = GameObject.Find("Player1Spawn");
         startOne.redSplashScreen = shopTwo;
         startOne.inv = one.gameObject;
@@ -570,8 +583,6 @@ public static class Scenes
         closeOne.closePanel = shop;
         closeOne.nonPlayerClosePanel = Panel("ShopBackground", true);
         Under(ButtonTo("StartButton", startOne.StartLevel, setupOne[0], setupOne[1], closeOne.TransitionPanel), shop.transform);
-        HSLoadLevelP2 startTwo = shopTwo.transform.Find("ShopP2").gameObject.AddComponent<HSLoadLevelP2>();
-        startTwo.playerTwo = PlayerTank(true);
         startTwo.spawnTwo = GameObject.Find("Player2Spawn");
         startTwo.blueSplashScreen = ready;
         startTwo.inv = two.gameObject;
@@ -599,19 +610,23 @@ public static class Scenes
         Hud(true, controlsTwo);
         InGameInventory one = WeaponPicker(typeof(InGameInventory), typeof(ButtonActiveScript));
         InGameInventoryP2 two = WeaponPicker(typeof(InGameInventoryP2), typeof(ButtonActiveScriptP2), "P2");
-        UnityAction[] setupOne = MatchButtons(typeof(AddOnBtnVsPC), typeof(HealthBtnVsPC), controlsOne);
-        UnityAction[] setupTwo = MatchButtons(typeof(AddOnBtnHSP2), typeof(HealthBtnHSP2), controlsTwo, "P2");
+        UnityAction[] setupOne = MatchButtons(typeof(AddOnBtnVsPC), typeof(HealthBtnVsPC));
+        UnityAction[] setupTwo = MatchButtons(typeof(AddOnBtnHSP2), typeof(HealthBtnHSP2), "P2");
         foreach (string panel in new[] { "ConnectionLost", "MessagePanel", "ErrorPanelGeneric" }) Panel(panel);
         foreach (string text in new[] { "CLMessageText", "MessageText", "ErrorText", "timerText" }) Label(text);
         CanvasGroup startOneScreen = Panel("playerOneStartScreen"), startTwoScreen = Panel("playerTwoStartScreen");
-        LookPicker(typeof(TankGallery), "Player-One-Icon", startOneScreen.transform);
-        LookPicker(typeof(TankGalleryHS), "Player-Two-Icon", startTwoScreen.transform, "P2");
+        GameObject opponents = Make("opponentControl");
+        MPLoadLevelP1 startOne = opponents.AddComponent<MPLoadLevelP1>();
+        startOne.player = PlayerTank();
+        MPLoadLevelP2 startTwo = opponents.AddComponent<MPLoadLevelP2>();
+        startTwo.player = PlayerTank(true);
+        LookPicker(typeof(TankGallery), "Player-One-Icon", startOneScreen.transform, startOne.player);
+        LookPicker(typeof(TankGalleryHS), "Player-Two-Icon", startTwoScreen.transform, startTwo.player, "P2");
         // Each side's pre-match shop, which the online controller shows with its start screen.
         CanvasGroup consumeOne = Panel("playerOneConsume"), consumeTwo = Panel("playerTwoConsume");
         PreMatchShop(consumeOne, true);
         PreMatchShopP2(consumeTwo);
 
-        GameObject opponents = Make("opponentControl");
         LoadLevelP1MPOpponent blue = opponents.AddComponent<LoadLevelP1MPOpponent>();
         blue.player = PlayerTank(false, true);
         blue.spawnOne = GameObject.Find("Player1Spawn");
@@ -627,12 +642,8 @@ public static class Scenes
         online.weaponAmountP2 = GameObject.Find("WeaponAmountP2").GetComponent<Text>();
         Wire(online);
 
-        MPLoadLevelP1 startOne = opponents.AddComponent<MPLoadLevelP1>();
-        startOne.player = PlayerTank();
         startOne.spawnOne = blue.spawnOne;
         startOne.inv = one.gameObject;
-        MPLoadLevelP2 startTwo = opponents.AddComponent<MPLoadLevelP2>();
-        startTwo.player = PlayerTank(true);
         startTwo.spawnTwo = red.spawnTwo;
         startTwo.inv = two.gameObject;
         Under(ButtonTo("StartButton", startOne.StartLevel, setupOne[0], setupOne[1], CloseDialog(startOneScreen, consumeOne)), startOneScreen.transform);
@@ -751,6 +762,8 @@ public static class Scenes
         ButtonTo("GuidesButton", Wire(shop.AddComponent<BuyGuides>()).SelectGuides);
         ButtonTo("HasteButton", Wire(shop.AddComponent<BuyHaste>()).SelectHaste);
         ButtonTo("StealthButton", Wire(shop.AddComponent<BuyStealth>()).SelectStealth);
+        // The shop's money, shown as it opens.
+        shop.AddComponent<LevelSelectCurrentTotal>().currentTotal = GameObject.Find("capitol").GetComponent<Text>();
     }
 
     /// <summary>Scene 6: the campaign map: the world and level buttons with their progress, the
@@ -855,7 +868,13 @@ public static class Scenes
         Wire(Make("AddOnStart").AddComponent<AddOnStart>());
         InGameInventoryCampaign inventory = WeaponPicker(typeof(InGameInventoryCampaign), typeof(ButtonActiveScript));
         inventory.tank = tank;
-        Under(ButtonTo("InventoryButton", inventory.SetupInventory), controls.transform);
+        // Filled once as the level opens; the button only opens it, setting the panel's alpha and
+        // input as a button's OnClick list can.
+        inventory.Invoke("SetupInventory", 0);
+        CanvasGroup picker = inventory.gameObject.AddComponent<CanvasGroup>();
+        picker.alpha = 0;
+        picker.interactable = picker.blocksRaycasts = false;
+        Under(ButtonTo("InventoryButton", () => { picker.alpha = 1; picker.interactable = picker.blocksRaycasts = true; }), controls.transform);
 
         AddOnBtn addOn = Under(ButtonTo("AddOnButton"), controls.transform).gameObject.AddComponent<AddOnBtn>();
         addOn.gameObject.AddComponent<Image>();

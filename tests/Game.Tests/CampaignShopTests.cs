@@ -104,11 +104,11 @@ public class CampaignShopTests : GameTest
         Assert.Equal(20, Find<Transform>("ShopWeapons").childCount);
 
         Click("Weapon Button0");
-        Assert.Equal("Advanced Shell", TextOf("weaponName"));
+        Assert.Equal("Advanced Shell", TextOf("upgradeName"));
         Click("addBundle");
         Click("addBundle");
         Assert.Equal(10, GlobalControl.Instance.weaponinv["02-Advanced-Shell"]);
-        Assert.Equal("$300", TextOf("currentCapitol"));
+        Assert.Equal("$300", TextOf("capitol"));
         Click("subtractBundle");
         Assert.Equal(5, GameSave.LoadGame()[7]);
         Assert.Equal(400, GlobalControl.Instance.wealth);

@@ -71,24 +71,25 @@ public class HotSeatTests : MatchTest
         PlayerPrefs.SetString("TankColor", "05-Red-Tank");
         PlayerPrefs.SetString("TankDecal", "03-Decal-Star");
         Click("HotSeatButton");
-        GameObject tank = GameObject.Find("LookTank");
-        Assert.Equal("00-Grey-Tank", tank.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(8, Find<Transform>("Colours").childCount);
-        Click("Color Button0");
-        Assert.Equal("03-Decal-Star", tank.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Equal(new[] { 5, 3 }, new[] { TurnControl.Instance.color, TurnControl.Instance.decal });
         Click("Color Button3");
-        Assert.Equal("02-Blue-Tank", tank.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(new[] { "02-Blue-Tank", "02-Blue-Tank" }, new[] { Find<Image>("ShowTank").sprite.name, Find<Image>("Player-One-Icon").sprite.name });
         Assert.Equal(2, TurnControl.Instance.color);
+        Click("Color Button0");
+        Assert.Equal(new[] { 5, 3 }, new[] { TurnControl.Instance.color, TurnControl.Instance.decal });
 
+        // The tanks that fight wear the picked looks.
         Click("StartButton");
+        GameObject one = GameObject.FindWithTag("Player One");
+        Assert.Equal("05-Red-Tank", one.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("03-Decal-Star", one.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite.name);
         Engine.Step(11);
-        Click("Color Button6");
-        Assert.Equal(5, TurnControl.Instance.color2);
-        Assert.Equal("05-Red-Tank", GameObject.Find("LookTankP2").GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Equal("05-Red-Tank", Find<Image>("Player-Two-Icon").sprite.name);
-        Assert.Equal(2, TurnControl.Instance.color);
+        Click("Color Button3");
+        Assert.Equal(2, TurnControl.Instance.color2);
+        Assert.Equal("02-Blue-Tank", Find<Image>("Player-Two-Icon").sprite.name);
+        Click("StartButtonP2");
+        Assert.Equal("02-Blue-Tank", GameObject.FindWithTag("Player Two").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal(5, TurnControl.Instance.color);
     }
 
     [Fact]

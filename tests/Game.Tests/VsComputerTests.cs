@@ -86,6 +86,28 @@ public class VsComputerTests : MatchTest
     }
 
     [Fact]
+    public void FlaresFiredAsTheComputersShellComesStopItShortOfTheTank()
+    {
+        Random.InitState(1);
+        OpenShop();
+        Click("EasyButton");
+        Click("FlaresButton");
+        Click("purchase");
+        Click("StartButton");
+        Engine.Run(1.2f);
+        player = GameObject.FindWithTag("Player One");
+        Click("FireButton");
+        // The computer fires 4 s into its turn, at 10.8 s; the flares go up a second before and
+        // come down ahead of the tank as its shell comes.
+        Engine.Run(10f - Time.time);
+        Click("AddOnButton");
+        Engine.Run(1.5f);
+        Assert.True(TurnControl.Instance.playerTwoFired);
+        Assert.Contains(Engine.Active<ExplosionDamage>(), e => e.transform.position.x > -7 && e.transform.position.x < -3);
+        Assert.Equal(200f, player.GetComponent<HealthScript>().hp);
+    }
+
+    [Fact]
     public void TheComputerPicksItsWeaponByDifficulty()
     {
         StartMatch();
