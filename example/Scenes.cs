@@ -130,7 +130,7 @@ public static class Scenes
         manager.gold = Label("GoldText");
         manager.gold2 = Label("GoldText2");
         Under(ButtonTo("TutorialYesButton", manager.TutorialAsked, () => loader.LoadByIndex(TutorialScene)), manager.firstRunPanel.transform);
-        Under(ButtonTo("TutorialNoButton", manager.TutorialAsked), manager.firstRunPanel.transform);
+        Under(ButtonTo("TutorialNoButton", manager.TutorialAsked, CloseDialog(manager.firstRunPanel, manager.firstRunPanel)), manager.firstRunPanel.transform);
         Make("GameStartup").AddComponent<GameStartup>();
 
         LoadMain splash = Make("LoadMain").AddComponent<LoadMain>();
@@ -145,6 +145,7 @@ public static class Scenes
         Label("GoogleText");
         CanvasGroup message = Panel("MessagePanel");
         Label("MessageText", "", message.transform);
+        Under(ButtonTo("MessageCloseButton", CloseDialog(message, message)), message.transform);
 
         SignIn signIn = menu.AddComponent<SignIn>();
         SignOut signOut = menu.AddComponent<SignOut>();
@@ -709,6 +710,8 @@ public static class Scenes
         decals.purchaseBtn = Under(ButtonTo("BuyDecalButton"), decals.actualPurchaseBtns.transform);
         decals.errorPanel = Panel("ErrorPanel", false, designer);
         decals.errorText = Label("ErrorText", "", decals.errorPanel.transform);
+        Under(ButtonTo("ErrorCloseButton", CloseDialog(decals.errorPanel, decals.errorPanel)), decals.errorPanel.transform);
+        Under(ButtonTo("CancelPurchaseButton", CloseDialog(decals.actualPurchaseBtns, decals.actualPurchaseBtns)), decals.actualPurchaseBtns.transform);
         decals.goldText = Label("ShopGold", "", designer);
         decals.goldText2 = Label("ShopGold2", "", designer);
 
