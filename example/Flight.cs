@@ -1,8 +1,8 @@
 // The host's physics and camera, which the engine would do: shells fly under gravity and a shell
-// that reaches a collider (a flare's too) gets OnTriggerEnter2D (or OnCollisionEnter2D when neither is a trigger);
-// tanks roll on the flat ground with its friction; the camera, which shows the whole field, sends
-// OnBecameVisible once to each object that a sprite draws. Other bodies, kinematic ones and
-// shells stuck by a joint stay where they are.
+// that reaches a collider (a flare's too) gets OnTriggerEnter2D (or OnCollisionEnter2D when
+// neither is a trigger); tanks roll on the flat ground with its friction; the camera, which shows
+// the whole field, sends OnBecameVisible once to each object that a sprite draws. Other bodies,
+// kinematic ones and shells stuck by a joint stay where they are.
 using System.Collections.Generic;
 using System.Linq;
 using StandIn;

@@ -606,9 +606,8 @@ public static class Scenes
         Battlefield();
         Make("PlayerControlP2").AddComponent<PlayerControlP2>();
         Make("Player2Spawn").transform.position = new Vector3(10, 0, 0);
-        CanvasGroup controlsOne = Panel("playerOneControls"), controlsTwo = Panel("playerTwoControls");
-        Hud(false, controlsOne);
-        Hud(true, controlsTwo);
+        Hud(false, Panel("playerOneControls"));
+        Hud(true, Panel("playerTwoControls"));
         InGameInventory one = WeaponPicker(typeof(InGameInventory), typeof(ButtonActiveScript));
         InGameInventoryP2 two = WeaponPicker(typeof(InGameInventoryP2), typeof(ButtonActiveScriptP2), "P2");
         UnityAction[] setupOne = MatchButtons(typeof(AddOnBtnVsPC), typeof(HealthBtnVsPC));
@@ -869,14 +868,12 @@ public static class Scenes
         start.player = tank;
         start.showTank = Icon("ShowTank", null);
         Wire(Make("AddOnStart").AddComponent<AddOnStart>());
-        InGameInventoryCampaign inventory = WeaponPicker(typeof(InGameInventoryCampaign), typeof(ButtonActiveScript));
+        CanvasGroup picker = Panel("InventoryPanel");
+        InGameInventoryCampaign inventory = WeaponPicker(typeof(InGameInventoryCampaign), typeof(ButtonActiveScript), "", picker);
         inventory.tank = tank;
         // Filled once as the level opens; the button only opens it, setting the panel's alpha and
         // input as a button's OnClick list can.
         inventory.Invoke("SetupInventory", 0);
-        CanvasGroup picker = inventory.gameObject.AddComponent<CanvasGroup>();
-        picker.alpha = 0;
-        picker.interactable = picker.blocksRaycasts = false;
         Under(ButtonTo("InventoryButton", () => { picker.alpha = 1; picker.interactable = picker.blocksRaycasts = true; }), controls.transform);
 
         AddOnBtn addOn = Under(ButtonTo("AddOnButton"), controls.transform).gameObject.AddComponent<AddOnBtn>();

@@ -30,11 +30,12 @@ public class OnlineTests : MatchTest
 
     static IEnumerable<byte[]> Sent(char type) { return Room.Sent.Where(m => m.data[1] == type).Select(m => m.data); }
 
-    /// <summary>The menu, this device and the remote side named in the room.</summary>
-    void Menu(string self = "p_1", string remote = "p_2")
+    /// <summary>The menu, and the remote side named in the room (the room orders the ids: its
+    /// creator's first).</summary>
+    void Menu()
     {
         Load(0);
-        Engine.SetParticipants(self, remote, "Rival");
+        Engine.SetParticipants("p_1", "p_2", "Rival");
     }
 
     [Fact]
@@ -63,7 +64,7 @@ public class OnlineTests : MatchTest
         Assert.Equal(43, BitConverter.ToInt32(Sent('L').Single(), 2));
         Assert.Equal(43, SceneManager.GetActiveScene().buildIndex);
 
-        Menu("p_2", "p_1");
+        Menu();
         Engine.ReceiveInvitation("invite-7", false);
         Engine.Step();
         Assert.Equal("Rival has challenged you.", TextOf("InviteText"));
@@ -252,7 +253,7 @@ public class OnlineTests : MatchTest
     [Fact]
     public void AsPlayerTwoThisDeviceShopsTakesTheOpponentsShotFiresAndWins()
     {
-        Menu("p_2", "p_1");
+        Menu();
         Engine.ReceiveInvitation("invite-3", false);
         Engine.Step();
         Click("AcceptButton");
