@@ -193,9 +193,11 @@ public static class Scenes
     }
 
     /// <summary>The invitation panel, which the game shows in whatever scene is open when an
-    /// invitation comes; Decline also closes it.</summary>
+    /// invitation comes; Decline also closes it. The room an accepted invitation sets up reports
+    /// on the setting-up panel, made here where the scene has none.</summary>
     static void InvitePanel()
     {
+        if (GameObject.Find("SettingUpPanel") == null) Label("SettingUpText", "", Panel("SettingUpPanel").transform);
         CanvasGroup invite = Panel("InvitePanel");
         MPInviteBtns inviteButtons = invite.gameObject.AddComponent<MPInviteBtns>();
         Label("InviteText", "", invite.transform);
