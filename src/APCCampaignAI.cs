@@ -70,13 +70,14 @@ public class APCCampaignAI : MonoBehaviour
 
                         // Launch speed needed to reach the target at a fixed angle: v = sqrt(g*d^2
                         // / (2*cos^2(a)*(d*tan(a)+h))), then scaled by a random factor in [min,
-                        // max]. When d*tan(a)+h is zero or negative the square root yields NaN,
-                        // and NaN never passes the floor check below.
+                        // max]. When d*tan(a)+h is zero or negative the result is infinite or NaN,
+                        // and the floor check below takes it too.
                         power = (1/ Mathf.Cos(angle  * Mathf.Deg2Rad)) * (Mathf.Sqrt((0.5f * gravity * Mathf.Pow(targetDistance, 2)) / (targetDistance * Mathf.Tan(angle * Mathf.Deg2Rad) + heightDifference))) * rndm;
 
-                            // Any computed power of 25 or less is replaced by 24, so short or
-                            // close shots still leave the emitter with some force.
-                            if (power <= 25f)
+                            // Any computed power of 25 or less, or a NaN or infinite one, is
+                            // replaced by 24, so short or close shots still leave the emitter with
+                            // some force.
+                            if (power <= 25f || float.IsNaN(power) || float.IsInfinity(power))
                             {
                                 power = 24f;
                             }

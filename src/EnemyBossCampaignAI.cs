@@ -98,9 +98,9 @@ public class EnemyBossCampaignAI : MonoBehaviour
                     //proper equation and formula for using angles and distance
                     power = (1f / Mathf.Cos(shootAngleRadin) * Mathf.Sqrt((0.5f * gravity * Mathf.Pow(targetDistance, 2)) / ((targetDistance * Mathf.Tan(shootAngleRadin) + by)))) * rndm;
 
-                    // Any power up to 25, including the NaN-free low results, is replaced with 24,
-                    // giving a minimum shot.
-                    if (power <= 25f)
+                    // Any power up to 25, or a NaN or infinite one (a target too high for the
+                    // angle), is replaced with 24, giving a minimum shot.
+                    if (power <= 25f || float.IsNaN(power) || float.IsInfinity(power))
                     {
                         power = 24f;
                     }

@@ -98,8 +98,8 @@ public class EnemyCampaignAI : MonoBehaviour
                         //proper equation and formula for using angles and distance
                         power = (1f / Mathf.Cos(shootAngleRadin) * Mathf.Sqrt((0.5f * gravity * Mathf.Pow(targetDistance, 2)) / ((targetDistance * Mathf.Tan(shootAngleRadin) + by)))) * rndm;
 
-                        // Any power up to 25 is raised to a minimum of 24.
-                        if (power <= 25)
+                        // Any power up to 25, or a NaN or infinite one, is raised to a minimum of 24.
+                        if (power <= 25 || float.IsNaN(power) || float.IsInfinity(power))
                         {
                             power = 24;
                         }

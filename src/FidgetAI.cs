@@ -77,8 +77,8 @@ public class FidgetAI : MonoBehaviour
                             // d=10, θ=45°, dy=0 gives about 9.9 before scaling. A non-positive
                             // denominator gives NaN.
                             power = ((1 / (Mathf.Cos(theta))) * Mathf.Sqrt((0.5f * g * Mathf.Pow(targetDistance, 2)) / ((targetDistance * Mathf.Tan(theta)) + dy))) * rndm;
-                            // Results at or below 25 are forced to 24.
-                            if (power <= 25)
+                            // Results at or below 25, and NaN or infinite ones, are forced to 24.
+                            if (power <= 25 || float.IsNaN(power) || float.IsInfinity(power))
                             {
                                 power = 24;
                             }

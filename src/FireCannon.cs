@@ -121,7 +121,7 @@ public class FireCannon : MonoBehaviour
         // Rain of Fire adds five extra shots at 0.1 s steps, each turned 10 degrees further; the
         // reset is also queued at 0.5 s and runs after the last volley only because it was queued
         // after it.
-        if (weaponName == "05-RainOfFireShell")
+        if (Bullet.name == "05-RainOfFireShell")
         {
             float time = 0.1f;
             Invoke("RainFiring", time);
@@ -154,7 +154,7 @@ public class FireCannon : MonoBehaviour
     {
         // Each call turns the emitter a further 10 degrees, so the volley spreads by 10, 20, 30,
         // 40 and 50 degrees.
-        Bullet_Emitter.transform.rotation = Quaternion.AngleAxis(10f, transform.right) * Bullet_Emitter.transform.rotation;
+        Bullet_Emitter.transform.rotation = Quaternion.AngleAxis(10f, Vector3.forward) * Bullet_Emitter.transform.rotation;
         GameObject clone;
         clone = Instantiate(Bullet, Bullet_Emitter.transform.position, Bullet_Emitter.transform.rotation);
         Rigidbody2D rb2d = clone.GetComponent<Rigidbody2D>();

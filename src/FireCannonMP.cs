@@ -72,7 +72,7 @@ public class FireCannonMP: MonoBehaviour
     }
     private void RainFiring()
     {
-        Bullet_Emitter.transform.rotation = Quaternion.AngleAxis(10f, transform.right) * Bullet_Emitter.transform.rotation;
+        Bullet_Emitter.transform.rotation = Quaternion.AngleAxis(10f, Vector3.forward) * Bullet_Emitter.transform.rotation;
         GameObject clone;
         clone = Instantiate(selectedWeapon, Bullet_Emitter.transform.position, Bullet_Emitter.transform.rotation);
         Rigidbody2D rb2d = clone.GetComponent<Rigidbody2D>();

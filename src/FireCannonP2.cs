@@ -103,9 +103,9 @@ public class FireCannonP2 : MonoBehaviour {
 
         GameObject clone = Instantiate(Bullet, Bullet_Emitter.transform.position, Bullet_Emitter.transform.rotation) as GameObject;
 
-        // Compared against the name after any fallback above, so a rain shell that just ran out
-        // still fires its volley this turn.
-        if (weaponName == "05-RainOfFireShell")
+        // Compared against the prefab fired, so a rain shell that just ran out still fires its
+        // volley this turn.
+        if (Bullet.name == "05-RainOfFireShell")
         {
             // Five extra shells 0.1 s apart, each turned a further 10 degrees, give a fan of 50
             // degrees past the first shot.
@@ -146,8 +146,8 @@ public class FireCannonP2 : MonoBehaviour {
     /// </summary>
     void RainFiring()
     {
-        // Turns around this object's right axis, not the emitter's.
-        Bullet_Emitter.transform.rotation = Quaternion.AngleAxis(10, transform.right) * Bullet_Emitter.transform.rotation;
+        // Turns about the z axis, in the plane of play.
+        Bullet_Emitter.transform.rotation = Quaternion.AngleAxis(10, Vector3.forward) * Bullet_Emitter.transform.rotation;
         GameObject clone = Instantiate(Bullet, Bullet_Emitter.transform.position, Bullet_Emitter.transform.rotation) as GameObject;
         Rigidbody2D rb = clone.GetComponent<Rigidbody2D>();
         rb.AddForce(Bullet_Emitter.transform.right * powerSlider.value, ForceMode2D.Impulse);

@@ -82,7 +82,7 @@ public class FireCannonP2MP : MonoBehaviour {
 
     void RainFiring()
     {
-        Bullet_Emitter.transform.rotation = Quaternion.AngleAxis(10, transform.right) * Bullet_Emitter.transform.rotation;
+        Bullet_Emitter.transform.rotation = Quaternion.AngleAxis(10, Vector3.forward) * Bullet_Emitter.transform.rotation;
         GameObject clone = Instantiate(selectedWeapon, Bullet_Emitter.transform.position, Bullet_Emitter.transform.rotation) as GameObject;
         Rigidbody2D rb = clone.GetComponent<Rigidbody2D>();
         rb.AddForce(Bullet_Emitter.transform.right * sendPower, ForceMode2D.Impulse);

@@ -64,7 +64,7 @@ public class HealthEnemyScript : MonoBehaviour {
 		} else {	
 			changeHealth ();
 			healthBar.fillAmount = tmpHealth;
-			healthText.text = hp.ToString ("#");
+			healthText.text = hp.ToString ("0");
 		}
 		if (hp <= 0) {
 			if (TurnControl.Instance.campaign) {

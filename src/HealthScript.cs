@@ -70,9 +70,7 @@ public class HealthScript : MonoBehaviour
         healthBar.fillAmount = tmpHealth;
         if (hp >= 0)
         {
-            // The "#" format prints nothing for exactly zero, which is why the death branch below
-            // matters when hp lands on 0.
-            hpText.text = hp.ToString("#");
+            hpText.text = hp.ToString("0");
         }
         else
         {

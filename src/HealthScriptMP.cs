@@ -46,7 +46,7 @@ public class HealthScriptMP : MonoBehaviour
         healthBar.fillAmount = tmpHealth;
         if (hp >= 0)
         {
-            hpText.text = hp.ToString("#");
+            hpText.text = hp.ToString("0");
         }
         else
         {

@@ -52,7 +52,7 @@ public class HealthScriptP2 : MonoBehaviour
         healthBar.fillAmount = tmpHealth;
         if (hp >= 0)
         {
-            hpText.text = hp.ToString("#");
+            hpText.text = hp.ToString("0");
         }
         else
         {

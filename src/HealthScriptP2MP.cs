@@ -45,7 +45,7 @@ public class HealthScriptP2MP : MonoBehaviour
         healthBar.fillAmount = tmpHealth;
         if (hp >= 0)
         {
-            hpText.text = hp.ToString("#");
+            hpText.text = hp.ToString("0");
         }
         else
         {

@@ -58,9 +58,9 @@ public class InGameInventory : MonoBehaviour {
         foreach(GameObject prefab in objs)
         {
             int weaponamt = PlayerControl.Instance.weapon[prefab.name];
-            // Only weapons with a nonzero count get a button; each keeps the id it was created
-            // with.
-            if (weaponamt != 0 && nextButtonId != 1)
+            // Only weapons with a nonzero count, bar the basic shell added above, get a button;
+            // each keeps the id it was created with.
+            if (weaponamt != 0 && prefab.name != "01-Basic Shell")
             {
                 go = Instantiate(buttonPrefab) as GameObject;
                 go.gameObject.name = "Weapon Button" + nextButtonId;

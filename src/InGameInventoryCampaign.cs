@@ -62,7 +62,7 @@ public class InGameInventoryCampaign : MonoBehaviour {
             int weaponamt = GlobalControl.Instance.weaponinv[prefab.name];
             PlayerControl.Instance.weapon[prefab.name] = weaponamt;
             // Only held weapons get a button.
-            if (weaponamt != 0 && nextButtonId != 0)
+            if (weaponamt != 0 && prefab.name != "01-Basic Shell")
             {
                 go = Instantiate(buttonPrefab) as GameObject;
                 go.gameObject.name = "Weapon Button" + nextButtonId;

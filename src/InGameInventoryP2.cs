@@ -57,7 +57,7 @@ public class InGameInventoryP2 : MonoBehaviour {
         {
             int weaponamt = PlayerControlP2.Instance.weaponP2[prefab.name];
             // Only weapons player two holds get a button.
-            if (weaponamt != 0 && nextButtonId != 1)
+            if (weaponamt != 0 && prefab.name != "01-Basic Shell")
             {
                 go = Instantiate(buttonPrefab) as GameObject;
                 go.gameObject.name = "Weapon Button" + nextButtonId;

@@ -54,7 +54,7 @@ public class InGameInventoryVSComp : MonoBehaviour {
 		GameObject[] results = Resources.LoadAll<GameObject>("Prefab/Weapons");
 			for (int f = 0; f < results.Length; f++) {
 			int val = PlayerControl.Instance.weapon[results[f].name];
-				if (val != 0 && nextButtonId != 0) {
+				if (val != 0 && results[f].name != "01-Basic Shell") {
 				go = (GameObject)Instantiate (buttonPrefab);
 					go.gameObject.name = "Weapon Button" + nextButtonId;
 					go.transform.SetParent (buttonContainer, false);
@@ -88,7 +88,7 @@ public class InGameInventoryVSComp : MonoBehaviour {
 		GameObject[] results = Resources.LoadAll<GameObject>("Prefab/Weapons");
 		for (int f = 0; f < results.Length; f++) {
 			int val = PlayerControl.Instance.weapon[results[f].name];
-			if (val != 0 && nextButtonId != 0) {
+			if (val != 0 && results[f].name != "01-Basic Shell") {
 				go = (GameObject)Instantiate (buttonPrefab);
 				go.gameObject.name = "Weapon Button" + nextButtonId;
 				go.transform.SetParent (buttonContainer, false);

@@ -15,8 +15,8 @@ public class MeteorShowerScript : MonoBehaviour {
         if (other.gameObject.tag == "Player Two" || other.gameObject.tag == "Player" || other.gameObject.tag == "Player One" || other.gameObject.tag == "Enemy") 
         {
 
-            // All-zero components do not make a valid rotation, and the explosions inherit it.
-            transform.rotation = new Quaternion (0, 0, 0, 0);
+            // Set upright, and the explosions inherit it.
+            transform.rotation = Quaternion.identity;
             Instantiate(Signal, transform.position, transform.rotation);
             // The transform is moved cumulatively, so the ten explosions climb in a zigzag. The
             // first is at hit+(−1,5), the second at hit+(1,5.9), and the last about 14.7 units up.

@@ -93,7 +93,7 @@ public class MovingMiniBossAI : MonoBehaviour {
 					// (own y minus target y), scaled by a random factor between min and max.
 					power = (1.0f / Mathf.Cos (targetAngle)) * Mathf.Sqrt (0.5f * gravity * Mathf.Pow (targetDistance, 2.0f) / (targetDistance * Mathf.Tan (targetAngle) + yOffset)) * rndm;
 
-					if(power <= 25)
+					if(power <= 25 || float.IsNaN(power) || float.IsInfinity(power))
 					{
 						power = 24;
 					}

@@ -58,9 +58,8 @@ public class RangedEnemyCampaignAI : MonoBehaviour {
 			// NaN.
 			power = 1/Mathf.Cos (radian) * Mathf.Sqrt (0.5f * gravity * Mathf.Pow (targetDistance, 2) / (targetDistance * Mathf.Tan (radian) + height)) * rndm;
 
-			// Weak or NaN results are not raised by this check except when 25 or less; then power
-			// becomes 24.
-			if (power <= 25f) {
+			// Results of 25 or less, and NaN or infinite ones, become 24.
+			if (power <= 25f || float.IsNaN(power) || float.IsInfinity(power)) {
 				power = 24f;
 			}
 

@@ -373,7 +373,7 @@ public class StandardMissileScript : MonoBehaviour {
 		}
 		
 	private void MeteorShower(){
-		transform.rotation = new Quaternion(0f, 0f, 0f, 0);
+		transform.rotation = Quaternion.identity;
 		// The first meteor is 1 left and 5 up, and each next one steps up from the previous, ten
 		// in all.
 		transform.position = transform.position + new Vector3(-1f, 5, 0);

@@ -5,9 +5,7 @@ public class TankSmokeUp : MonoBehaviour {
 	Quaternion up;
 
 	void Update () {
-		// This reads the quaternion's z component, which lies between -1 and 1, not an angle in
-		// degrees.
-		float tZ = tankDir.transform.rotation.z; // Takes the z rotation of the tank 
+		float tZ = tankDir.transform.eulerAngles.z; // Takes the z rotation of the tank 
 		float tempZ = tZ - 90; // Little bit cumbersome but minuses 90 from the z axis
 		// The result is applied as an x rotation.
 		up = Quaternion.Euler(tempZ, 0, 0); // Redefines the Quaternion with the new angle

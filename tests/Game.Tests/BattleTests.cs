@@ -126,17 +126,24 @@ public class BattleTests : MatchTest
     [Fact]
     public void RainOfFireSendsAVolleyAndTurnsTheEmitterBack()
     {
-        StartMatch(("05-RainOfFireShell", 2));
+        StartMatch(("05-RainOfFireShell", 1));
         PlayerControl.Instance.weaponName = "05-RainOfFireShell";
         PlayerControl.Instance.weaponId = 6;
         Transform gun = player.transform.Find("BarrelPivot").Find("Barrel").Find("Gun");
         Vector3 aim = gun.eulerAngles;
+        // The last round still fires the whole volley, each shot 10 degrees above the one before.
         Click("FireButton");
         Engine.Run(0.45f);
-        Assert.NotEqual(aim, gun.eulerAngles);
+        Assert.Equal(aim.x, gun.eulerAngles.x, 2);
+        Assert.Equal(aim.z + 40, gun.eulerAngles.z, 2);
         Engine.Run(0.15f);
         Assert.Equal(6, Engine.Active<StandardMissileScript>().Length);
         Assert.Equal(aim, gun.eulerAngles);
+        // Out of rounds, the basic shell goes alone.
+        Engine.Run(16);
+        Click("FireButton");
+        Engine.Run(0.6f);
+        Assert.Single(Engine.Active<StandardMissileScript>());
     }
 
     [Fact]

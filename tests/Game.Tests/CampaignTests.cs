@@ -128,6 +128,33 @@ public class CampaignTests : MatchTest
     }
 
     [Fact]
+    public void AnEnemyThatCannotReachThePlayerAtItsAngleFiresAtItsFloorPower()
+    {
+        Play();
+        player.transform.position = new Vector3(-10, 20, 0);
+        foreach (string level in new[] { "EnemyCampaignAI", "GunPodCampaignAI" }) Object.Destroy(GameObject.Find(level));
+        Type[] kinds = { typeof(APCCampaignAI), typeof(EnemyCampaignAI), typeof(EnemyBossCampaignAI), typeof(FidgetAI),
+            typeof(RangedEnemyCampaignAI), typeof(MovingMiniBossAI) };
+        foreach (Type kind in kinds)
+        {
+            MonoBehaviour enemy = (MonoBehaviour)typeof(Scenes).GetMethod("CampaignEnemy").MakeGenericMethod(kind).Invoke(null, new object[] { new Vector3(5, 0, 0) });
+            Engine.Step();
+            enemy.SendMessage("OnBecameVisible", null, SendMessageOptions.DontRequireReceiver);
+            Rigidbody2D[] shells = { };
+            for (int frame = 0; frame < 200 && shells.Length == 0; frame++)
+            {
+                Engine.Step();
+                shells = Engine.Active<Rigidbody2D>().Where(b => b.CompareTag("Projectile")).ToArray();
+            }
+            Assert.True(shells.Length > 0, kind.Name + " did not fire");
+            Assert.All(shells, s => Assert.True(float.IsFinite(s.velocity.x) && float.IsFinite(s.velocity.y), kind.Name + " fired " + s.velocity));
+            Object.Destroy(enemy.gameObject);
+            foreach (Rigidbody2D shell in shells) Object.Destroy(shell.gameObject);
+            Engine.Step();
+        }
+    }
+
+    [Fact]
     public void ADisruptedEnemyStartsItsReloadAgain()
     {
         Play();
