@@ -39,6 +39,8 @@ public class HealthScript : MonoBehaviour
         // Health values are read a second later, after the campaign or match controllers have set
         // them; until then hp and maxHealth keep their inspector values.
         Invoke ("DelayStart", 1f);
+        // Nothing is sent online until hp changes from here.
+        checkHealth = hp;
         shieldImage.GetComponent<Collider2D>().enabled = false;
         tankColorName = PlayerPrefs.GetString("TankColor");
         tankColor = Resources.Load<Sprite>("TankSkin/" + tankColorName);

@@ -34,6 +34,8 @@ public class HealthScriptP2 : MonoBehaviour
         // Delayed one second so PlayerControlP2 has set player two's health first; checkHealth is
         // seeded to skip a redundant first send.
         Invoke("DelayStart", 1f);
+        // Nothing is sent online until hp changes from here.
+        checkHealth = hp;
         shieldImage.GetComponent<Collider2D>().enabled = false;
       
     }

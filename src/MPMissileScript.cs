@@ -429,9 +429,8 @@ public class MPMissileScript : MonoBehaviour {
     }
 
     private void MeteorShower() {
-        // All-zero components do not make a valid rotation, so do not rely on the warheads'
-        // orientation here.
-        transform.rotation = new Quaternion(0,0,0,0);
+        // The warheads are spawned upright.
+        transform.rotation = Quaternion.identity;
         // Each step advances exPos upward in a zigzag, from exPos+(−1,5) and climbing about 1 per
         // step, and a warhead is instantiated at each advanced exPos.
         exPos += new Vector3 (-1, 5, 0);

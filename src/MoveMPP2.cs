@@ -20,6 +20,9 @@ public class MoveMPP2 : MonoBehaviour
         tank = GetComponent<Rigidbody2D> ();
         _startPos = tank.transform.position;
         _startRot = tank.transform.rotation;
+        // Until the first pose arrives the tank holds where it was placed.
+        _destPos = _startPos;
+        _destRot = _startRot;
         _lastUpdateTime = Time.time;
     }
 

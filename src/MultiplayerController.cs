@@ -72,7 +72,7 @@ public class MultiplayerController : RealTimeMultiplayerListener {
     {
 
         // The match type decides how the map is chosen in OnRoomConnected: 0 means random, 1 means
-        // the host's chosen scene.
+        // the host's chosen scene, 2 an invited player, who waits for the host's.
         matchType = 0;
 
         PlayGamesPlatform.Instance.RealTime.CreateQuickGame(minPlayers, maxPlayers, gameVariation, this);
@@ -127,9 +127,10 @@ public class MultiplayerController : RealTimeMultiplayerListener {
             playerOneId = players[0].ParticipantId;
             playerTwoId = players[1].ParticipantId;
 
-            // Only player one picks and announces the map. Player two waits for the 'L' message
-            // and loads the scene when it arrives.
-            if (_myParticipantId == playerOneId)
+            // In a random match player one picks and announces the map, and in a friend match the
+            // host announces its chosen one, whichever player it is. The other side waits for the
+            // 'L' message and loads the scene when it arrives.
+            if (_myParticipantId == playerOneId || matchType == 1)
             {
                 if (matchType == 1)
                 {
@@ -309,9 +310,9 @@ public class MultiplayerController : RealTimeMultiplayerListener {
                 return;
             }
             opScene = scene;
-            // Player one already loaded the scene when it sent this message, so only player two
-            // acts on it.
-            if (_myParticipantId == playerTwoId)
+            // The sender already loaded the scene when it sent this message, so only player two or
+            // an invited player acts on it.
+            if (_myParticipantId == playerTwoId || matchType == 2)
             {
                 VSLoadingScreen.LoadScene(opScene);
             }
@@ -973,7 +974,7 @@ public class MultiplayerController : RealTimeMultiplayerListener {
         {
             // An auto-accepted invite is a friend match, so this player waits for the host's 'L'
             // message.
-            matchType = 1;
+            matchType = 2;
             PlayGamesPlatform.Instance.RealTime.AcceptInvitation(invitation.InvitationId,this);
 
         }
@@ -1006,7 +1007,7 @@ public class MultiplayerController : RealTimeMultiplayerListener {
     /// </summary>
     public void AcceptPlayerInvite()
     {
-        matchType = 1;
+        matchType = 2;
         PlayGamesPlatform.Instance.RealTime.AcceptInvitation(mIncomingInvitation.InvitationId, this);
         
 
@@ -1033,6 +1034,7 @@ public class MultiplayerController : RealTimeMultiplayerListener {
     /// </summary>
     public void Inbox()
     {
+        matchType = 2;
         PlayGamesPlatform.Instance.RealTime.AcceptFromInbox(this);
     }
 

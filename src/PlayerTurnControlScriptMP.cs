@@ -229,8 +229,8 @@ public class PlayerTurnControlScriptMP : MonoBehaviour, MPUpdateListener {
 			if (playersReady == true) {
 				if (_myParticipantId == playerOneId) {
 					// Position and tilt go out at most every 0.16 s, about six times a second, and
-					// always for the local tank only.
-					if (Time.time > _nextP1TankPosBroadCastTime) {
+					// always for the local tank only, once PlayersReadyStartUp has looked it up.
+					if (Time.time > _nextP1TankPosBroadCastTime && playerOneTank != null) {
 						float playerPosX = playerOneTank.transform.position.x;
 						float playerPosY = playerOneTank.transform.position.y;
 						float playerPosZ = playerOneTank.transform.rotation.eulerAngles.z;
@@ -240,7 +240,7 @@ public class PlayerTurnControlScriptMP : MonoBehaviour, MPUpdateListener {
 				}
 
 				if (_myParticipantId == playerTwoId) {
-					if (Time.time > _nextP2TankPosBroadCastTime) {
+					if (Time.time > _nextP2TankPosBroadCastTime && playerTwoTank != null) {
 						float playerPosX = playerTwoTank.transform.position.x;
 						float playerPosY = playerTwoTank.transform.position.y;
 						float playerPosZ = playerTwoTank.transform.rotation.eulerAngles.z;
@@ -491,9 +491,10 @@ public class PlayerTurnControlScriptMP : MonoBehaviour, MPUpdateListener {
 
 	public void BlueTankMoveUpdateReceived(string senderID, int messageNum, float x, float y, float angle)
 	{
-		// Out-of-order or repeated packets are dropped by the increasing message number; only
-		// accepted ones count as a heartbeat.
-		if (senderID != _myParticipantId && messageNum > _lastBlueMessageNum) {
+		// Out-of-order or repeated packets are dropped by the increasing message number, and so are
+		// poses that come before PlayersReadyStartUp has looked the tank up; only accepted ones
+		// count as a heartbeat.
+		if (senderID != _myParticipantId && messageNum > _lastBlueMessageNum && opponentP1 != null) {
 			opponentP1.gameObject.GetComponent<MoveMPP1> ().SetTankInformation (x, y, angle);
 			_lastBlueMessageNum = messageNum;
 
@@ -503,7 +504,7 @@ public class PlayerTurnControlScriptMP : MonoBehaviour, MPUpdateListener {
 
 	public void RedTankMoveUpdateReceived(string senderID, int messageNum, float x, float y, float angle)
 	{
-		if (senderID != _myParticipantId && messageNum > _lastRedMessageNum) {
+		if (senderID != _myParticipantId && messageNum > _lastRedMessageNum && opponentP2 != null) {
 			opponentP2.gameObject.GetComponent<MoveMPP2> ().SetTankInformation (x, y, angle);
 			_lastRedMessageNum = messageNum;
 
@@ -522,9 +523,12 @@ public class PlayerTurnControlScriptMP : MonoBehaviour, MPUpdateListener {
 	public void ExPosUpdateReceived(string senderID, float x, float y, int turnID)
 	{
 		if (senderID != _myParticipantId) {
-			// Expects exactly one live object tagged "Projectile"; with none, proj is null.
+			// Expects exactly one live object tagged "Projectile"; with none, the shell has already
+			// gone and there is nothing to move.
 			GameObject proj = GameObject.FindWithTag ("Projectile");
-			proj.GetComponent<MPMissileScript> ().SetExPosData (x, y, turnID);
+			if (proj != null) {
+				proj.GetComponent<MPMissileScript> ().SetExPosData (x, y, turnID);
+			}
 		}
 	}
 

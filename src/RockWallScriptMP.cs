@@ -9,9 +9,8 @@ public class RockWallScriptMP : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D other){
 
-		// An all-zero quaternion is not a valid rotation; it is used for the spawned signal and
-		// explosion.
-		transform.rotation = new Quaternion (0, 0, 0, 0);
+		// Set upright; the spawned signal and explosion take this rotation.
+		transform.rotation = Quaternion.identity;
 
 		if (other.gameObject.tag == "Player" || other.gameObject.tag == "Player One" || 
 			other.gameObject.tag == "Player Two" || other.gameObject.tag == "Enemy") {

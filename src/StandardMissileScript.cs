@@ -286,8 +286,9 @@ public class StandardMissileScript : MonoBehaviour {
 					Rigidbody2D cloneRig5 = Clone5.GetComponent<Rigidbody2D>();										
 					cloneRig5.AddForce(transform.right * 50, ForceMode2D.Impulse);
 					
+					// The blast point sent is where the shell split, before the warheads moved it.
 					if(TurnControl.Instance.multiplayer){
-						MultiplayerController.Instance.SendExPosUpdate(transform.position.x, transform.position.y,
+						MultiplayerController.Instance.SendExPosUpdate(Clone.transform.position.x, Clone.transform.position.y,
 						TurnControl.Instance.mpTurn);
 
 						TurnControl.Instance.exCheck = true;

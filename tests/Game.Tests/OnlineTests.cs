@@ -78,6 +78,27 @@ public class OnlineTests : MatchTest
         Engine.Step();
         Assert.Equal(2, TurnControl.Instance.playerNumber);
         Assert.Equal("Rival", TextOf("playerOneName"));
+
+        // With the ids sorting the other way, the host is player two and still sends its map, and
+        // the invited player one waits for it.
+        Menu();
+        Click("FriendMatchButton");
+        Engine.SetParticipants("p_2", "p_1", "Rival");
+        Engine.ConnectRoom();
+        Assert.Equal(43, BitConverter.ToInt32(Sent('L').Last(), 2));
+        Assert.Equal(43, SceneManager.GetActiveScene().buildIndex);
+        Menu();
+        Engine.ReceiveInvitation("invite-8", false);
+        Engine.Step();
+        Click("AcceptButton");
+        Engine.SetParticipants("p_1", "p_2", "Rival");
+        Engine.ConnectRoom();
+        Assert.Equal(2, Sent('L').Count());
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Engine.ReceiveMessage(Message('L', 45));
+        Assert.Equal(45, SceneManager.GetActiveScene().buildIndex);
+        Engine.Step();
+        Assert.Equal(1, TurnControl.Instance.playerNumber);
     }
 
     [Fact]
@@ -105,10 +126,9 @@ public class OnlineTests : MatchTest
         Click("StartButton");
         Engine.ReceiveMessage(Message('2', 200f, 3, 1));
         Engine.Run(1.2f);
-        // Until the controller looks the tanks up, 0.5 s after both are ready, its pose updates
-        // throw, as they would in the engine.
-        Assert.All(Engine.Errors, e => Assert.Contains("PlayerTurnControlScriptMP.Update", e.message));
-        Engine.Log.Clear();
+        // The controller sends no pose before it has looked the tanks up, 0.5 s after both are
+        // ready.
+        Assert.Empty(Engine.Errors);
         player = GameObject.FindWithTag("Player One");
         enemy = GameObject.FindWithTag("Player Two");
     }
@@ -145,12 +165,19 @@ public class OnlineTests : MatchTest
         Engine.ConnectRoom();
         Engine.Step();
         Click("Color Button3");
+        Click("ArmorButton");
+        Click("purchase");
         Click("StartButton");
         int colour = BitConverter.ToInt32(Sent('1').Last(), 6);
+        Assert.Equal(250f, BitConverter.ToSingle(Sent('1').Last(), 2));
         // The same start data read by the opponent's loader, as the other device reads it.
         Engine.ReceiveMessage(Message('2', 200f, colour, 0));
         Assert.Equal("02-Blue-Tank", Find<Image>("Player-One-Icon").sprite.name);
         Assert.Equal("02-Blue-Tank", Find<Image>("OpponentIcon").sprite.name);
+        // The tank's health before it is set from the bought armour is not sent as a change.
+        Engine.Run(1.2f);
+        Assert.Equal(250f, GameObject.FindWithTag("Player One").GetComponent<HealthScript>().hp);
+        Assert.Empty(Sent('E'));
     }
 
     [Fact]
@@ -163,6 +190,14 @@ public class OnlineTests : MatchTest
         Vector3[] meteors = Engine.Active<MeteorScript>().Select(m => m.transform.position).ToArray();
         Assert.Equal(10, meteors.Distinct().Count());
         Assert.Contains(new Vector3(1, 4, 0), meteors);
+
+        // This side's MIRV splits near the opponent and sends the point where it split.
+        GameObject mirv = Spawn("Prefab/Weapons/16-MirvShell", enemy.transform.position + new Vector3(-3, 2, 0));
+        mirv.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
+        Engine.Step();
+        Assert.False(mirv);
+        byte[] blast = Sent('5').Last();
+        Assert.Contains(Engine.Active<ExplosionDamage>(), e => e.transform.position.x == BitConverter.ToSingle(blast, 2) && e.transform.position.y == BitConverter.ToSingle(blast, 6));
     }
 
     [Fact]
@@ -192,6 +227,7 @@ public class OnlineTests : MatchTest
     public void TheOpponentsShotMovesAndShieldAreMirrored()
     {
         PlayAsPlayerOne();
+        Assert.Equal(GameObject.Find("Player2Spawn").transform.position, enemy.transform.position);
         Engine.ReceiveMessage(Message('D', 5, 8f, 0.5f, 10f));
         Engine.Run(0.2f);
         Assert.Equal(new Vector3(8, 0.5f, 0), enemy.transform.position);
@@ -217,6 +253,9 @@ public class OnlineTests : MatchTest
         Assert.Equal(TurnControl.Instance.mpTurn, BitConverter.ToInt32(Sent('7').Last(), 2));
         Engine.Run(3);
         Assert.Single(Engine.Active<ExplosionDamage>().Where(e => e.transform.position == new Vector3(-10, -1, 0)));
+        // A repeat of the blast point that comes after the shell has gone changes nothing.
+        Engine.ReceiveMessage(Message('5', -10f, -1f, TurnControl.Instance.mpTurn));
+        Assert.Empty(Engine.Errors);
         Engine.Run(3.1f);
         Assert.Equal(1f, TurnControl.Instance.playerTurn);
     }
@@ -266,9 +305,11 @@ public class OnlineTests : MatchTest
         Assert.Equal(200f, BitConverter.ToSingle(Sent('2').Last(), 2));
         Engine.ReceiveMessage(Message('1', 200f, 2, 0));
         Engine.ReceiveMessage(Message('H', 1));
+        // A pose that comes before the controller has looked the tanks up is dropped.
+        Engine.Step();
+        Engine.ReceiveMessage(Message('C', 1, -10f, 0f, 0f));
         Engine.Run(1.2f);
-        Assert.All(Engine.Errors, e => Assert.Contains("PlayerTurnControlScriptMP.Update", e.message));
-        Engine.Log.Clear();
+        Assert.Empty(Engine.Errors);
 
         // The opponent's shell lands on this tank; this side reports its own health.
         Engine.ReceiveMessage(Message('B', 130f, 1));
