@@ -13,6 +13,8 @@ public class ArmorLevel : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		// The level bought is reread, so a purchase moves every button on at once.
+		nextArmorLevel = PlayerPrefs.GetInt ("ArmorLevel") + 1;
 		// Only the button for the very next level can be clicked, so levels are bought in order.
 		if (buttonArmorLevel == nextArmorLevel) {
 			GetComponent<Button>().interactable = true;

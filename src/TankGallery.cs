@@ -20,8 +20,9 @@ public class TankGallery : MonoBehaviour {
 		player.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("TankSkin/00-Grey-Tank");
 		player.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Decal/00-Decal-Transparent");
 		
-		string tankColor = PlayerPrefs.GetString("TankColor");
-		string decalname = PlayerPrefs.GetString("TankDecal");
+		// With no look saved, the grey tank and the transparent decal stand in, as on a first start.
+		string tankColor = PlayerPrefs.GetString("TankColor", "00-Grey-Tank");
+		string decalname = PlayerPrefs.GetString("TankDecal", "00-Decal-Transparent");
 		// This first button is always made, so saved TankColor and TankDecal must start with a
 		// two-digit number or Convert.ToInt32 throws; an empty saved string makes Substring throw.
 		GameObject button = Instantiate(buttonPrefab) as GameObject;

@@ -63,15 +63,15 @@ public class UpgradeReload : MonoBehaviour {
 
     public void UpgradeReloadSpeed()
     {
-        // Reread so money spent on other items since Start is counted.
+        // Reread so money spent on other items since Start is counted. No purchase takes the
+        // stored reload below 3 s (30 tenths), however often it is clicked.
         currentWealth = GlobalControl.Instance.wealth;
-        if (currentWealth >= 250)
+        if (currentWealth >= 250 && GlobalControl.Instance.shootTime > 30)
         {
             currentReloadSpeed = currentReloadSpeed - 0.2f;
             float intShoot = currentReloadSpeed * 10;
-            // A float cast truncates, so 4.3 stored as 42.999 becomes 42 and the stored time can
-            // fall one tenth.
-            int shootFinal = (int)intShoot;
+            // Rounded to the nearest tenth, so 4.0 held as 39.99998 is stored as 40.
+            int shootFinal = Mathf.RoundToInt(intShoot);
             GlobalControl.Instance.shootTime = shootFinal;
             currentWealth = currentWealth - 250;
             GlobalControl.Instance.wealth = currentWealth;

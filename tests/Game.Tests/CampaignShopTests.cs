@@ -70,6 +70,8 @@ public class CampaignShopTests : GameTest
         Open(1000, () => GlobalControl.Instance.shootTime = 32);
         Buy("ReloadButton");
         Assert.Equal(30, GlobalControl.Instance.shootTime);
+        Click("purchase");
+        Assert.Equal(new[] { 30, 750 }, new[] { GlobalControl.Instance.shootTime, GlobalControl.Instance.wealth });
         Click("ReloadButton");
         Assert.False(Find<Button>("purchase").interactable);
     }

@@ -90,6 +90,14 @@ public class HotSeatTests : MatchTest
         Click("StartButtonP2");
         Assert.Equal("02-Blue-Tank", GameObject.FindWithTag("Player Two").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(5, TurnControl.Instance.color);
+
+        // A save whose look settings are gone: both pickers still fill, the first button grey.
+        GameSave.SaveGame();
+        System.IO.File.Delete(System.IO.Path.Combine(dataPath, "PlayerPrefs.json"));
+        Restart();
+        Click("HotSeatButton");
+        Assert.Equal(new[] { 8, 8 }, new[] { Find<Transform>("Colours").childCount, Find<Transform>("ColoursP2").childCount });
+        Assert.Equal("00-Grey-Tank", Find<Transform>("Colours").GetChild(0).GetChild(0).GetComponent<Image>().sprite.name);
     }
 
     [Fact]
