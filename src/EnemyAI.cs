@@ -226,6 +226,13 @@ public class EnemyAI : MonoBehaviour
                 power = (1f / Mathf.Cos(shootAngleRadin) * Mathf.Sqrt((0.5f * gravity * Mathf.Pow(bx, 2)) / ((bx * Mathf.Tan(shootAngleRadin) + by)))) * rndm;
             }
 
+            // A target too high for the barrel's angle gives no finite speed; like the campaign
+            // enemies, the computer then fires its minimum shot of 24.
+            if (float.IsNaN(power) || float.IsInfinity(power))
+            {
+                power = 24f;
+            }
+
             //Get state of play for if it is a player or enemy turn
             control = TurnControl.Instance.playerTurn;
             fired = TurnControl.Instance.playerTwoFired;

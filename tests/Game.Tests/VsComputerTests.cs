@@ -83,6 +83,18 @@ public class VsComputerTests : MatchTest
         Assert.Equal(1f, TurnControl.Instance.playerTurn);
         Assert.Equal(1, TurnControl.Instance.vsPcRound);
         Assert.True(Find<Button>("FireButton").IsInteractable());
+
+        // A tank too high for the computer's barrel still draws a finite shot.
+        player.transform.position = new Vector3(-10, 10, 0);
+        Click("FireButton");
+        Engine.Run(5.6f);
+        Rigidbody2D shot = null;
+        for (int frame = 0; frame < 300 && shot == null; frame++)
+        {
+            Engine.Step();
+            shot = Engine.Active<Rigidbody2D>().FirstOrDefault(b => b.CompareTag("Projectile"));
+        }
+        Assert.True(float.IsFinite(shot.velocity.x) && float.IsFinite(shot.velocity.y), "fired " + shot.velocity);
     }
 
     [Fact]
