@@ -25,8 +25,8 @@ public class LoadLevelP2MPOpponent : MonoBehaviour {
 			// Color counts position in the TankSkinIcon listing, and the sprite of the same name
 			// is loaded from TankSkin.
 			if (color == i) {
-				playerTwo.GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> ("TankSkin/" + spriteName) as Sprite;
-				sprite.GetComponent<Image> ().sprite = Resources.Load<Sprite> ("TankSkinIcon/" + spriteName) as Sprite;
+				playerTwo.GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> ("TankSkin/" + spriteName);
+				sprite.GetComponent<Image> ().sprite = Resources.Load<Sprite> ("TankSkinIcon/" + spriteName);
 			}
 			i++;
 		}
@@ -37,7 +37,7 @@ public class LoadLevelP2MPOpponent : MonoBehaviour {
 
 			if (decal == j) {
 				// Child 2 of the tank holds the decal renderer.
-				playerTwo.transform.GetChild(2).GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> ("Decal/" + decalName) as Sprite;
+				playerTwo.transform.GetChild(2).GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> ("Decal/" + decalName);
 			}
 			j++;
 		}

@@ -14,7 +14,7 @@ public class MortarBarrel : MonoBehaviour {
 	void Update () {
 
 		// This is true when any collider lies between sightStart and sightEnd.
-		hitObject = (bool) Physics2D.Linecast (sightStart.transform.position, sightEnd.transform.position);
+		hitObject = Physics2D.Linecast (sightStart.transform.position, sightEnd.transform.position);
 
 		// Only during turn 2, and only while the sight line is blocked, does the aim drop by 1
 		// degree per frame, bounded to 110 to 170 from its start at 145.

@@ -1041,7 +1041,7 @@ public class MultiplayerController : RealTimeMultiplayerListener {
     /// <summary>
     /// Sent as the first byte of every message and compared against the peer's value.
     /// </summary>
-    byte _protocolVersion = (byte)3;
+    byte _protocolVersion = 3;
     /// <summary>
     /// Only the starting capacity. The list grows to fit larger messages, such as the 18-byte move
     /// message.

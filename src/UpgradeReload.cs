@@ -25,7 +25,7 @@ public class UpgradeReload : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         int intShoot = GlobalControl.Instance.shootTime;
-        float floatShoot = (float)intShoot;
+        float floatShoot = intShoot;
         // shootTime is stored in tenths of a second, e.g. 45 becomes 4.5 s.
         float shootFloat = floatShoot / 10;
         currentReloadSpeed = shootFloat;
