@@ -178,38 +178,17 @@ public class AddOnBtn : MonoBehaviour
         _btncooldown = Time.time + 30;
         pushedbtn = true;
         // Ten flares are fired 0.05 s apart, and the reset at 0.55 s runs after the last one.
-        float i = (float)0.05;
-        Invoke("FireFlare", i);
-
-        float j = (float)0.1;
-        Invoke("FireFlare", j);
-
-        float k = (float)0.15;
-        Invoke("FireFlare", k);
-
-        float l = (float)0.2;
-        Invoke("FireFlare", l);
-
-        float o = (float)0.25;
-        Invoke("FireFlare", o);
-
-        float p = (float)0.3;
-        Invoke("FireFlare", p);
-
-        float q = (float)0.35;
-        Invoke("FireFlare", q);
-
-        float r = (float)0.4;
-        Invoke("FireFlare", r);
-
-        float s = (float)0.45;
-        Invoke("FireFlare", s);
-
-        float t = (float)0.5;
-        Invoke("FireFlare", t);
-
-        float u = (float)0.55;
-        Invoke("ResetFlare", u);
+        Invoke("FireFlare", 0.05f);
+        Invoke("FireFlare", 0.1f);
+        Invoke("FireFlare", 0.15f);
+        Invoke("FireFlare", 0.2f);
+        Invoke("FireFlare", 0.25f);
+        Invoke("FireFlare", 0.3f);
+        Invoke("FireFlare", 0.35f);
+        Invoke("FireFlare", 0.4f);
+        Invoke("FireFlare", 0.45f);
+        Invoke("FireFlare", 0.5f);
+        Invoke("ResetFlare", 0.55f);
 
     }
 

@@ -141,29 +141,17 @@ public class AddOnBtnVsPC : MonoBehaviour {
 		btn.GetComponent<Button>().interactable = false;
 		_btncooldown = Time.time + 60;
 		pushedbtn = true;
-		float t;
-		t = 0.05f;
-		Invoke ("FireFlare", t);
-		t = 0.1f;
-		Invoke ("FireFlare", t);
-		t = 0.15f;
-		Invoke ("FireFlare", t);
-		t = 0.2f;
-		Invoke ("FireFlare", t);
-		t = 0.25f;
-		Invoke ("FireFlare", t);
-		t = 0.3f;
-		Invoke ("FireFlare", t);
-		t = 0.35f;
-		Invoke ("FireFlare", t);
-		t = 0.4f;
-		Invoke ("FireFlare", t);
-		t = 0.45f;
-		Invoke ("FireFlare", t);
-		t = 0.5f;
-		Invoke ("FireFlare", t);
-		t = 0.55f;
-		Invoke ("ResetFlare", t);
+		Invoke ("FireFlare", 0.05f);
+		Invoke ("FireFlare", 0.1f);
+		Invoke ("FireFlare", 0.15f);
+		Invoke ("FireFlare", 0.2f);
+		Invoke ("FireFlare", 0.25f);
+		Invoke ("FireFlare", 0.3f);
+		Invoke ("FireFlare", 0.35f);
+		Invoke ("FireFlare", 0.4f);
+		Invoke ("FireFlare", 0.45f);
+		Invoke ("FireFlare", 0.5f);
+		Invoke ("ResetFlare", 0.55f);
 
 	}
 

@@ -16,8 +16,6 @@ public class EnemyBarrel : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        angle = angle;
-
         // The linecast hitting anything counts as blocked; the barrel only ever lowers, and never
         // below 110 degrees.
         hitObject = Physics2D.Linecast(sightStart.transform.position, sightEnd.transform.position);

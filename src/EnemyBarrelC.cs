@@ -16,8 +16,6 @@ public class EnemyBarrelC : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        angle = angle;
-
         hitObject = Physics2D.Linecast(sightStart.transform.position, sightEnd.transform.position);
 
         // time rises by 0.1 per physics step while blocked, so lowering starts after about 10

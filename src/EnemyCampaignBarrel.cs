@@ -16,8 +16,6 @@ public class EnemyCampaignBarrel : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        angle = angle;
-
         hitObject = Physics2D.Linecast(sightStart.transform.position, sightEnd.transform.position);
 
         // Lowers only during the enemy turn; the clamp keeps the angle between 110 and 170.

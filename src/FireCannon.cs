@@ -123,18 +123,12 @@ public class FireCannon : MonoBehaviour
         // after it.
         if (Bullet.name == "05-RainOfFireShell")
         {
-            float time = 0.1f;
-            Invoke("RainFiring", time);
-            time = 0.2f;
-            Invoke("RainFiring", time);
-            time = 0.3f;
-            Invoke("RainFiring", time);
-            time = 0.4f;
-            Invoke("RainFiring", time);
-            time = 0.5f;
-            Invoke("RainFiring", time);
-            time = 0.5f;
-            Invoke("ResetBulletEmitter", time);
+            Invoke("RainFiring", 0.1f);
+            Invoke("RainFiring", 0.2f);
+            Invoke("RainFiring", 0.3f);
+            Invoke("RainFiring", 0.4f);
+            Invoke("RainFiring", 0.5f);
+            Invoke("ResetBulletEmitter", 0.5f);
         }
 
         Rigidbody2D rb2d = clone.GetComponent<Rigidbody2D>();

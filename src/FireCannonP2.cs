@@ -109,20 +109,14 @@ public class FireCannonP2 : MonoBehaviour {
         {
             // Five extra shells 0.1 s apart, each turned a further 10 degrees, give a fan of 50
             // degrees past the first shot.
-            float _t = 0.1f;
-            Invoke("RainFiring", _t);
-            float _t2 = 0.2f;
-            Invoke("RainFiring", _t2);
-            float _t3 = 0.3f;
-            Invoke("RainFiring", _t3);
-            float _t4 = 0.4f;
-            Invoke("RainFiring", _t4);
-            float _t5 = 0.5f;
-            Invoke("RainFiring", _t5);
+            Invoke("RainFiring", 0.1f);
+            Invoke("RainFiring", 0.2f);
+            Invoke("RainFiring", 0.3f);
+            Invoke("RainFiring", 0.4f);
+            Invoke("RainFiring", 0.5f);
             // Same 0.5 s delay as the last volley; Unity runs Invoke calls that share a time in
             // the order they were made, so the reset comes after the fifth shell.
-            float _t6 = 0.5f;
-            Invoke("ResetBulletEmitter", _t6);
+            Invoke("ResetBulletEmitter", 0.5f);
         }
 
         Rigidbody2D rb = clone.GetComponent<Rigidbody2D>();

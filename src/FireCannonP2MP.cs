@@ -61,18 +61,12 @@ public class FireCannonP2MP : MonoBehaviour {
         // fan.
         if (weaponName == "05-RainOfFireShell")
         {
-            float _t = 0.1f;
-            Invoke("RainFiring", _t);
-            float _t2 = 0.2f;
-            Invoke("RainFiring", _t2);
-            float _t3 = 0.3f;
-            Invoke("RainFiring", _t3);
-            float _t4 = 0.4f;
-            Invoke("RainFiring", _t4);
-            float _t5 = 0.5f;
-            Invoke("RainFiring", _t5);
-            float _t6 = 0.5f;
-            Invoke("ResetBulletEmitter", _t6);
+            Invoke("RainFiring", 0.1f);
+            Invoke("RainFiring", 0.2f);
+            Invoke("RainFiring", 0.3f);
+            Invoke("RainFiring", 0.4f);
+            Invoke("RainFiring", 0.5f);
+            Invoke("ResetBulletEmitter", 0.5f);
         } 
 
         Rigidbody2D rb = clone.GetComponent<Rigidbody2D>();

@@ -45,10 +45,8 @@ public static class GameSave {
         {
             // With no save, the default look is written to PlayerPrefs and a fresh stats array is
             // returned; nothing is saved to disk here.
-            string _decal = "00-Grey-Tank";
-            string _skin = "00-Decal-Transparent";
-            PlayerPrefs.SetString("TankColor", _decal);
-            PlayerPrefs.SetString("TankDecal", _skin);
+            PlayerPrefs.SetString("TankColor", "00-Grey-Tank");
+            PlayerPrefs.SetString("TankDecal", "00-Decal-Transparent");
 
             // Defaults use the same positions as PlayerData: stats[1] HP 200, level and world 1,
             // shootTime 50, gold (index 35) 15, all else 0.

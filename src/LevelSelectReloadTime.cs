@@ -9,10 +9,8 @@ public class LevelSelectReloadTime: MonoBehaviour {
 	public Text currentTime;
 
 	void Start () {
-		int cTime = GlobalControl.Instance.shootTime;
-		float shotTime = cTime;
 		// For example, 15 becomes 1.5 and reads "1.5 s".
-		float convertTime = shotTime / 10f;
+		float convertTime = GlobalControl.Instance.shootTime / 10f;
 		currentTime.text = convertTime.ToString("#.# s");
 	}
 }

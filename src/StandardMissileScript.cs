@@ -379,25 +379,25 @@ public class StandardMissileScript : MonoBehaviour {
 		// in all.
 		transform.position = transform.position + new Vector3(-1f, 5, 0);
 
-				GameObject Clone1 = Instantiate(warHeads, transform.position, transform.rotation); 
+				Instantiate(warHeads, transform.position, transform.rotation); 
 				transform.position = transform.position + new Vector3(2f, 0.9f, 0);
-				GameObject Clone11 = Instantiate(warHeads, transform.position, transform.rotation); 
+				Instantiate(warHeads, transform.position, transform.rotation); 
 				transform.position = transform.position + new Vector3(-1.1f, 1.1f, 0);
-				GameObject Clone12 = Instantiate(warHeads, transform.position, transform.rotation); 
+				Instantiate(warHeads, transform.position, transform.rotation); 
 				transform.position = transform.position + new Vector3(1f, 0.8f, 0);
-				GameObject Clone13 = Instantiate(warHeads, transform.position, transform.rotation); 
+				Instantiate(warHeads, transform.position, transform.rotation); 
 				transform.position = transform.position + new Vector3(-1.5f, 1.1f, 0);
-				GameObject Clone14 = Instantiate(warHeads, transform.position, transform.rotation); 
+				Instantiate(warHeads, transform.position, transform.rotation); 
 				transform.position = transform.position + new Vector3(1.2f, 1.0f, 0);
-				GameObject Clone15 = Instantiate(warHeads, transform.position, transform.rotation); 
+				Instantiate(warHeads, transform.position, transform.rotation); 
 				transform.position = transform.position + new Vector3(-1.6f, 0.8f, 0);
-				GameObject Clone16 = Instantiate(warHeads, transform.position, transform.rotation);
+				Instantiate(warHeads, transform.position, transform.rotation);
 				transform.position = transform.position + new Vector3(-0.6f, 1.1f, 0);
-				GameObject Clone17 = Instantiate(warHeads, transform.position, transform.rotation); 
+				Instantiate(warHeads, transform.position, transform.rotation); 
 				transform.position = transform.position + new Vector3(0.9f, 0.8f, 0);
-				GameObject Clone18 = Instantiate(warHeads, transform.position, transform.rotation); 
+				Instantiate(warHeads, transform.position, transform.rotation); 
 				transform.position = transform.position + new Vector3(1.2f, 0.9f, 0);
-				GameObject Clone19 = Instantiate(warHeads, transform.position, transform.rotation); 
+				Instantiate(warHeads, transform.position, transform.rotation); 
 	}
 	
 	

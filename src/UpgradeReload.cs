@@ -24,11 +24,8 @@ public class UpgradeReload : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        int intShoot = GlobalControl.Instance.shootTime;
-        float floatShoot = intShoot;
         // shootTime is stored in tenths of a second, e.g. 45 becomes 4.5 s.
-        float shootFloat = floatShoot / 10;
-        currentReloadSpeed = shootFloat;
+        currentReloadSpeed = GlobalControl.Instance.shootTime / 10f;
         currentWealth = GlobalControl.Instance.wealth;
 	}
 
