@@ -17,8 +17,7 @@ public class ClusterShellScript : MonoBehaviour {
         {
 
             // The explosion always spawns upright, whatever the shell's heading.
-            Quaternion rotation = Quaternion.Euler(0, 0, 0);
-            Instantiate(Explosion, transform.position, rotation);
+            Instantiate(Explosion, transform.position, Quaternion.identity);
 
             doOnce++;
             Destroy(gameObject); // otherwise it will keep hitting the trigger at this frame and that will result in an extra explosions.

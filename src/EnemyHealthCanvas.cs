@@ -7,6 +7,6 @@ public class EnemyHealthCanvas : MonoBehaviour
 {
     void Update()
     {
-        transform.rotation = Quaternion.Euler(0, 0, 0);
+        transform.rotation = Quaternion.identity;
     }
 }

@@ -17,7 +17,7 @@ public class HSLoadLevelP1 : MonoBehaviour {
 	}
 
 	public void StartLevel(){
-		Instantiate (player, spawnOne.transform.position, Quaternion.Euler (0, 0, 0));
+		Instantiate (player, spawnOne.transform.position, Quaternion.identity);
 		redFadeIn = true;
 		// Turn and fired flags are reset before the inventory is built so the new player starts
 		// able to fire.

@@ -18,7 +18,7 @@ public class HSLoadLevelP2 : MonoBehaviour {
 	}
 
 	public void StartLevel(){
-		Instantiate (playerTwo, spawnTwo.transform.position, Quaternion.Euler (0, 0, 0));
+		Instantiate (playerTwo, spawnTwo.transform.position, Quaternion.identity);
 		TurnControl.Instance.playerTwoFired = false;
 		inv.GetComponent<InGameInventoryP2> ().SetupInventory ();
 		blueFadeIn = true;

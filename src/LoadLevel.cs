@@ -14,8 +14,8 @@ public class LoadLevel : MonoBehaviour {
 	public GameObject inv;
 
 	public void StartLevel() {
-		Instantiate(player, spawnOne.transform.position, Quaternion.Euler(0f,0f,0f));
-		Instantiate(enemy, spawnTwo.transform.position, Quaternion.Euler(0f,0f,0f));
+		Instantiate(player, spawnOne.transform.position, Quaternion.identity);
+		Instantiate(enemy, spawnTwo.transform.position, Quaternion.identity);
 		inv.GetComponent<InGameInventoryVSComp> ().SetupInventory();
 	}
 }

@@ -43,7 +43,7 @@ public class LoadLevelP1MPOpponent : MonoBehaviour {
 		}
 
 		// Sprites are set on the prefab first so the clone carries them.
-		Instantiate (player, spawnOne.transform.position, Quaternion.Euler (0, 0, 0));
+		Instantiate (player, spawnOne.transform.position, Quaternion.identity);
 		TurnControl.Instance.playerOneReady = true;
 	}
 }

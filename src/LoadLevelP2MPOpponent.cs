@@ -43,7 +43,7 @@ public class LoadLevelP2MPOpponent : MonoBehaviour {
 		}
 
 		// Sprites are set on the prefab first so the clone carries them.
-		Instantiate (playerTwo, spawnTwo.transform.position, Quaternion.Euler (0, 0, 0));
+		Instantiate (playerTwo, spawnTwo.transform.position, Quaternion.identity);
 		TurnControl.Instance.playerTwoReady = true;
 	}
 }

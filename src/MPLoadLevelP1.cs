@@ -9,7 +9,7 @@ public class MPLoadLevelP1 : MonoBehaviour {
 
 	public void StartLevel()
 	{
-		Instantiate (player, spawnOne.transform.position, Quaternion.Euler (0, 0, 0));
+		Instantiate (player, spawnOne.transform.position, Quaternion.identity);
 		// Player one moves first.
 		TurnControl.Instance.playerTurn = 1f;
 		TurnControl.Instance.playerOneFired = false;

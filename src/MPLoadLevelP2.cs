@@ -9,7 +9,7 @@ public class MPLoadLevelP2 : MonoBehaviour {
 
     public void StartLevel()
 	{
-		Instantiate (player, spawnTwo.transform.position, Quaternion.Euler (0, 0, 0));
+		Instantiate (player, spawnTwo.transform.position, Quaternion.identity);
 		// Set to 1 here as in MPLoadLevelP1, so both sides start on the same turn.
 		TurnControl.Instance.playerTurn = 1f;
 		TurnControl.Instance.playerTwoReady = true;

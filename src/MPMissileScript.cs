@@ -98,10 +98,8 @@ public class MPMissileScript : MonoBehaviour {
             if (!timedExplosion)
             {
 
-                Quaternion quat = Quaternion.Euler(0,0,0);
-
                 if (signal) {
-                    Instantiate(signalPrefab, transform.position, quat);
+                    Instantiate(signalPrefab, transform.position, Quaternion.identity);
 
                 }
 

@@ -103,10 +103,8 @@ public class StandardMissileScript : MonoBehaviour {
 			// Timed shells ignore the trigger; FixedUpdate counts them down instead.
 			if(timedExplosion == false){
 				
-				Quaternion shellRotation = Quaternion.Euler(0, 0, 0);
-				
 				if(signal){
-					Instantiate(signalPrefab, transform.position, shellRotation);
+					Instantiate(signalPrefab, transform.position, Quaternion.identity);
 				}
 				
 				transform.position = transform.position + new Vector3(explosionOffsetX, explosionOffsetY, 0);

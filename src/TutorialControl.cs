@@ -51,7 +51,7 @@ public class TutorialControl : MonoBehaviour {
     {
         inv.GetComponent<InGameInventoryVSComp>().SetupInventory();
         // Spawn Test Target
-        Instantiate(enemyCannon, spawn.transform.position, Quaternion.Euler(0,0, 0));
+        Instantiate(enemyCannon, spawn.transform.position, Quaternion.identity);
 
         // set enemy object
         enemy = GameObject.Find("TutorialEnemy(Clone)");
@@ -77,7 +77,7 @@ public class TutorialControl : MonoBehaviour {
         PlayerControl.Instance.weapon["03-rocket"] = 2;
         inv.GetComponent<InGameInventoryVSComp>().ResetInventory();
         // Spawn Test Target
-        Instantiate(enemyCannon2, spawn.transform.position, Quaternion.Euler(0,0, 0));
+        Instantiate(enemyCannon2, spawn.transform.position, Quaternion.identity);
 
         // set enemy object
         enemy = GameObject.Find("TutorialEnemy2(Clone)");
