@@ -57,12 +57,12 @@ public class BuyRepairPackHS : MonoBehaviour
             if (currentWealth >= 100)
             {
                 currentHealthInv = PlayerControl.Instance.healthCrateInv;
-                int test = currentHealthInv + 1;
-                PlayerControl.Instance.healthCrateInv = test;
-                int test2 = currentWealth - 100;
-                PlayerControl.Instance.currentAmount = test2;
-                capitol.text = "$" + test2;
-                invAmount.text = "" + test;
+                int current = currentHealthInv + 1;
+                PlayerControl.Instance.healthCrateInv = current;
+                int adjust = currentWealth - 100;
+                PlayerControl.Instance.currentAmount = adjust;
+                capitol.text = "$" + adjust;
+                invAmount.text = "" + current;
             }
         }
         if (playerNumber == 2)
@@ -71,12 +71,12 @@ public class BuyRepairPackHS : MonoBehaviour
             if (currentWealth >= 100)
             {
                 currentHealthInv = PlayerControlP2.Instance.healthCrateInv;
-                int test = currentHealthInv + 1;
-                PlayerControlP2.Instance.healthCrateInv = test;
-                int test2 = currentWealth - 100;
-                PlayerControlP2.Instance.currentAmount = test2;
-                capitol.text = "$" + test2;
-                invAmount.text = "" + test;
+                int current = currentHealthInv + 1;
+                PlayerControlP2.Instance.healthCrateInv = current;
+                int adjust = currentWealth - 100;
+                PlayerControlP2.Instance.currentAmount = adjust;
+                capitol.text = "$" + adjust;
+                invAmount.text = "" + current;
             }
         }
     }

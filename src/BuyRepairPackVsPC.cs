@@ -46,12 +46,12 @@ public class BuyRepairPackVsPC : MonoBehaviour
         if (currentWealth >= 100)
         {
             currentHealthInv = PlayerControl.Instance.healthCrateInv;
-            int test = currentHealthInv + 1;
-            PlayerControl.Instance.healthCrateInv = test;
-            int test2 = currentWealth - 100;
-            PlayerControl.Instance.currentAmount = test2;
-            capitol.text = "$" + test2;
-            invAmount.text = ""+test;
+            int current = currentHealthInv + 1;
+            PlayerControl.Instance.healthCrateInv = current;
+            int adjust = currentWealth - 100;
+            PlayerControl.Instance.currentAmount = adjust;
+            capitol.text = "$" + adjust;
+            invAmount.text = ""+current;
         }
     }
 }

@@ -82,10 +82,10 @@ public class BuyShieldGenerator : MonoBehaviour
         {
             GlobalControl.Instance.shield = 1;
             shieldOwned = GlobalControl.Instance.shield;
-            int test2 = currentWealth - 350;
-            GlobalControl.Instance.wealth = test2;
-            capitol.text = "$" + test2;
-            capitol2.text = "$" + test2;
+            int adjust = currentWealth - 350;
+            GlobalControl.Instance.wealth = adjust;
+            capitol.text = "$" + adjust;
+            capitol2.text = "$" + adjust;
             purchase.GetComponent<Button>().interactable = false;
             purchase.GetComponentInChildren<Text>().text = "Upgrade Owned";
             if (attachment != 1 && shieldOwned == 1)

@@ -56,9 +56,9 @@ public class BuyShieldGeneratorP2MP : MonoBehaviour
         if (currentWealth >= 350)
         {
             PlayerControlP2.Instance.addon = 1;
-            int test2 = currentWealth - 350;
-            PlayerControlP2.Instance.currentAmount = test2;
-            capitol.text = "$" + test2;
+            int adjust = currentWealth - 350;
+            PlayerControlP2.Instance.currentAmount = adjust;
+            capitol.text = "$" + adjust;
             purchase.GetComponent<Button>().interactable = false;
             purchase.GetComponentInChildren<Text>().text = "Upgrade Owned";
             currentAddon.sprite = addonImage;

@@ -55,9 +55,9 @@ public class BuyShieldGeneratorVsPC : MonoBehaviour
         if (currentWealth >= 350)
         {
             PlayerControl.Instance.addon = 1;
-            int test2 = currentWealth - 350;
-            PlayerControl.Instance.currentAmount = test2;
-            capitol.text = "$" + test2;
+            int adjust = currentWealth - 350;
+            PlayerControl.Instance.currentAmount = adjust;
+            capitol.text = "$" + adjust;
             purchase.GetComponent<Button>().interactable = false;
             purchase.GetComponentInChildren<Text>().text = "Upgrade Owned";
             currentAddon.sprite = addonImage;

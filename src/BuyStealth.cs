@@ -81,10 +81,10 @@ public class BuyStealth : MonoBehaviour
         {
             GlobalControl.Instance.stealth = 1;
             stealthOwned = GlobalControl.Instance.stealth;
-            int test2 = currentWealth - 300;
-            GlobalControl.Instance.wealth = test2;
-            capitol.text = "$" + test2;
-            capitol2.text = "$" + test2;
+            int adjust = currentWealth - 300;
+            GlobalControl.Instance.wealth = adjust;
+            capitol.text = "$" + adjust;
+            capitol2.text = "$" + adjust;
             purchase.GetComponent<Button>().interactable = false;
             purchase.GetComponentInChildren<Text>().text = "Upgrade Owned";
             if (attachment != 4 && stealthOwned == 1)

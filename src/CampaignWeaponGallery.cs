@@ -71,8 +71,8 @@ public class CampaignWeaponGallery : MonoBehaviour
         maxDamage.text = "" + fitem.maxDamage;
         int wbundle = fitem.bundleAmount;
         int wcost = fitem.cost;
-        int testz = GlobalControl.Instance.weaponinv[filename];
-        weaponInv.text = "" + testz;
+        int val = GlobalControl.Instance.weaponinv[filename];
+        weaponInv.text = "" + val;
         // Clearing before rebinding makes add and subtract act only on the most recently selected
         // weapon.
         addBundle.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -92,32 +92,32 @@ public class CampaignWeaponGallery : MonoBehaviour
         // wealth 120 give inventory +10 and wealth 70.
         if (wpcost <= wealth)
         {
-            int testz = GlobalControl.Instance.weaponinv[wid];
-            testz = testz + wbundle;
-            GlobalControl.Instance.weaponinv[wid] = testz;
+            int val = GlobalControl.Instance.weaponinv[wid];
+            val = val + wbundle;
+            GlobalControl.Instance.weaponinv[wid] = val;
             wealth = wealth - wpcost;
             GlobalControl.Instance.wealth = wealth;
             currentCapitol.text = "$" + wealth;
             currentCapitol2.text = "$" + wealth;
             GameSave.SaveGame();
-            weaponInv.text = "" + testz;
+            weaponInv.text = "" + val;
         }
     }
     public void OnSubtractClick(string wid, int wbundle, int wpcost) {
-        int testz = GlobalControl.Instance.weaponinv[wid];
+        int val = GlobalControl.Instance.weaponinv[wid];
         wealth = GlobalControl.Instance.wealth;
         // Selling needs a whole bundle in stock and refunds the full cost. Example: 25 in stock
         // with a bundle of 10 leaves 15. A remainder below one bundle cannot be sold.
-        if (testz >= wbundle)
+        if (val >= wbundle)
         {
-            testz = testz - wbundle;
+            val = val - wbundle;
             wealth = wealth + wpcost;
             GlobalControl.Instance.wealth = wealth;
             currentCapitol.text = "$" + wealth;
             currentCapitol2.text = "$" + wealth;
-            GlobalControl.Instance.weaponinv[wid] = testz;
+            GlobalControl.Instance.weaponinv[wid] = val;
             GameSave.SaveGame();
-            weaponInv.text = "" + testz;
+            weaponInv.text = "" + val;
         }
     }
 }

@@ -25,13 +25,13 @@ public class DoubleEarnings : MonoBehaviour
         {
             Debug.Log("Video completed - Offer a reward to the player");
 
-            int WealthTotal = LevelStats.Instance.levelEarnings + LevelStats.Instance.healthBonus;
+            int wealthTotal = LevelStats.Instance.levelEarnings + LevelStats.Instance.healthBonus;
             // Example: earnings 300 and health bonus 50 show as $450.
-            WealthTotal = 100 + WealthTotal;
+            wealthTotal = 100 + wealthTotal;
             
             // Only the flat 100 is added to wealth; the displayed total is not stored.
             GlobalControl.Instance.wealth = GlobalControl.Instance.wealth + 100;
-            total.GetComponent<Text>().text = "$" + WealthTotal;
+            total.GetComponent<Text>().text = "$" + wealthTotal;
             
             
         }

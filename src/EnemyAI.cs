@@ -245,8 +245,8 @@ public class EnemyAI : MonoBehaviour
                 turnOver = false;
 
                 //generate a random between 3 to 5 sec to fire, have enemy fire at end
-                float sncr = Random.Range(3, 5);
-                Invoke("FireOnClick", sncr);
+                float fireDelay = Random.Range(3, 5);
+                Invoke("FireOnClick", fireDelay);
                 turnStart = false;
             }
         }

@@ -26,12 +26,12 @@ public class FireCannonP2MP : MonoBehaviour {
         // if their Prefab/MPWeapons contents match.
         weapons = new Dictionary<int, string>();
         GameObject[] weaponPrefabs = Resources.LoadAll<GameObject>("Prefab/MPWeapons");
-        int _k = 1;
+        int count = 1;
 
-        foreach (GameObject _d in weaponPrefabs)
+        foreach (GameObject w in weaponPrefabs)
         {
-            weapons.Add(_k, _d.name);
-            _k++;
+            weapons.Add(count, w.name);
+            count++;
         }
 
         shellSprite = GameObject.Find("CurrentWeaponP2").GetComponent<Image>();

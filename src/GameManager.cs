@@ -27,9 +27,9 @@ public class GameManager : MonoBehaviour
     {
         // PlayerPrefs gives 0 when the key is missing, so a first install shows the tutorial
         // panel.
-        int Value = PlayerPrefs.GetInt("Tutorial");
+        int tutorial = PlayerPrefs.GetInt("Tutorial");
 
-        if (Value != 1)
+        if (tutorial != 1)
         {
             firstRunPanel.GetComponent<CanvasGroup>().alpha = 1.0f;
             firstRunPanel.GetComponent<CanvasGroup>().interactable = true;
@@ -43,13 +43,13 @@ public class GameManager : MonoBehaviour
         // match; otherwise every prefab keeps its current flag.
         if (paintPurchases.Length == paintPrefabs.Length)
         {
-            int _j = 0;
+            int i = 0;
 
-            foreach (GameObject _p in paintPrefabs)
+            foreach (GameObject paint in paintPrefabs)
             {
-                PaintDetails pDetail = _p.GetComponent<PaintDetails>();
+                PaintDetails pDetail = paint.GetComponent<PaintDetails>();
 
-                if (paintPurchases[_j] == 1)
+                if (paintPurchases[i] == 1)
                 {
                     pDetail.purchased = true;
                 }
@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour
                 {
                     pDetail.purchased = false;
                 }
-                _j++;
+                i++;
             }
         }
 
@@ -67,13 +67,13 @@ public class GameManager : MonoBehaviour
 
         if (decalPurchases.Length == decalPrefabs.Length)
         {
-            int _j = 0;
+            int i = 0;
 
-            foreach (GameObject _d in decalPrefabs)
+            foreach (GameObject decal in decalPrefabs)
             {
-                PaintDetails pDetail = _d.GetComponent<PaintDetails>();
+                PaintDetails pDetail = decal.GetComponent<PaintDetails>();
 
-                if (decalPurchases[_j] == 1)
+                if (decalPurchases[i] == 1)
                 {
                     pDetail.purchased = true;
                 }
@@ -81,7 +81,7 @@ public class GameManager : MonoBehaviour
                 {
                     pDetail.purchased = false;
                 }
-                _j++;
+                i++;
             }
         }
 

@@ -47,8 +47,8 @@ public class GunPodCampaignAI : MonoBehaviour {
 
 		if (target != null) 
 		{
-			bool here = target.GetComponent<HealthScript>().stealth;
-			if (here) {
+			bool stealth = target.GetComponent<HealthScript>().stealth;
+			if (stealth) {
 				visible = false;
 			} else {
 				visible = true;

@@ -43,8 +43,8 @@ public class GunPodRedCampaignAI : MonoBehaviour {
 
 		if (target != null) 
 		{
-			bool here = target.GetComponent<HealthScript>().stealth;
-			if (here) {
+			bool stealth = target.GetComponent<HealthScript>().stealth;
+			if (stealth) {
 				visible = false;
 			} else {
 				visible = true;

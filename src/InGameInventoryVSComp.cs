@@ -113,8 +113,8 @@ public class InGameInventoryVSComp : MonoBehaviour {
 	public void OnButtonClick(int id, string filename) {
 		item = Resources.Load<WeaponItem>("Prefab/Weapons/" + filename);
 		currentWeaponImage.sprite = item.sprite;
-		int pFruit = PlayerControl.Instance.weapon[filename];
-		weaponAmount.text = string.Empty + pFruit;
+		int weaponamt = PlayerControl.Instance.weapon[filename];
+		weaponAmount.text = string.Empty + weaponamt;
 		PlayerControl.Instance.weaponName = filename;
 		PlayerControl.Instance.weaponId = id;
 	}

@@ -10,7 +10,7 @@ public class LevelSelectCurrentPlayerHp : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int currentLevel = GlobalControl.Instance.playerHP;
-		currentHP.text = string.Empty + currentLevel;
+		int playerHP = GlobalControl.Instance.playerHP;
+		currentHP.text = string.Empty + playerHP;
 	}
 }

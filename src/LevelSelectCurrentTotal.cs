@@ -10,7 +10,7 @@ public class LevelSelectCurrentTotal : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int currentLevel = GlobalControl.Instance.wealth;
-		currentTotal.text = "$" + currentLevel;
+		int wealth = GlobalControl.Instance.wealth;
+		currentTotal.text = "$" + wealth;
 	}
 }

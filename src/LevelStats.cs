@@ -56,8 +56,8 @@ public class LevelStats : MonoBehaviour {
 			total.text = "$" + total1;
 
 			int currentMoney = GlobalControl.Instance.wealth;
-			int funTotal = total1 + currentMoney;
-			GlobalControl.Instance.wealth = funTotal;
+			int newWealth = total1 + currentMoney;
+			GlobalControl.Instance.wealth = newWealth;
 
 			int currentScore = GlobalControl.Instance.campaignScore;
 			GlobalControl.Instance.campaignScore = 50 + currentScore;

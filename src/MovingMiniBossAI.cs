@@ -66,9 +66,9 @@ public class MovingMiniBossAI : MonoBehaviour {
 	void Update () {
 		if(target != null)
 		{
-			var check = target.GetComponent<HealthScript> ().stealth;
+			var stealth = target.GetComponent<HealthScript> ().stealth;
 
-			if(check)
+			if(stealth)
 			{
 				visible = false;
 			}

@@ -567,14 +567,14 @@ public class MultiplayerController : RealTimeMultiplayerListener {
 
         {
 
-            float bFloat = BitConverter.ToSingle(data, 2);
-            int bInt = BitConverter.ToInt32(data, 6);
+            float power = BitConverter.ToSingle(data, 2);
+            int shell = BitConverter.ToInt32(data, 6);
 
             if (updateListener != null)
 
             {
 
-                updateListener.BlueUpdateReceived(senderId, bFloat, bInt);
+                updateListener.BlueUpdateReceived(senderId, power, shell);
 
             }
 
@@ -585,14 +585,14 @@ public class MultiplayerController : RealTimeMultiplayerListener {
 
         {
 
-            float rFloat = BitConverter.ToSingle(data, 2);
-            int rInt = BitConverter.ToInt32(data, 6);
+            float power = BitConverter.ToSingle(data, 2);
+            int shell = BitConverter.ToInt32(data, 6);
 
             if (updateListener != null)
 
             {
 
-                updateListener.RedUpdateReceived(senderId, rFloat, rInt);
+                updateListener.RedUpdateReceived(senderId, power, shell);
 
             }
 

@@ -233,8 +233,8 @@ public class PlayerTurnControlScriptMP : MonoBehaviour, MPUpdateListener {
 					if (Time.time > _nextP1TankPosBroadCastTime && playerOneTank != null) {
 						float playerPosX = playerOneTank.transform.position.x;
 						float playerPosY = playerOneTank.transform.position.y;
-						float playerPosZ = playerOneTank.transform.rotation.eulerAngles.z;
-						MultiplayerController.Instance.SendBlueTankMoveUpdate (playerPosX, playerPosY, playerPosZ);
+						float playerAngle = playerOneTank.transform.rotation.eulerAngles.z;
+						MultiplayerController.Instance.SendBlueTankMoveUpdate (playerPosX, playerPosY, playerAngle);
 						_nextP1TankPosBroadCastTime = Time.time + 0.16f;
 					}
 				}
@@ -243,8 +243,8 @@ public class PlayerTurnControlScriptMP : MonoBehaviour, MPUpdateListener {
 					if (Time.time > _nextP2TankPosBroadCastTime && playerTwoTank != null) {
 						float playerPosX = playerTwoTank.transform.position.x;
 						float playerPosY = playerTwoTank.transform.position.y;
-						float playerPosZ = playerTwoTank.transform.rotation.eulerAngles.z;
-						MultiplayerController.Instance.SendRedTankMoveUpdate (playerPosX, playerPosY, playerPosZ);
+						float playerAngle = playerTwoTank.transform.rotation.eulerAngles.z;
+						MultiplayerController.Instance.SendRedTankMoveUpdate (playerPosX, playerPosY, playerAngle);
 						_nextP2TankPosBroadCastTime = Time.time + 0.16f;
 					}
 				}

@@ -66,9 +66,9 @@ public class UpgradeReload : MonoBehaviour {
         if (currentWealth >= 250 && GlobalControl.Instance.shootTime > 30)
         {
             currentReloadSpeed = currentReloadSpeed - 0.2f;
-            float intShoot = currentReloadSpeed * 10;
+            float reloadTenths = currentReloadSpeed * 10;
             // Rounded to the nearest tenth, so 4.0 held as 39.99998 is stored as 40.
-            int shootFinal = Mathf.RoundToInt(intShoot);
+            int shootFinal = Mathf.RoundToInt(reloadTenths);
             GlobalControl.Instance.shootTime = shootFinal;
             currentWealth = currentWealth - 250;
             GlobalControl.Instance.wealth = currentWealth;
