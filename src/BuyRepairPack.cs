@@ -30,7 +30,7 @@ public class BuyRepairPack : MonoBehaviour
         // Cached for display; the purchase path rereads both values.
         currentHealthInv = GlobalControl.Instance.healthInv;
         currentWealth = GlobalControl.Instance.wealth;
-        invAmount.text = string.Empty + currentHealthInv;
+        invAmount.text = "" + currentHealthInv;
         
 
     }
@@ -40,7 +40,7 @@ public class BuyRepairPack : MonoBehaviour
         upgradeName.text = "Repair Kit"; //call out for Repair kit
         description.text = "This kit will repair 50 hp worth of damage to your tank. This upgrade is stackable.";
         upgradeImage.sprite = upgradeSprite;
-        invAmount.text = string.Empty + currentHealthInv;
+        invAmount.text = "" + currentHealthInv;
         cost.text = "100";
         aidImage.sprite = aidSprite;
         aidAmount.text = "+50";
@@ -67,7 +67,7 @@ public class BuyRepairPack : MonoBehaviour
             GlobalControl.Instance.wealth = (adjust);
             capitol.text = "$" + adjust;
             capitol2.text = "$" + adjust;
-            invAmount.text = string.Empty + current;
+            invAmount.text = "" + current;
             GameSave.SaveGame();
             
             

@@ -114,7 +114,7 @@ public class InGameInventoryVSComp : MonoBehaviour {
 		item = Resources.Load<WeaponItem>("Prefab/Weapons/" + filename);
 		currentWeaponImage.sprite = item.sprite;
 		int weaponamt = PlayerControl.Instance.weapon[filename];
-		weaponAmount.text = string.Empty + weaponamt;
+		weaponAmount.text = "" + weaponamt;
 		PlayerControl.Instance.weaponName = filename;
 		PlayerControl.Instance.weaponId = id;
 	}

@@ -54,15 +54,15 @@ public class InGameWeaponGallery : MonoBehaviour {
 		sprite.sprite = fitem.sprite;
 		weaponName.text = fitem.displayName;
 		description.text = fitem.desc;
-		bundleAmountText.text = string.Empty + fitem.bundleAmount;
-		damageText.text = string.Empty + fitem.maxDamage;
+		bundleAmountText.text = "" + fitem.bundleAmount;
+		damageText.text = "" + fitem.maxDamage;
 		cost.text = "$" + fitem.cost;
 		int wbundle = fitem.bundleAmount;
 		int wcost = fitem.cost;
 
 
 		int val = PlayerControl.Instance.weapon[filename];
-		weaponInv.text = string.Empty + val;
+		weaponInv.text = "" + val;
 		// Earlier listeners are removed first so that only the last selected weapon is traded on
 		// each press.
 		addBundle.GetComponent<Button> ().onClick.RemoveAllListeners ();
@@ -82,7 +82,7 @@ public class InGameWeaponGallery : MonoBehaviour {
 			PlayerControl.Instance.weapon[wid] = val;
 			PlayerControl.Instance.currentAmount -= wpcost;
 			currentCapitol.text = "$" + PlayerControl.Instance.currentAmount;
-			weaponInv.text = string.Empty + val;
+			weaponInv.text = "" + val;
 		}
 	}
 
@@ -96,7 +96,7 @@ public class InGameWeaponGallery : MonoBehaviour {
 			PlayerControl.Instance.weapon[wid] = val;
 			PlayerControl.Instance.currentAmount += wpcost;
 			currentCapitol.text = "$" + PlayerControl.Instance.currentAmount;
-			weaponInv.text = string.Empty + val;
+			weaponInv.text = "" + val;
 		}
 	}
 }

@@ -55,14 +55,14 @@ public class InGameWeaponGalleryP2 : MonoBehaviour {
 		sprite.sprite = fitem.sprite;
 		weaponName.text = fitem.displayName;
 		description.text = fitem.desc;
-		bundleAmountText.text = string.Empty + fitem.bundleAmount;
-		damageText.text = string.Empty + fitem.maxDamage;
+		bundleAmountText.text = "" + fitem.bundleAmount;
+		damageText.text = "" + fitem.maxDamage;
 		cost.text = "$" + fitem.cost;
 		int wbundle = fitem.bundleAmount;
 		int wcost = fitem.cost;
 
 		int val = PlayerControlP2.Instance.weaponP2[filename];
-		weaponInv.text = string.Empty + val;
+		weaponInv.text = "" + val;
 		// Clears the previous weapon's listeners so a press trades only the currently shown
 		// weapon.
 		addBundle.GetComponent<Button> ().onClick.RemoveAllListeners ();
@@ -81,7 +81,7 @@ public class InGameWeaponGalleryP2 : MonoBehaviour {
 			PlayerControlP2.Instance.weaponP2[wid] = val;
 			PlayerControlP2.Instance.currentAmount -= wpcost;
 			currentCapitol.text = "$" + PlayerControlP2.Instance.currentAmount;
-			weaponInv.text = string.Empty + val;
+			weaponInv.text = "" + val;
 		}
 	}
 
@@ -95,7 +95,7 @@ public class InGameWeaponGalleryP2 : MonoBehaviour {
 			PlayerControlP2.Instance.weaponP2[wid] = val;
 			PlayerControlP2.Instance.currentAmount += wpcost;
 			currentCapitol.text = "$" + PlayerControlP2.Instance.currentAmount;
-			weaponInv.text = string.Empty + val;
+			weaponInv.text = "" + val;
 		}
 	}
 }

@@ -11,6 +11,6 @@ public class LevelSelectCurrentPlayerHp : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		int playerHP = GlobalControl.Instance.playerHP;
-		currentHP.text = string.Empty + playerHP;
+		currentHP.text = "" + playerHP;
 	}
 }

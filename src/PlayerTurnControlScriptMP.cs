@@ -349,7 +349,7 @@ public class PlayerTurnControlScriptMP : MonoBehaviour, MPUpdateListener {
 			// Shows whole seconds left, e.g. 12.4 s formats as "12"; "00" while a shot is in
 			// flight or after time runs out.
 			if (Time.time < roundTimer && playerOneFired == false && playerTwoFired == false) {
-				timerText.text = string.Empty + (roundTimer - Time.time).ToString("#");
+				timerText.text = (roundTimer - Time.time).ToString("#");
 			} else {
 				timerText.text = "00";
 			}
