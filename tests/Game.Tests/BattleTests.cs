@@ -1,4 +1,4 @@
-// Issue 6: aiming, moving, firing, shells, explosions and damage, in the battle against the
+// Aiming, moving, firing, shells, explosions and damage, in the battle against the
 // computer as the example builds it.
 using System.Linq;
 using StandIn;

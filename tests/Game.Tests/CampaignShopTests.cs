@@ -1,4 +1,4 @@
-// Issue 5: the campaign shop, the map with its level-select panel, and progress through the map.
+// The campaign shop, the map with its level-select panel, and progress through the map.
 using System;
 using System.Linq;
 using StandIn;

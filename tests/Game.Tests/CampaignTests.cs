@@ -1,4 +1,4 @@
-// Issue 9: a campaign level from the map, battles in real time, hazards and pickups, the level's
+// A campaign level from the map, battles in real time, hazards and pickups, the level's
 // end, the rewarded ad, and the tutorial from the menu.
 using System;
 using System.Linq;

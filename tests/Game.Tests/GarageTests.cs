@@ -1,4 +1,4 @@
-// Issue 4: the garage: the tank designer and its decal shop, the colour pickers, the weapon
+// The garage: the tank designer and its decal shop, the colour pickers, the weapon
 // catalogue and the tabs between them, reached from the menu.
 using System.IO;
 using System.Linq;

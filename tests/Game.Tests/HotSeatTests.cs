@@ -1,4 +1,4 @@
-// Issue 8: a hot-seat match of two players on one device, from the shops to the winner.
+// A hot-seat match of two players on one device, from the shops to the winner.
 using System.Linq;
 using StandIn;
 using UnityEngine;

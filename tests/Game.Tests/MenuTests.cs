@@ -1,4 +1,4 @@
-// Issue 2: the game starts on the main menu; the Play Games account; screens and settings.
+// The game starts on the main menu; the Play Games account; screens and settings.
 using System.IO;
 using System.Linq;
 using GooglePlayGames;

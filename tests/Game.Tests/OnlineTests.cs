@@ -1,4 +1,4 @@
-// Issue 10: an online match through the Play Games stand-in. The test plays the remote side by
+// An online match through the Play Games stand-in. The test plays the remote side by
 // handing the listener the messages that side would send, in the game's own format.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 7: a match against the computer, from the pre-match shop to the winner's panel.
+// A match against the computer, from the pre-match shop to the winner's panel.
 using System.Linq;
 using GooglePlayGames;
 using StandIn;
