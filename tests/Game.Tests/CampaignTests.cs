@@ -140,12 +140,7 @@ public class CampaignTests : MatchTest
             MonoBehaviour enemy = (MonoBehaviour)typeof(Scenes).GetMethod("CampaignEnemy").MakeGenericMethod(kind).Invoke(null, new object[] { new Vector3(5, 0, 0) });
             Engine.Step();
             enemy.SendMessage("OnBecameVisible", null, SendMessageOptions.DontRequireReceiver);
-            Rigidbody2D[] shells = { };
-            for (int frame = 0; frame < 200 && shells.Length == 0; frame++)
-            {
-                Engine.Step();
-                shells = Engine.Active<Rigidbody2D>().Where(b => b.CompareTag("Projectile")).ToArray();
-            }
+            Rigidbody2D[] shells = StepUntilShells(200);
             Assert.True(shells.Length > 0, kind.Name + " did not fire");
             Assert.All(shells, s => Assert.True(float.IsFinite(s.velocity.x) && float.IsFinite(s.velocity.y), kind.Name + " fired " + s.velocity));
             Object.Destroy(enemy.gameObject);

@@ -41,6 +41,19 @@ public abstract class GameTest : IDisposable
         Engine.Step();
     }
 
+    /// <summary>Steps a frame at a time, at most the given number, until a shell is in flight, and
+    /// gives the shells then flying.</summary>
+    protected static Rigidbody2D[] StepUntilShells(int frames)
+    {
+        Rigidbody2D[] shells = { };
+        for (int frame = 0; frame < frames && shells.Length == 0; frame++)
+        {
+            Engine.Step();
+            shells = Engine.Active<Rigidbody2D>().Where(b => b.CompareTag("Projectile")).ToArray();
+        }
+        return shells;
+    }
+
     /// <summary>Loads a scene and runs its first frame, as the engine does at start.</summary>
     protected static void Load(int scene)
     {

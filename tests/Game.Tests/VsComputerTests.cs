@@ -88,12 +88,7 @@ public class VsComputerTests : MatchTest
         player.transform.position = new Vector3(-10, 10, 0);
         Click("FireButton");
         Engine.Run(5.6f);
-        Rigidbody2D shot = null;
-        for (int frame = 0; frame < 300 && shot == null; frame++)
-        {
-            Engine.Step();
-            shot = Engine.Active<Rigidbody2D>().FirstOrDefault(b => b.CompareTag("Projectile"));
-        }
+        Rigidbody2D shot = StepUntilShells(300).First();
         Assert.True(float.IsFinite(shot.velocity.x) && float.IsFinite(shot.velocity.y), "fired " + shot.velocity);
     }
 
